@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class AddTtHud : MonoBehaviour {
+
+	public GameObject hudprefab;
+	
+	void Update () {
+		if(hudprefab != null)
+		{
+			GameObject child = (GameObject)Instantiate(hudprefab);
+            TtAnimation animationScript = GetComponent<TtAnimation>();
+            animationScript.newTThud(child);
+			Destroy(this);
+		}
+	}
+}

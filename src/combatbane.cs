@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "Bane", menuName = "OnePath/Values/Bane", order = 4)]
+public class combatbane : banedata 
+{
+	public combatclause[] clauselist = new combatclause[5];
+
+	public string baneinfo()
+	{
+		string info = "Duration "+ iduration;
+		foreach (combatclause clausee in clauselist)
+		{
+			info = info +"\n"+clausee.clauseinfo();
+		}
+		return info;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class intriguebanemouseover : MonoBehaviour {
+public intriguebane banedata;
+public managecombatgui guiscript;
+[HideInInspector]public string sbanetooltip;
+
+/// <summary>
+/// Tells walkmaster the pointer is over GUI while hovering.
+/// </summary>
+void OnHover(bool bisOver){
+	walkmaster.bisOvergui=bisOver;
+}
+
+} //class

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class pcbasics : MonoBehaviour
+{
+	
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+}

@@ -1,0 +1,28 @@
+/*
+ * On click, asks the target's getinfo for a string built from buttonvalue and barry, then prints
+ * it.
+ */
+using UnityEngine;
+
+public class sendinfobox : MonoBehaviour {
+	
+	public int buttonvalue;
+	public string barry;
+	
+	public GameObject otarget;
+	
+	
+	private string moo;
+	
+	void OnClick () {
+	
+		getinfo infogetter = otarget.GetComponent<getinfo>();
+		
+		
+		
+		
+		moo = infogetter.MyFunc(buttonvalue, barry);
+		
+		print (moo);
+	}
+}
