@@ -18,6 +18,8 @@ namespace UnityEngine
 		public static Func<GameObject, Vector3?> screenpoint = go => null;
 		/// <summary>Pointer events for the UI stand-ins: (object, event, button) with the events hover, unhover, press, release, click, drag, drop.</summary>
 		public static event Action<GameObject, string, int, GameObject> pointer;
+		/// <summary>The object a `click PATH` is on, which gets its mouse messages from the command.</summary>
+		public static GameObject clicked;
 
 		/// <summary>Runs one command line, echoing it first. Returns false for quit.</summary>
 		public static bool run(string line)
@@ -53,7 +55,9 @@ namespace UnityEngine
 						}
 					case "drag":
 						{
-							var go = need(args[0]); var target = need(args[1]);
+							int cut = Enumerable.Range(1, Math.Max(args.Length - 1, 0)).FirstOrDefault(k => SceneLoader.find(string.Join(" ", args.Take(k))) != null && SceneLoader.find(string.Join(" ", args.Skip(k))) != null);
+							if (cut == 0) throw new ArgumentException("no objects " + rest);
+							var go = need(string.Join(" ", args.Take(cut))); var target = need(string.Join(" ", args.Skip(cut)));
 							pointat(go);
 							go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 							pointer?.Invoke(go, "press", 0, null);
@@ -80,8 +84,11 @@ namespace UnityEngine
 					case "release": Input.release(key(args[0])); step(); break;
 					case "send":
 						{
-							var go = need(args[0]);
-							send(go, args[1], args.Length > 2 ? string.Join(" ", args.Skip(2)) : null);
+							// the longest leading words that name an object are its path
+							int cut = Enumerable.Range(1, Math.Max(args.Length - 1, 0)).Reverse().FirstOrDefault(k => SceneLoader.find(string.Join(" ", args.Take(k))) != null);
+							if (cut == 0) throw new ArgumentException("no object in " + rest);
+							var go = need(string.Join(" ", args.Take(cut)));
+							send(go, args[cut], args.Length > cut + 1 ? string.Join(" ", args.Skip(cut + 1)) : null);
 							step();
 							break;
 						}
@@ -117,9 +124,17 @@ namespace UnityEngine
 
 		static void click(string[] args)
 		{
-			bool right = args.Length > 1 && args.Last() == "right";
-			var go = need(string.Join(" ", right ? args.Take(args.Length - 1) : args));
+			bool right = args.Length > 0 && args.Last() == "right";
 			int button = right ? 1 : 0;
+			if (args.Length == (right ? 1 : 0))
+			{
+				// a click where the mouse points, for IMGUI and for the collider under the pointer
+				Input.press(KeyCode.Mouse0 + button); step();
+				Input.release(KeyCode.Mouse0 + button); step();
+				return;
+			}
+			var go = need(string.Join(" ", right ? args.Take(args.Length - 1) : args));
+			clicked = go;
 			pointat(go);
 			const SendMessageOptions quiet = SendMessageOptions.DontRequireReceiver;
 			pointer?.Invoke(go, "hover", button, null);
@@ -136,6 +151,7 @@ namespace UnityEngine
 			pointer?.Invoke(go, "click", button, null);
 			if (!right) go.SendMessage("OnMouseUpAsButton", quiet);
 			step();
+			clicked = null;
 		}
 
 		static void send(GameObject go, string method, string arg)
@@ -153,6 +169,7 @@ namespace UnityEngine
 
 		static object parse(string s, Type t)
 		{
+			if (s == "null" && !t.IsValueType) return null;
 			if (t == typeof(string)) return s;
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			if (t == typeof(bool)) return bool.Parse(s);

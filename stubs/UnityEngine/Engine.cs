@@ -29,7 +29,7 @@ namespace UnityEngine
 		static float fixedclock;
 
 		/// <summary>Hooks for the other stand-ins: physics after each fixed step, input and GUI around the frame.</summary>
-		public static event Action fixedstep, beforeupdate, aftergui, endofframe, onreset;
+		public static event Action fixedstep, beforeupdate, afterupdate, aftergui, endofframe, onreset;
 		/// <summary>Called for each behaviour's OnGUI, so that the IMGUI stand-in can wrap it.</summary>
 		public static Action<Action> guicall = a => a();
 		public static bool quitrequested;
@@ -76,6 +76,7 @@ namespace UnityEngine
 				if (inv.owner.gameObject.activeInHierarchy) invoke(inv.owner, inv.method);
 			}
 			resume(w => !(w is WaitForEndOfFrame || w is WaitForFixedUpdate) && (!(w is Coroutine c) || c.done) && (!(w is CustomYieldInstruction y) || !y.keepWaiting));
+			afterupdate?.Invoke();
 			message("LateUpdate");
 			foreach (var c in all.ToArray())
 				if (c is MonoBehaviour b && b.isActiveAndEnabled && states.TryGetValue(b, out var s) && s.started && findmethod(b.GetType(), "OnGUI", false) != null)
@@ -201,11 +202,29 @@ namespace UnityEngine
 			else if (s.enablesent) { s.enablesent = false; call(b, "OnDisable"); }
 		}
 
+		/// <summary>Makes the object's Transform a RectTransform, as uGUI components and canvases do.</summary>
+		internal static RectTransform recttransform(GameObject go)
+		{
+			if (go.transform is RectTransform have) return have;
+			var old = go.transform;
+			var rt = new RectTransform();
+			rt.attach(go);
+			rt.localPosition = old.localPosition; rt.localRotation = old.localRotation; rt.localScale = old.localScale;
+			rt.parentnode = old.parentnode;
+			if (old.parentnode != null) old.parentnode.children[old.parentnode.children.IndexOf(old)] = rt;
+			rt.children = old.children;
+			foreach (var c in rt.children) c.parentnode = rt;
+			go.components[0] = rt;
+			return rt;
+		}
+
 		internal static Component addcomponent(GameObject go, Component c, bool wakeit = true)
 		{
+			if (c is RectTransform) return recttransform(go);
 			foreach (RequireComponent rc in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
+					if (t == typeof(RectTransform)) recttransform(go);
+					else if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
 			c.attach(go);
 			serializerdefaults(c);
 			go.components.Add(c);
@@ -373,10 +392,15 @@ namespace UnityEngine
 			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer };
 			go.active = src.active;
 			map[src] = go;
-			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
 			go.transform.localRotation = src.transform.localRotation;
 			go.transform.localScale = src.transform.localScale;
+			if (src.transform is RectTransform srt)
+			{
+				var rt = recttransform(go);
+				rt.sizeDelta = srt.sizeDelta; rt.pivot = srt.pivot; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax;
+			}
+			map[src.transform] = go.transform;
 			foreach (var c in src.components)
 			{
 				if (c is Transform || c.destroyed) continue;

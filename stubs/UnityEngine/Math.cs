@@ -181,6 +181,8 @@ namespace UnityEngine
 			if (axis.sqrMagnitude < 1e-10f) axis = Math.Abs(a.normalized.y) < 0.9f ? Vector3.Cross(a, Vector3.up) : Vector3.Cross(a, Vector3.right);
 			return AngleAxis(ang, axis);
 		}
+		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
+		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 		public Quaternion normalized
 		{
 			get { float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w); return m < 1e-10f ? identity : new Quaternion(x / m, y / m, z / m, w / m); }

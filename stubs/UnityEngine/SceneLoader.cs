@@ -105,7 +105,7 @@ namespace UnityEngine
 				foreach (var c in comps.EnumerateArray())
 				{
 					var t = needtype(c.GetProperty("type").GetString());
-					var comp = t == typeof(Transform) ? go.transform : go.GetComponent(t) is Component had && t.GetCustomAttribute<DisallowMultipleComponent>() != null ? had : Engine.addcomponent(go, (Component)Activator.CreateInstance(t), false);
+					var comp = t == typeof(Transform) ? go.transform : t == typeof(RectTransform) ? Engine.recttransform(go) : go.GetComponent(t) is Component had && t.GetCustomAttribute<DisallowMultipleComponent>() != null ? had : Engine.addcomponent(go, (Component)Activator.CreateInstance(t), false);
 					if (c.TryGetProperty("enabled", out var en) && comp is Behaviour b) b.enabledraw = en.GetBoolean();
 					if (c.TryGetProperty("fields", out var fl)) todo.Add(new pending { target = comp, fields = fl });
 				}
