@@ -235,6 +235,7 @@ namespace UnityEngine
 				}
 				else { o = Activator.CreateInstance(ct); Engine.serializerdefaults(o); }
 				if (v.TryGetProperty("fields", out var fl)) setfields(o, fl);
+				else if (!v.TryGetProperty("type", out _)) setfields(o, v);
 				if (o is ScriptableObject s) Engine.awakeasset(s);
 				return o;
 			}

@@ -1,0 +1,254 @@
+// Stand-in for PlayMaker (HutongGames.PlayMaker): an FSM of states, each with its actions and its
+// event -> state transitions, built from data or from an FsmTemplate asset. Events move the machine
+// at once and re-entrantly; a state whose actions have all finished sends FINISHED. It also holds
+// PlayMaker's generic CallMethod and SetProperty actions, through which FSM data reaches the
+// project's methods and fields. Each event and state change is printed.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace HutongGames.PlayMaker
+{
+	public enum ActionCategory { Animation, Audio, Camera, GameLogic, GameObject, GUI, Logic, Math, ScriptControl, StateMachine, UnityObject }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ActionCategoryAttribute : Attribute
+	{
+		public string Category { get; }
+		public ActionCategoryAttribute(string category) { Category = category; }
+		public ActionCategoryAttribute(ActionCategory category) { Category = category.ToString(); }
+	}
+
+	[AttributeUsage(AttributeTargets.All)]
+	public sealed class TooltipAttribute : Attribute
+	{
+		public string Text { get; }
+		public TooltipAttribute(string text) { Text = text; }
+	}
+
+	[Serializable] public class NamedVariable { public string Name = ""; }
+	[Serializable] public class FsmBool : NamedVariable { public bool Value; public static implicit operator FsmBool(bool v) => new FsmBool { Value = v }; }
+	[Serializable] public class FsmInt : NamedVariable { public int Value; public static implicit operator FsmInt(int v) => new FsmInt { Value = v }; }
+	[Serializable] public class FsmFloat : NamedVariable { public float Value; public static implicit operator FsmFloat(float v) => new FsmFloat { Value = v }; }
+	[Serializable] public class FsmString : NamedVariable { public string Value = ""; public static implicit operator FsmString(string v) => new FsmString { Value = v }; }
+	[Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; public static implicit operator FsmGameObject(GameObject v) => new FsmGameObject { Value = v }; }
+
+	[Serializable]
+	public class FsmStateAction
+	{
+		[NonSerialized] internal Fsm fsm;
+		[NonSerialized] internal FsmState state;
+		[NonSerialized] bool finished;
+		public Fsm Fsm => fsm;
+		public FsmState State => state;
+		public GameObject Owner => fsm?.Owner;
+		public bool Finished => finished;
+		public string Name => GetType().Name;
+		internal void begin() { finished = false; }
+		/// <summary>Marks the action done; once every action of the current state is, the state sends FINISHED.</summary>
+		public void Finish()
+		{
+			if (finished) return;
+			finished = true;
+			fsm?.finished(state);
+		}
+		public virtual void Reset() { }
+		public virtual void Awake() { }
+		public virtual void OnEnter() { }
+		public virtual void OnUpdate() { }
+		public virtual void OnExit() { }
+	}
+
+	[Serializable]
+	public class FsmTransition
+	{
+		public string eventname = "", tostate = "";
+	}
+
+	[Serializable]
+	public class FsmState
+	{
+		public string name = "";
+		public FsmStateAction[] actions = new FsmStateAction[0];
+		public List<FsmTransition> transitions = new List<FsmTransition>();
+		public string Name => name;
+		public FsmStateAction[] Actions => actions;
+	}
+
+	[Serializable]
+	public class Fsm
+	{
+		public string name = "FSM", startstate = "";
+		public List<FsmState> states = new List<FsmState>();
+		/// <summary>Transitions taken from any state.</summary>
+		public List<FsmTransition> globaltransitions = new List<FsmTransition>();
+		[NonSerialized] FsmState active;
+		[NonSerialized] int entries;
+		[NonSerialized] internal GameObject owner;
+
+		public GameObject Owner => owner;
+		public GameObject GameObject => owner;
+		public string Name => name;
+		public FsmState ActiveState => active;
+		public string ActiveStateName => active?.name ?? "";
+		public FsmState[] States => states.ToArray();
+		public FsmState GetState(string n) => states.FirstOrDefault(s => s.name == n);
+
+		string who => (owner ? owner.name : "?") + " FSM";
+
+		internal void start()
+		{
+			foreach (var s in states) foreach (var a in s.actions.Where(a => a != null)) { a.fsm = this; a.state = s; a.Awake(); }
+			var first = GetState(startstate) ?? states.FirstOrDefault();
+			if (first != null) enter(first);
+		}
+
+		/// <summary>Sends an event: the current state's transition for it (or a global one) is taken at once; unknown events are ignored.</summary>
+		public void Event(string eventname)
+		{
+			var t = active?.transitions.FirstOrDefault(x => x.eventname == eventname) ?? globaltransitions.FirstOrDefault(x => x.eventname == eventname);
+			var target = t != null ? GetState(t.tostate) : null;
+			if (target == null) { Debug.Log(who + ": event '" + eventname + "' ignored in state '" + ActiveStateName + "'"); return; }
+			Debug.Log(who + ": event '" + eventname + "' from '" + ActiveStateName + "' to '" + target.name + "'");
+			exit();
+			enter(target);
+		}
+
+		void exit()
+		{
+			var s = active;
+			if (s == null) return;
+			foreach (var a in s.actions.Where(a => a != null))
+			{
+				try { a.OnExit(); }
+				catch (Exception ex) { Engine.report(ex, a, "OnExit"); }
+			}
+		}
+
+		void enter(FsmState s)
+		{
+			active = s;
+			int me = ++entries;
+			foreach (var a in s.actions.Where(a => a != null)) a.begin();
+			foreach (var a in s.actions.Where(a => a != null))
+			{
+				try { a.OnEnter(); }
+				catch (Exception ex) { Engine.report(ex, a, "OnEnter"); }
+				if (entries != me) return; // the action moved the machine
+			}
+			if (s.actions.Length == 0 || s.actions.All(a => a == null || a.Finished)) finished(s);
+		}
+
+		internal void finished(FsmState s)
+		{
+			if (s != active || s.actions.Any(a => a != null && !a.Finished)) return;
+			if (s.transitions.Any(x => x.eventname == "FINISHED")) Event("FINISHED");
+		}
+
+		internal void update()
+		{
+			var s = active;
+			if (s == null) return;
+			foreach (var a in s.actions.Where(a => a != null && !a.Finished).ToArray())
+			{
+				if (active != s) return;
+				try { a.OnUpdate(); }
+				catch (Exception ex) { Engine.report(ex, a, "OnUpdate"); }
+			}
+		}
+	}
+
+	/// <summary>An FSM kept as an asset, which PlayMakerFSMs copy.</summary>
+	public class FsmTemplate : ScriptableObject
+	{
+		public Fsm fsm = new Fsm();
+	}
+
+	/// <summary>PlayMaker's Call Method: calls a method of a component of the target (the owner when null) with arguments given as text.</summary>
+	[Serializable]
+	public class CallMethod : FsmStateAction
+	{
+		public GameObject target;
+		public string behaviour = "", methodName = "";
+		public string[] arguments = new string[0];
+		public bool everyFrame;
+
+		public override void OnEnter() { call(); if (!everyFrame) Finish(); }
+		public override void OnUpdate() => call();
+
+		void call()
+		{
+			var go = target ? target : Owner;
+			var c = component(go, behaviour);
+			var m = c?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == arguments.Length);
+			if (m == null) { Debug.LogError("CallMethod: no " + behaviour + "." + methodName + " with " + arguments.Length + " arguments on " + (go ? go.name : "null")); return; }
+			var ps = m.GetParameters();
+			var r = m.Invoke(c, arguments.Select((a, i) => value(a, ps[i].ParameterType)).ToArray());
+			if (r is System.Collections.IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
+		}
+
+		internal static Component component(GameObject go, string type) =>
+			go ? go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == type || type == "") : null;
+
+		/// <summary>Text as a value of the type: numbers, bools, enum names, "null", or the path of a scene object.</summary>
+		internal static object value(string s, Type t)
+		{
+			if (s == "null") return t.IsValueType ? Activator.CreateInstance(t) : null;
+			if (t == typeof(string)) return s;
+			if (t.IsEnum) return Enum.Parse(t, s, true);
+			if (t == typeof(bool)) return bool.Parse(s);
+			if (t.IsPrimitive) return Convert.ChangeType(double.Parse(s, CultureInfo.InvariantCulture), t);
+			var go = SceneLoader.find(s);
+			if (t == typeof(GameObject)) return go;
+			if (t == typeof(Transform)) return go?.transform;
+			return go?.GetComponent(t);
+		}
+	}
+
+	/// <summary>PlayMaker's Set Property: sets a field or property of a component of the target (the owner when null) to a value given as text.</summary>
+	[Serializable]
+	public class SetProperty : FsmStateAction
+	{
+		public GameObject target;
+		public string behaviour = "", property = "", value = "";
+
+		public override void OnEnter()
+		{
+			var go = target ? target : Owner;
+			var c = CallMethod.component(go, behaviour);
+			const BindingFlags any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			var f = c?.GetType().GetField(property, any);
+			var p = c?.GetType().GetProperty(property, any);
+			if (f != null) f.SetValue(c, CallMethod.value(value, f.FieldType));
+			else if (p != null) p.SetValue(c, CallMethod.value(value, p.PropertyType));
+			else Debug.LogError("SetProperty: no " + behaviour + "." + property + " on " + (go ? go.name : "null"));
+			Finish();
+		}
+	}
+}
+
+/// <summary>The component that runs an FSM: its own, or a copy of its template's; started at Start, updated each frame.</summary>
+public class PlayMakerFSM : MonoBehaviour
+{
+	public HutongGames.PlayMaker.Fsm fsm = new HutongGames.PlayMaker.Fsm();
+	public HutongGames.PlayMaker.FsmTemplate fsmTemplate;
+	[NonSerialized] bool started;
+
+	public HutongGames.PlayMaker.Fsm Fsm { get { prepare(); return fsm; } }
+	public string FsmName => fsm.name;
+	public string ActiveStateName => fsm.ActiveStateName;
+	public void SendEvent(string eventname) => Fsm.Event(eventname);
+
+	void prepare()
+	{
+		if (fsm.owner != null) return;
+		if (fsmTemplate) fsm = Instantiate(fsmTemplate).fsm;
+		fsm.owner = gameObject;
+	}
+	void Awake() => prepare();
+	void Start() { if (!started) { started = true; fsm.start(); } }
+	void Update() => fsm.update();
+}
