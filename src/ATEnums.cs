@@ -43,7 +43,8 @@ public enum Buttontypes{
 	MoveInstead,
 	AttackInstead,
 	BonusMove,
-	None	
+	None,
+	Power = Attack
 }
 
 public enum ClauseTypes{
@@ -56,7 +57,10 @@ public enum ClauseTypes{
 	CheckBoon,
 	AttackAnimation,
 	AttackParticle,
-	ForcedMovement
+	ForcedMovement,
+	None = Any,
+	All = Any,
+	Nill = Any
 }
 
 public enum CombatOutcomes{
@@ -86,12 +90,15 @@ public enum Combatphase {
 		
 public enum DefenceTypes{
 	Melee,
-	Ranged
+	Ranged,
+	MeleeDefence = Melee
 }
 
 public enum FoeTypes{
 	Melee,
-	Ranged
+	Ranged,
+	Boss,
+	Enemy
 }
 
 /// <summary>
@@ -164,7 +171,8 @@ public enum Gridtypes{
     StoneDoor,
 
     IronBarrier,
-    StoneBarrier
+    StoneBarrier,
+    Null = Nil
 	
 			
 	}
@@ -172,7 +180,9 @@ public enum Gridtypes{
 public enum Movetypes{
 	Run,
 	Skip,
-	Jump
+	Jump,
+	Standard = Run,
+	Null = 3
 }
 			
 public enum PcActionTypes {
@@ -212,7 +222,9 @@ public enum TargetTypes{
 	AttackerinAOE,
 	AttackerOutsideAOE,
 	Onlyattacker,
-	NotPrimary
+	NotPrimary,
+	None = Nil,
+	EveryOne = 8
 	
 }
 

@@ -25,7 +25,7 @@ public class combatclauseaddbane:combatclause {
 	/// Fires the clause only when the phase, the clause type and every entry in BaneTargets all
 	/// pass. It returns true when it fired.
 	/// </summary>
-	public bool checkclause(ClauseTypes type, charactercombatsheet target, charactercombatsheet attacker, charactercombatsheet primarytarget,  Combatphase currentphase, bool bplusattacker){
+	public bool checkclause(ClauseTypes type, charactercombatsheet target, charactercombatsheet attacker, charactercombatsheet primarytarget,  Combatphase currentphase, bool bplusattacker = false){
 		bool bgogo = false;
 		bool btypecheck = false;
 		bool bTargetCheck = false;

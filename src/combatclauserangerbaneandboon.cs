@@ -64,7 +64,7 @@ public class combatclauserangerbaneandboon : combatclauseaddbane
 		
 		if (currentphase == Combatphase.Attackgo || currentphase == Combatphase.Any)
 		{
-			thisclausetarget.copabane(thisbane);
+			thisclausetarget.copabane(thisbane, false);
 			if (btargethasbane)
 			{
 				attacker.copabane(huntingboon, true);

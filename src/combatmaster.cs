@@ -787,7 +787,7 @@ public class combatmaster : MonoBehaviour
         {
             iddefense = 0;
         }
-        else if (currentattack.DefenceType == TypesofDefences.Melee)
+        else if (currentattack.DefenceType == DefenceTypes.Melee)
         {
             iddefense = thistarget.imeleedefence;
         }

@@ -110,7 +110,7 @@ public class universalgui : MonoBehaviour
        //   bane stat window
        private Text banestatinfotext;
        //   move info window on attack info
-       private Image attackmoveimg;
+       private RawImage attackmoveimg;
        private Text attackmovedata;
        private Text baneinteractionstext;
 

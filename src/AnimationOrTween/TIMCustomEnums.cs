@@ -18,7 +18,8 @@ using System.Collections.Generic;
 public enum aiactions {
 	Attack,
 	Search,
-	Flee
+	Flee,
+	Move
 }
 
 /// <summary>
@@ -135,7 +136,8 @@ public enum equipmenttype{
 	Mage,
 	Any,
 	Unarmed,
-	NA 
+	NA,
+	Melee = Warrior
 }
 
 /// <summary>
@@ -184,7 +186,8 @@ public enum cclass{
 	PhaseBlade,
 	VoidSniper,
 	Wyrden,
-	Wizard
+	Wizard,
+	Warrior
 }
 #endregion TIMcclass
 

@@ -62,9 +62,9 @@ namespace UnityEngine
 							go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 							pointer?.Invoke(go, "press", 0, null);
 							step();
+							pointat(target);
 							pointer?.Invoke(go, "drag", 0, target);
 							go.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
-							pointat(target);
 							step();
 							go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 							pointer?.Invoke(go, "release", 0, target);
