@@ -1,0 +1,344 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The hub of the IMGUI inventory, on the object tagged "InventoryManager". It holds the slots
+/// (an empty slot is an Item with ID 0 and itemName "") and the equipment slots, and draws its
+/// window while showInventory ("I" toggles it, Escape closes it). A left drag moves an item between
+/// slots, merging stacks or swapping; a drop on the open merchant window sells it there; a
+/// right-click equips an item into the slot of its type or uses a consumable, and shift with a
+/// right-click sells it while the merchant is open.
+/// </summary>
+public class InventoryManager : MonoBehaviour
+{
+	public int slotAmount = 20;
+	public int inventoryWidth = 5;
+	public float slotSize = 50;
+	public List<Item> items = new List<Item>();
+	public List<EquipmentSlot> equipmentSlots = new List<EquipmentSlot>();
+	[HideInInspector]
+	public bool showInventory;
+	[HideInInspector]
+	public bool dragging;
+	[HideInInspector]
+	public Item draggedItem;
+	[HideInInspector]
+	public MerchantManager merchant;
+	private int dragorigin = -1;//the slot a dragged item came from
+	private bool bdroppending;//the drag was released outside the slots; put it back next frame unless it was sold
+
+	void Awake()
+	{
+		while (items.Count < slotAmount)
+		{
+			items.Add(emptyitem());
+		}
+		for (int i = 0; i < items.Count; i++)
+		{
+			if (items[i] == null || items[i].itemName == null)
+			{
+				items[i] = emptyitem();
+			}
+		}
+		foreach (EquipmentSlot slot in equipmentSlots)
+		{
+			if (slot.item == null || slot.item.itemName == null)
+			{
+				slot.item = emptyitem();
+			}
+		}
+	}
+
+	static Item emptyitem()
+	{
+		Item empty = new Item();
+		empty.itemName = string.Empty;
+		return empty;
+	}
+
+	static bool isempty(Item item)
+	{
+		return item == null || item.ID == 0;
+	}
+
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.I))
+		{
+			showInventory = !showInventory;
+		}
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			showInventory = false;
+		}
+		// A drop that neither a slot nor the merchant took goes back where it came from.
+		if (bdroppending)
+		{
+			bdroppending = false;
+			if (dragging && draggedItem != null)
+			{
+				putback();
+			}
+		}
+	}
+
+	void putback()
+	{
+		if (dragorigin >= 0 && isempty(items[dragorigin]))
+		{
+			items[dragorigin] = draggedItem;
+		}
+		else
+		{
+			AddItem(draggedItem);
+		}
+		dragging = false;
+		draggedItem = null;
+		dragorigin = -1;
+	}
+
+	Rect slotrect(int i)
+	{
+		Rect window = windowrect();
+		return new Rect(window.x + (i % inventoryWidth) * slotSize, window.y + 40 + (i / inventoryWidth) * slotSize, slotSize, slotSize);
+	}
+
+	Rect equiprect(int i)
+	{
+		Rect window = windowrect();
+		return new Rect(window.x + i * slotSize, window.y, slotSize, slotSize * 0.75f);
+	}
+
+	Rect windowrect()
+	{
+		return new Rect(Screen.width - inventoryWidth * slotSize - 20, Screen.height * 0.1f, inventoryWidth * slotSize, 40 + ((items.Count + inventoryWidth - 1) / inventoryWidth) * slotSize);
+	}
+
+	void OnGUI()
+	{
+		if (!showInventory)
+		{
+			return;
+		}
+		Event current = Event.current;
+		GUI.Box(windowrect(), "Inventory");
+		for (int i = 0; i < equipmentSlots.Count; i++)
+		{
+			Rect r = equiprect(i);
+			Item equipped = equipmentSlots[i].item;
+			GUI.Box(r, equipmentSlots[i].slotType + (isempty(equipped) ? string.Empty : ": " + equipped.itemName));
+		}
+		for (int i = 0; i < items.Count; i++)
+		{
+			Rect r = slotrect(i);
+			Item item = items[i];
+			if (isempty(item))
+			{
+				GUI.Box(r, string.Empty);
+			}
+			else
+			{
+				GUI.Box(r, item.itemName + (item.stackable ? " x" + item.stackSize : string.Empty));
+			}
+			if (!r.Contains(current.mousePosition))
+			{
+				continue;
+			}
+			if (current.type == EventType.MouseDown && current.button == 0 && !dragging && !isempty(item))
+			{
+				dragging = true;
+				draggedItem = item;
+				dragorigin = i;
+				items[i] = emptyitem();
+			}
+			else if (current.type == EventType.MouseUp && current.button == 0 && dragging)
+			{
+				dropon(i);
+			}
+			else if (current.type == EventType.MouseDown && current.button == 1 && !isempty(item))
+			{
+				if (current.shift && merchant != null && merchant.showMerchantWindow)
+				{
+					items[i] = emptyitem();
+					SellItem(item);
+				}
+				else if (item.itemType == EquipmentSlotType.consumable)
+				{
+					UseItem(i);
+				}
+				else
+				{
+					EquipItem(i);
+				}
+			}
+		}
+		if (dragging && draggedItem != null)
+		{
+			GUI.Box(new Rect(current.mousePosition.x, current.mousePosition.y, slotSize, slotSize * 0.5f), draggedItem.itemName);
+			if (current.type == EventType.MouseUp && current.button == 0)
+			{
+				bdroppending = true;
+			}
+		}
+	}
+
+	//put the dragged item on slot i: move into an empty slot, merge a stack, or swap
+	void dropon(int i)
+	{
+		Item here = items[i];
+		if (isempty(here))
+		{
+			items[i] = draggedItem;
+		}
+		else if (here.stackable && here.ID == draggedItem.ID)
+		{
+			int imove = Mathf.Min(draggedItem.stackSize, here.maxStackSize - here.stackSize);
+			here.stackSize += imove;
+			draggedItem.stackSize -= imove;
+			if (draggedItem.stackSize > 0)
+			{
+				putback();
+				return;
+			}
+		}
+		else
+		{
+			items[i] = draggedItem;
+			if (dragorigin >= 0)
+			{
+				items[dragorigin] = here;
+			}
+			else
+			{
+				AddItem(here);
+			}
+		}
+		dragging = false;
+		draggedItem = null;
+		dragorigin = -1;
+		bdroppending = false;
+	}
+
+	void UseItem(int i)
+	{
+		Item item = items[i];
+		print("Used " + item.itemName + (item.useEffect != null && item.useEffect != string.Empty ? ": " + item.useEffect : string.Empty));
+		item.stackSize--;
+		if (item.stackSize <= 0)
+		{
+			items[i] = emptyitem();
+		}
+	}
+
+	//equip the item in slot i into the equipment slot of its type; what was there goes back to slot i
+	void EquipItem(int i)
+	{
+		Item item = items[i];
+		foreach (EquipmentSlot slot in equipmentSlots)
+		{
+			if (slot.slotType == item.itemType)
+			{
+				items[i] = isempty(slot.item) ? emptyitem() : slot.item;
+				slot.item = item;
+				print("Equipped " + item.itemName + " as " + slot.slotType);
+				return;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A copy of every field of the item; the icon and world object stay shared.
+	/// </summary>
+	public static Item DeepCopy(Item item)
+	{
+		Item copy = new Item();
+		foreach (System.Reflection.FieldInfo field in typeof(Item).GetFields())
+		{
+			field.SetValue(copy, field.GetValue(item));
+		}
+		return copy;
+	}
+
+	/// <summary>
+	/// Merges a copy of the item into stacks of the same ID up to maxStackSize, then puts the rest
+	/// into the first empty slot.
+	/// </summary>
+	public void AddItem(Item item)
+	{
+		Item copy = DeepCopy(item);
+		if (copy.stackable)
+		{
+			foreach (Item here in items)
+			{
+				if (copy.stackSize <= 0)
+				{
+					return;
+				}
+				if (!isempty(here) && here.ID == copy.ID && here.stackSize < here.maxStackSize)
+				{
+					int imove = Mathf.Min(copy.stackSize, here.maxStackSize - here.stackSize);
+					here.stackSize += imove;
+					copy.stackSize -= imove;
+				}
+			}
+			if (copy.stackSize <= 0)
+			{
+				return;
+			}
+		}
+		for (int i = 0; i < items.Count; i++)
+		{
+			if (isempty(items[i]))
+			{
+				items[i] = copy;
+				return;
+			}
+		}
+		print("inventory is full, " + copy.itemName + " was not added");
+	}
+
+	/// <summary>
+	/// Drops the item into the world next to the transform as its worldObject, carrying a copy.
+	/// </summary>
+	public void DropItem(Transform where, Item item)
+	{
+		if (item == null || item.worldObject == null)
+		{
+			return;
+		}
+		GameObject drop = (GameObject)Instantiate(item.worldObject, new Vector3(where.position.x + Random.Range(-1f, 1f), where.position.y + 2, where.position.z + Random.Range(-1f, 1f)), where.rotation);
+		drop.GetComponent<ItemController>().item = DeepCopy(item);
+	}
+
+	/// <summary>
+	/// The item leaves the inventory for the open merchant's stock of its kind.
+	/// </summary>
+	public void SellItem(Item item)
+	{
+		if (item == null)
+		{
+			return;
+		}
+		if (dragging && item == draggedItem)
+		{
+			dragorigin = -1;
+		}
+		print("Sold " + item.itemName);
+		if (merchant == null)
+		{
+			return;
+		}
+		if (item.itemType == EquipmentSlotType.weapon)
+		{
+			merchant.itemsWeapons.Add(item);
+		}
+		else if (item.itemType == EquipmentSlotType.consumable)
+		{
+			merchant.itemsMisc.Add(item);
+		}
+		else
+		{
+			merchant.itemsArmor.Add(item);
+		}
+	}
+}
