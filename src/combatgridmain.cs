@@ -59,11 +59,17 @@ public class combatgridmain : MonoBehaviour {
 		if (!combatmaster.bcombatcontrolson) {//control manager passed control to combat only
 			return;
 		}
-		if ((combatmaster.cphase == Combatphase.ChooseMovement || combatmaster.cphase == Combatphase.MoveAfterAttack) && thiscell.bishightlighed) {
-			movemouseclick(thiscell.icoord1, thiscell.icoord2);
+		if (!thiscell.bishightlighed) {
+			return;
 		}
-		else if (combatmaster.cphase == Combatphase.ChooseAttack && thiscell.bishightlighed && master().currentattack != null) {
-			attackmouseclick(thiscell.icoord1, thiscell.icoord2, thiscell);
+		// The attack phase aims the attack; any other phase of the fighter's turn picks a move.
+		if (combatmaster.cphase == Combatphase.ChooseAttack) {
+			if (master().currentattack != null) {
+				attackmouseclick(thiscell.icoord1, thiscell.icoord2, thiscell);
+			}
+		}
+		else if (master().currentmove != null) {
+			movemouseclick(thiscell.icoord1, thiscell.icoord2);
 		}
 	}
 
@@ -72,7 +78,7 @@ public class combatgridmain : MonoBehaviour {
 			return;
 		}
 		combatmaster thismaster = master();
-		if (combatmaster.cphase == Combatphase.ChooseMovement || combatmaster.cphase == Combatphase.MoveAfterAttack) {
+		if (combatmaster.cphase != Combatphase.ChooseAttack) {
 			//show the path to the hovered cell, and restore the range colours when leaving it
 			foreach (gridcellscript oldcell in previewpath) {
 				changegridhalo(oldcell.gridtype, oldcell);

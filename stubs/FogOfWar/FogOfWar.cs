@@ -47,6 +47,7 @@ public class FoWManager : MonoBehaviour
 		var tiles = new FoWTile[_numTilesX, _numTilesZ];
 		for (int x = 0; x < _numTilesX; x++) for (int z = 0; z < _numTilesZ; z++) tiles[x, z] = new FoWTile { X = x, Z = z };
 		_tiles = tiles;
+		yield return null;
 		UpdateViewers(true);
 	}
 

@@ -23,7 +23,7 @@ namespace UnityEngine
 	public class AnimatorControllerParameter
 	{
 		public string name = "";
-		public AnimatorControllerParameterType type = AnimatorControllerParameterType.Bool;
+		public AnimatorControllerParameterType valuetype = AnimatorControllerParameterType.Bool;
 		public float defaultFloat;
 		public int defaultInt;
 		public bool defaultBool;
@@ -132,7 +132,7 @@ namespace UnityEngine
 			if (values.TryGetValue(n, out var v)) return v;
 			var p = runtimeAnimatorController ? runtimeAnimatorController.parameters.FirstOrDefault(x => x.name == n) : null;
 			if (p == null) return null;
-			return p.type == AnimatorControllerParameterType.Float ? p.defaultFloat : p.type == AnimatorControllerParameterType.Int ? p.defaultInt : (object)p.defaultBool;
+			return p.valuetype == AnimatorControllerParameterType.Float ? p.defaultFloat : p.valuetype == AnimatorControllerParameterType.Int ? p.defaultInt : (object)p.defaultBool;
 		}
 		public void SetBool(string n, bool v) => set(n, v);
 		public void SetBool(int id, bool v) => set(key(id), v);
@@ -253,7 +253,7 @@ namespace UnityEngine
 				foreach (var c in t.conditions)
 				{
 					var p = ctl.parameters.FirstOrDefault(x => x.name == c.parameter);
-					if (p != null && p.type == AnimatorControllerParameterType.Trigger) values[c.parameter] = false;
+					if (p != null && p.valuetype == AnimatorControllerParameterType.Trigger) values[c.parameter] = false;
 				}
 				if (next != null) finishfade();
 				enter(s, t.duration);

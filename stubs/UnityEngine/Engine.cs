@@ -436,7 +436,7 @@ namespace UnityEngine
 				if (f.GetValue(o) != null) continue;
 				var t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(o, "");
-				else if (t.IsArray) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsArray) { if (t.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0)); }
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(t));
 				else if (t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType && t.GetConstructor(Type.EmptyTypes) != null)
 				{
@@ -455,7 +455,7 @@ namespace UnityEngine
 
 		static bool copyable(Type t) =>
 			t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsValueType && !t.IsGenericType)
-			|| (t.IsArray && copyable(t.GetElementType()))
+			|| (t.IsArray && t.GetArrayRank() == 1 && copyable(t.GetElementType()))
 			|| (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && copyable(t.GetGenericArguments()[0]))
 			|| (t.IsClass && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !t.IsGenericType);
 
