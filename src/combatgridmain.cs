@@ -59,12 +59,10 @@ public class combatgridmain : MonoBehaviour {
 		if (!combatmaster.bcombatcontrolson) {//control manager passed control to combat only
 			return;
 		}
-		if (!thiscell.bishightlighed) {
-			return;
-		}
-		// The attack phase aims the attack; any other phase of the fighter's turn picks a move.
+		// The attack phase aims the attack at a highlighted cell; any other phase of the fighter's
+		// turn moves it, when the cell is within the moves left.
 		if (combatmaster.cphase == Combatphase.ChooseAttack) {
-			if (master().currentattack != null) {
+			if (thiscell.bishightlighed && master().currentattack != null) {
 				attackmouseclick(thiscell.icoord1, thiscell.icoord2, thiscell);
 			}
 		}
@@ -84,7 +82,7 @@ public class combatgridmain : MonoBehaviour {
 				changegridhalo(oldcell.gridtype, oldcell);
 			}
 			previewpath = new gridcellscript[0];
-			if (bisover && thiscell.bishightlighed && thismaster.currentmove != null) {
+			if (bisover && thismaster.currentmove != null) {
 				charactercombatmovement mover = thismaster.currentcombatant.GetComponent<charactercombatmovement>();
 				List<gridcellscript> path = findpath(mover.homegrid, thiscell, thismaster.currentmove, mover, thismaster.imovesleft, false);
 				if (path != null) {

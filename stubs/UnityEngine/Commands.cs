@@ -38,7 +38,10 @@ namespace UnityEngine
 					case "wait": Engine.seconds(float.Parse(args[0], CultureInfo.InvariantCulture)); endframe(); break;
 					case "point":
 						if (args.Length == 2 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x))
+						{
+							leave(null);
 							Input.mousePosition = new Vector3(x, float.Parse(args[1], CultureInfo.InvariantCulture), 0);
+						}
 						else pointat(need(rest));
 						break;
 					case "click": click(args); break;
@@ -47,6 +50,7 @@ namespace UnityEngine
 							var go = need(string.Join(" ", args.Take(args.Length - 1)));
 							bool on = args.Last() == "on";
 							pointat(go);
+							if (!on) hovered = null;
 							pointer?.Invoke(go, on ? "hover" : "unhover", 0, null);
 							go.SendMessage("OnHover", on, SendMessageOptions.DontRequireReceiver);
 							go.SendMessage("OnTooltip", on, SendMessageOptions.DontRequireReceiver);
@@ -116,10 +120,24 @@ namespace UnityEngine
 			return k;
 		}
 
+		/// <summary>The object the pointer is over since the last click, hover or point; leaving it sends OnHover(false).</summary>
+		static GameObject hovered;
+
 		static void pointat(GameObject go)
 		{
+			leave(go);
 			var p = screenpoint(go);
 			if (p.HasValue) Input.mousePosition = p.Value;
+		}
+
+		static void leave(GameObject next)
+		{
+			if (hovered && hovered != next)
+			{
+				pointer?.Invoke(hovered, "unhover", 0, null);
+				hovered.SendMessage("OnHover", false, SendMessageOptions.DontRequireReceiver);
+			}
+			hovered = next;
 		}
 
 		static void click(string[] args)
@@ -128,6 +146,7 @@ namespace UnityEngine
 			int button = right ? 1 : 0;
 			if (args.Length == (right ? 1 : 0))
 			{
+				leave(null);
 				// a click where the mouse points, for IMGUI and for the collider under the pointer
 				Input.press(KeyCode.Mouse0 + button); step();
 				Input.release(KeyCode.Mouse0 + button); step();

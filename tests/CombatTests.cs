@@ -1,0 +1,66 @@
+using System.Linq;
+using Gamelogic.Grids;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A fight on a small hex grid: the Hero against a Brute and an Imp (tests/scenes/combat.json).</summary>
+public class CombatTests
+{
+	static string start(params string[] more) => Run.scene("combat.json", new[] { "frames 2", "click Start Combat", "frames 3" }.Concat(more).ToArray());
+	static gridcellscript cell(int x, int y) => SceneLoader.find($"Grid/({x}, {y})").GetComponent<gridcellscript>();
+	static charactercombatmovement fighter(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatmovement>();
+	static combatmaster master => GameObject.Find("C1 Combat Master").GetComponent<combatmaster>();
+
+	[Fact]
+	public void a_click_on_a_reachable_cell_walks_the_hero_there()
+	{
+		string log = start("click Grid/(0, -1)", "point 960 900", "wait 3");
+		var hero = fighter("Hero");
+		Assert.Contains("Movego is firing, this path has a length of: 3", log);
+		Assert.Equal(cell(0, -1), hero.homegrid);
+		Assert.True(Vector3.Distance(hero.transform.position, cell(0, -1).transform.position) < 0.3f, hero.transform.position.ToString());
+		Assert.Equal(1, master.imovesleft);
+	}
+
+	[Fact]
+	public void a_cell_out_of_reach_or_blocked_is_not_a_move()
+	{
+		start("click Grid/(3, 0)", "click Grid/(2, -1)", "wait 1");
+		Assert.Equal(cell(-2, 0), fighter("Hero").homegrid);
+		Assert.False(cell(3, 0).bishightlighed || cell(2, -1).bishightlighed);
+	}
+
+	[Fact]
+	public void stepping_next_to_a_foe_ends_the_move_on_a_threatened_cell()
+	{
+		string log = start("click Grid/(0, 0)", "point 960 900", "wait 3");
+		var hero = fighter("Hero");
+		Assert.Equal(cell(0, 0), hero.homegrid);
+		Assert.Equal(Gridtypes.ActorThreatened, cell(0, 0).gridtype);
+		Assert.True(hero.GetComponent<charactercombatsheet>().bisthreatened);
+		Assert.Contains("event 'PC Move Complete' from 'PC Start' to 'PC Attack'", log);
+	}
+
+	[Fact]
+	public void burst_and_wall_areas_hold_exactly_the_fighters_in_their_cells()
+	{
+		start();
+		var grid = master.currentcombatgrid;
+		var expected = new[] { fighter("Brute"), fighter("Imp") };
+		foreach (var attack in new[] { "Burst", "Wall Strike" })
+		{
+			var thisattack = master.currentcombatant.attacks.OfType<combatattack>().First(a => a.sname == attack);
+			var targets = grid.aiscopetargets(cell(1, 0), cell(-2, 0), thisattack);
+			Assert.Equal(expected.OrderBy(f => f.name), targets.OrderBy(f => f.name));
+		}
+		Assert.Empty(grid.aiscopetargets(cell(-1, -2), cell(-2, 0), master.currentcombatant.attacks.OfType<combatattack>().First(a => a.sname == "Burst")));
+	}
+
+	[Fact]
+	public void a_push_moves_its_target_away_onto_the_destination_cell()
+	{
+		string log = start("click Grid/(1, -2)", "point 960 900", "wait 3", "click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "point 960 900", "wait 4");
+		Assert.Contains("setting currentattack to: Shove", log);
+		Assert.Equal(cell(1, 2), fighter("Brute").currentcell);
+	}
+}
