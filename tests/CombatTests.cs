@@ -64,3 +64,34 @@ public class CombatTests
 		Assert.Equal(cell(1, 2), fighter("Brute").currentcell);
 	}
 }
+
+public class CombatFlowTests
+{
+	static combatmaster master => GameObject.Find("C1 Combat Master").GetComponent<combatmaster>();
+	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
+
+	[Fact]
+	public void a_round_runs_the_hero_attack_then_each_foe_picks_and_makes_its_attack()
+	{
+		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
+			"click Grid/(1, 0)", "point 960 900", "wait 12");
+		Assert.True(sheet("Brute").ihitpoints < 30, "brute " + sheet("Brute").ihitpoints);
+		Assert.Contains("TEST NPC AI: Brute Combat (charactercombatsheet) BEST MOVE: Stride (combatmove) BEST DESTINATION: (1, 0) (gridcellscript) BEST ATTACK: Slash", log);
+		Assert.True(sheet("Hero").ihitpoints < 40, "hero " + sheet("Hero").ihitpoints);
+		Assert.Contains("new character acting!! it's Imp Combat", log);
+		Assert.Equal("PC Start", master.GetComponent<PlayMakerFSM>().ActiveStateName);
+	}
+
+	[Fact]
+	public void killing_every_foe_ends_the_fight_and_returns_to_exploration()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
+		sheet("Brute").ihitpoints = 1;
+		sheet("Imp").ihitpoints = 1;
+		string log = Run.more("click C1 Combat Master/Attack Button 2", "click Grid/(1, 0)", "point 960 900", "wait 8");
+		Assert.Contains("NPCS ALL DEAD!!", log);
+		Assert.Contains("ending combat", log);
+		Assert.False(combatmaster.bisincombat);
+		Assert.True(GameObject.Find("Hero") != null && GameObject.Find("Hero Combat") == null);
+	}
+}
