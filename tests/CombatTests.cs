@@ -95,3 +95,41 @@ public class CombatFlowTests
 		Assert.True(GameObject.Find("Hero") != null && GameObject.Find("Hero Combat") == null);
 	}
 }
+
+/// <summary>The project's own classes that the build was missing, reached by their jobs.</summary>
+public class ProjectGapTests
+{
+	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
+
+	[Fact]
+	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var hero = sheet("Hero");
+		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		int before = hero.iaccuracy;
+		hero.copabane(dazed, false);
+		Assert.Equal(before - 3, hero.iaccuracy);
+		Assert.Equal(dazed, hero.banelist[0]);
+		hero.combatscript.banemanagerscript.removebane(hero, 0, dazed);
+		Assert.Equal(before, hero.iaccuracy);
+	}
+
+	[Fact]
+	public void a_ladder_move_climbs_and_lands_the_hero_on_the_top_cell()
+	{
+		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(-3, 3)", "point 960 900", "wait 5");
+		var hero = SceneLoader.find("Hero Combat").GetComponent<charactercombatmovement>();
+		Assert.Contains("LADDERUP SETTING ANIMATION TO: 40", log);
+		Assert.Equal(SceneLoader.find("Grid/(-3, 3)").GetComponent<gridcellscript>(), hero.homegrid);
+		Assert.Equal(2f, hero.transform.position.y, 2);
+		Assert.False(hero.bladderskip);
+	}
+
+	[Fact]
+	public void the_main_character_speaks_under_its_own_name()
+	{
+		Run.scene("combat.json");
+		Assert.Equal("Hero", GameObject.Find("Hero").GetComponent<PcDialogue>().overrideName);
+	}
+}
