@@ -133,3 +133,20 @@ public class ProjectGapTests
 		Assert.Equal("Hero", GameObject.Find("Hero").GetComponent<PcDialogue>().overrideName);
 	}
 }
+
+public class DialogueConditionTests
+{
+	[Fact]
+	public void testclass_offers_only_the_responses_of_the_active_pcs_style_or_class()
+	{
+		Run.scene("combat.json", "send U1 ttstart", "frames 1");
+		var log = new System.IO.StringWriter();
+		Debug.output = log;
+		PixelCrushers.DialogueSystem.DialogueManager.StartConversation("Muster", GameObject.Find("Hero").transform, null);
+		Debug.output = System.Console.Out;
+		Assert.Contains("Captain: What is your trade?", log.ToString());
+		Assert.Contains("1. I fight with a blade.", log.ToString());
+		Assert.DoesNotContain("I shoot from afar.", log.ToString());
+		Assert.True(PixelCrushers.DialogueSystem.QuestLog.IsQuestTrackingEnabled("Defeat the Tyrant"));
+	}
+}
