@@ -667,21 +667,20 @@ public class universalgui : MonoBehaviour
         setgearslot (1,walkscript.mainpc.wargear2);
         setgearslot(2,walkscript.mainpc.currentarmor);
         setgearbyclass();
-        // The booster row shows as many icons as the PC has boosters. A PC with more boosters than
-        // boosterslotimg entries runs past the array.
+        // The booster row shows the PC's boosters, one an icon; an empty booster slot shows none.
         boosterpowers = walkscript.mainpc.boosters;
-        for (int i = 0; i < boosterpowers.Length; i++)
+        for (int i = 0; i < boosterslotimg.Length && i < boosterpowers.Length; i++)
         {
-            boosterslotimg[i].texture = boosterpowers[i].txicon;
+            boosterslotimg[i].texture = boosterpowers[i] ? boosterpowers[i].txicon : null;
         }
 
         print(invattackstyleimg+" "+walkscript.mainpc.attackstyle.spriteportrait);
         invattackstyleimg.sprite = walkscript.mainpc.attackstyle.spriteportrait;
         attackingpowers = walkscript.mainpc.attackstyle.attacks;
         attackstyletxt.text = walkscript.mainpc.attackstyle.sname;
-        for (int i = 0; i < attackingpowers.Length; i++)
+        for (int i = 0; i < attackpowerimg.Length && i < attackingpowers.Length; i++)
         {
-            attackpowerimg[i].texture = attackingpowers[i].txicon;
+            attackpowerimg[i].texture = attackingpowers[i] ? attackingpowers[i].txicon : null;
         }
 
         invmovestyleimg.sprite = walkscript.mainpc.movestyle.spriteportrait;
@@ -846,9 +845,9 @@ public class universalgui : MonoBehaviour
     private void refreshboosters()
     {
         boosterpowers = walkscript.mainpc.boosters;
-        for (int i = 0; i < boosterpowers.Length; i++)
+        for (int i = 0; i < boosterslotimg.Length && i < boosterpowers.Length; i++)
         {
-            boosterslotimg[i].texture = boosterpowers[i].txicon;
+            boosterslotimg[i].texture = boosterpowers[i] ? boosterpowers[i].txicon : null;
         }
     }
 

@@ -150,3 +150,22 @@ public class DialogueConditionTests
 		Assert.True(PixelCrushers.DialogueSystem.QuestLog.IsQuestTrackingEnabled("Defeat the Tyrant"));
 	}
 }
+
+public class GearPanelTests
+{
+	[Fact]
+	public void dragging_gear_from_the_panel_onto_the_slots_equips_it()
+	{
+		Run.scene("combat.json", "frames 2", "send U1 clickclasstoggle 1", "send U1 clickclasstoggle 5", "send U1 cliackacceptclass", "frames 1");
+		var hero = GameObject.Find("Hero").GetComponent<basecharacterinfo>();
+		Assert.Equal("Fists", hero.wargear1.swargearname);
+		Assert.False(GameObject.Find("Gear Panel/Accept Gear"));
+		Run.more("drag Gear Panel/Draggable Inventory Panel 2 Gear Panel/Equipment Slot Right Hand/Image",
+			"drag Gear Panel/Draggable Inventory Panel 3 Gear Panel/Equipment Slot Right Hand/Image",
+			"drag Gear Panel/Draggable Inventory Panel 2 Gear Panel/Equipment Slot Armor/Image");
+		Assert.Equal("Axe", hero.wargear1.swargearname);
+		Assert.Equal("Leathers", hero.currentarmor.sname);
+		Assert.True(GameObject.Find("Gear Panel/Accept Gear"));
+		Assert.Equal(new[] { "Axe Model(Clone)" }, GameObject.Find("Hero").GetComponent<weaponpoints>().wargearmodels.Select(m => m.name));
+	}
+}

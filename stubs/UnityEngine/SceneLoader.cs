@@ -17,6 +17,7 @@ namespace UnityEngine
 		static List<GameObject> roots = new List<GameObject>(), prefabroots = new List<GameObject>();
 		static Dictionary<string, Object> named = new Dictionary<string, Object>();
 		static List<pending> todo = new List<pending>();
+		static List<GameObject> sceneobjects = new List<GameObject>();
 		static string lastpath, basedir;
 		static bool reloadwanted;
 
@@ -42,7 +43,7 @@ namespace UnityEngine
 		public static void loadtext(string json)
 		{
 			Engine.reset();
-			roots.Clear(); prefabroots.Clear(); named.Clear(); todo.Clear();
+			roots.Clear(); prefabroots.Clear(); named.Clear(); todo.Clear(); sceneobjects.Clear();
 			if (lastpath != null) Engine.reloadscene = () => reloadwanted = true;
 			var doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).RootElement;
 			var marked = new List<(GameObject go, bool active)>();
@@ -75,8 +76,11 @@ namespace UnityEngine
 				foreach (var r in res.EnumerateObject())
 					Resources.registry[r.Name] = (Object)resolve(r.Value.GetString(), typeof(Object));
 			foreach (var a in newassets) if (a is ScriptableObject so) Engine.awakeasset(so);
-			foreach (var m in marked) if (!m.go.inscene) m.go.active = m.active;
-			foreach (var m in marked) if (m.go.inscene && m.active) m.go.SetActive(true);
+			// As in Unity, every object holds its own active flag before any Awake runs; then the
+			// scene's roots wake in file order.
+			foreach (var m in marked) m.go.active = m.active;
+			foreach (var g in sceneobjects) g.inscene = true;
+			foreach (var r in roots) Engine.activationchanged(r, Engine.hierarchy(r).ToDictionary(g => g, g => false));
 		}
 
 		static string findfile(string name)
@@ -92,8 +96,9 @@ namespace UnityEngine
 
 		static GameObject build(JsonElement e, Transform parent, bool inscene, List<(GameObject, bool)> marked)
 		{
-			var go = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject", inscene);
+			var go = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : "GameObject", false);
 			go.active = false;
+			if (inscene) sceneobjects.Add(go);
 			marked.Add((go, !e.TryGetProperty("active", out var a) || a.GetBoolean()));
 			if (e.TryGetProperty("tag", out var tag)) go.tag = tag.GetString();
 			if (e.TryGetProperty("layer", out var layer)) go.layer = layer.GetInt32();
