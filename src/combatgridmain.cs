@@ -59,10 +59,12 @@ public class combatgridmain : MonoBehaviour {
 		if (!combatmaster.bcombatcontrolson) {//control manager passed control to combat only
 			return;
 		}
-		// The attack phase aims the attack at a highlighted cell; any other phase of the fighter's
-		// turn moves it, when the cell is within the moves left.
+		if (!thiscell.bishightlighed) {
+			return;
+		}
+		// The attack phase aims the attack; any other phase of the fighter's turn picks a move.
 		if (combatmaster.cphase == Combatphase.ChooseAttack) {
-			if (thiscell.bishightlighed && master().currentattack != null) {
+			if (master().currentattack != null) {
 				attackmouseclick(thiscell.icoord1, thiscell.icoord2, thiscell);
 			}
 		}

@@ -1590,7 +1590,7 @@ public class combatmaster : MonoBehaviour
         clearcombatbuttons();
         if (walkmaster.oselectedobject == walkmaster.oactivemover)
         {
-            if(currentpcactiontype == PcActionTypes.None)
+            if(currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Move)
             {
                 //activate and set the pass turn button
                 toverbutton.gameObject.SetActive(true);
@@ -1879,7 +1879,7 @@ public class combatmaster : MonoBehaviour
             currentcombatgrid.clearall();
             // Ending a move or a bonus move finishes the move action; ending during the attack
             // phase gives up the attack.
-            if (currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Bonusmove)
+            if (currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Move || currentpcactiontype == PcActionTypes.Bonusmove)
             {
                 pcmoveisover();//if bonus move happening, do Move End
          
@@ -1933,7 +1933,7 @@ public class combatmaster : MonoBehaviour
         //if this is a rightclick, show the right spec and return rather than doing button logic
         if (universalgui.brightmouseclick)
         {
-            if (currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Bonusmove)
+            if (currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Move || currentpcactiontype == PcActionTypes.Bonusmove)
             {
                 if (buttontype == Buttontypes.Attack && lockedinmove == null)
                 {
@@ -1954,7 +1954,7 @@ public class combatmaster : MonoBehaviour
             return;
         }
 
-        if (currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Bonusmove)
+        if (currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Move || currentpcactiontype == PcActionTypes.Bonusmove)
 		{
 			// A locked-in move cannot be swapped for another by pressing a move button.
 			if(buttontype == Buttontypes.Attack && lockedinmove == null)
@@ -1968,7 +1968,7 @@ public class combatmaster : MonoBehaviour
 				}						
 			}
 		}
-		if(currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Bonusmove)
+		if(currentpcactiontype == PcActionTypes.None || currentpcactiontype == PcActionTypes.Move || currentpcactiontype == PcActionTypes.Bonusmove)
 		{
 			if(buttontype == Buttontypes.Attack)
 			{

@@ -38,7 +38,7 @@ public class CombatTests
 		Assert.Equal(cell(0, 0), hero.homegrid);
 		Assert.Equal(Gridtypes.ActorThreatened, cell(0, 0).gridtype);
 		Assert.True(hero.GetComponent<charactercombatsheet>().bisthreatened);
-		Assert.Contains("event 'PC Move Complete' from 'PC Start' to 'PC Attack'", log);
+		Assert.Contains("event 'PC Move Complete' from 'PC Move' to 'PC Attack'", log);
 	}
 
 	[Fact]
@@ -79,7 +79,7 @@ public class CombatFlowTests
 		Assert.Contains("TEST NPC AI: Brute Combat (charactercombatsheet) BEST MOVE: Stride (combatmove) BEST DESTINATION: (1, 0) (gridcellscript) BEST ATTACK: Slash", log);
 		Assert.True(sheet("Hero").ihitpoints < 40, "hero " + sheet("Hero").ihitpoints);
 		Assert.Contains("new character acting!! it's Imp Combat", log);
-		Assert.Equal("PC Start", master.GetComponent<PlayMakerFSM>().ActiveStateName);
+		Assert.Equal("PC Move", master.GetComponent<PlayMakerFSM>().ActiveStateName);
 	}
 
 	[Fact]
