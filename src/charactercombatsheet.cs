@@ -176,6 +176,7 @@ public class charactercombatsheet : characterbasesheet
 		if (ibanedurations[i]>=0)
 		{
 		combatscript.banemanagerscript.removebane(this, i, banelist[i]);
+		i--;
 		}
 		}
 	}
@@ -185,6 +186,7 @@ public class charactercombatsheet : characterbasesheet
 		for (int i = 0; i < banelist.Length && banelist[i] != null; i++)
 		{
 			combatscript.banemanagerscript.removebane(this, i, banelist[i]);
+			i--;
 		}
 	}
 	

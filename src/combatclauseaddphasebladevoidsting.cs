@@ -36,7 +36,7 @@ public class combatclauseaddphasebladevoidsting:combatclauseaddbane {
 		if (currentphase == Combatphase.Attackgo || currentphase == Combatphase.Any){
 			cct.copabane ( banetoinflict, false);
 			//phase;blade (and void) specific code involving removing the original bane from the attakcer.
-			cct.combatscript.banemanagerscript.removebane(attacker, index, null); // you can pass hte bane type as well if the index we check fails.
+			cct.combatscript.banemanagerscript.removebane(attacker, index, banetocheckfor); // you can pass hte bane type as well if the index we check fails.
 		}
 		// Zone applications do not consume the attacker's bane.
 		if (currentphase == Combatphase.Zone){

@@ -184,7 +184,7 @@ public class combatmaster : MonoBehaviour
            
             // This copy must happen before the combatant list is cleared below, or the carried
             // banes would be lost.
-            charbasescript.basebanelist = charscript.banelist;
+            charbasescript.basebanelist = (banedata[])charscript.banelist.Clone();
             charscript.clearcombatantbanes();
         }
         //deactivate npcs
@@ -866,7 +866,7 @@ public class combatmaster : MonoBehaviour
         }
         if (FMinflicted.fmovetype == ForcedMoveTypes.Pull)
         {
-            sfmpreview = "Puulled up to " + setFM(thistarget, FMinflicted) + " (see path) \n";
+            sfmpreview = "Pulled up to " + setFM(thistarget, FMinflicted) + " (see path) \n";
         }
         
 
@@ -1549,6 +1549,8 @@ public class combatmaster : MonoBehaviour
             else if (currentcombatant.ibanedurations[i] == 0)
             {
                 banemanagerscript.removebane(currentcombatant, i, currentcombatant.banelist[i]);
+                // The next bane slides into slot i, so it is counted down without stepping on.
+                continue;
             }
             else if (currentcombatant.ibanedurations[i] >= 1)
             {

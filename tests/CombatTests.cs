@@ -53,7 +53,7 @@ public class CombatTests
 			var targets = grid.aiscopetargets(cell(1, 0), cell(-2, 0), thisattack);
 			Assert.Equal(expected.OrderBy(f => f.name), targets.OrderBy(f => f.name));
 		}
-		Assert.Empty(grid.aiscopetargets(cell(-1, -2), cell(-2, 0), master.currentcombatant.attacks.OfType<combatattack>().First(a => a.sname == "Burst")));
+		Assert.Empty(grid.aiscopetargets(cell(1, -3), cell(-2, 0), master.currentcombatant.attacks.OfType<combatattack>().First(a => a.sname == "Burst")));
 	}
 
 	[Fact]
@@ -71,14 +71,15 @@ public class CombatFlowTests
 	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
 
 	[Fact]
-	public void a_round_runs_the_hero_attack_then_each_foe_picks_and_makes_its_attack()
+	public void the_hero_attacks_then_the_brute_picks_and_makes_its_attack_before_the_ally()
 	{
 		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
 			"click Grid/(1, 0)", "point 960 900", "wait 12");
 		Assert.True(sheet("Brute").ihitpoints < 30, "brute " + sheet("Brute").ihitpoints);
 		Assert.Contains("TEST NPC AI: Brute Combat (charactercombatsheet) BEST MOVE: Stride (combatmove) BEST DESTINATION: (1, 0) (gridcellscript) BEST ATTACK: Slash", log);
+		Assert.True(log.IndexOf("it's Brute Combat") < log.IndexOf("it's Ally Combat"));
 		Assert.True(sheet("Hero").ihitpoints < 40, "hero " + sheet("Hero").ihitpoints);
-		Assert.Contains("new character acting!! it's Imp Combat", log);
+		Assert.Contains("new character acting!! it's Ally Combat", log);
 		Assert.Equal("PC Move", master.GetComponent<PlayMakerFSM>().ActiveStateName);
 	}
 
@@ -167,5 +168,53 @@ public class GearPanelTests
 		Assert.Equal("Leathers", hero.currentarmor.sname);
 		Assert.True(GameObject.Find("Gear Panel/Accept Gear"));
 		Assert.Equal(new[] { "Axe Model(Clone)" }, GameObject.Find("Hero").GetComponent<weaponpoints>().wargearmodels.Select(m => m.name));
+	}
+}
+
+/// <summary>The rules the fight rests on: crits, bane countdowns, move and altitude types.</summary>
+public class CombatRulesTests
+{
+	static combatmaster master => GameObject.Find("C1 Combat Master").GetComponent<combatmaster>();
+	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
+	static gridcellscript cell(int x, int y) => SceneLoader.find($"Grid/({x}, {y})").GetComponent<gridcellscript>();
+	static string[] begin = { "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3" };
+
+	[Fact]
+	public void a_lunge_adds_a_crit_of_accuracy_over_defence_times_factor_times_damage()
+	{
+		Run.scene("combat.json", begin);
+		string log = Run.more("click C1 Combat Master/Attack Button 4", "point Grid/(1, 0)", "frames 2", "labels");
+		// accuracy 5 + level 5 against melee defence 0 + level 5: (10 - 5) * 1 * 4 = 20 on top of 4
+		Assert.Contains("Brute Combat/Combat Character Hud Canvas(Clone)/Preview Image/Attack Preview: Takes 24 damage", log);
+		Run.more("click Grid/(1, 0)", "point 960 900", "wait 3");
+		Assert.Equal(30 - 24, sheet("Brute").ihitpoints);
+	}
+
+	[Fact]
+	public void turnover_counts_down_the_bane_that_slides_into_an_expired_ones_slot()
+	{
+		Run.scene("combat.json", begin);
+		var hero = sheet("Hero");
+		var banes = Object.FindObjectsOfType<combatbane>();
+		hero.copabane(banes.First(b => b.sbanename == "Stunned"), false);
+		hero.copabane(banes.First(b => b.sbanename == "Dazed"), false);
+		Assert.Equal("Dazed", hero.banelist[0].sbanename);
+		Run.more("click C1 Combat Master/Over Button", "frames 3");
+		Assert.Equal("Dazed", hero.banelist[0].sbanename);
+		Assert.Null(hero.banelist[1]);
+		Assert.Equal(1, hero.ibanedurations[0]);
+	}
+
+	[Fact]
+	public void altitude_and_barrier_rules_pick_the_move_type()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var moves = master.movemanagerscript;
+		Assert.Equal(Gridtypes.DropTwo, moves.altitudecheck(3, 1, Gridtypes.Open));
+		Assert.Equal(Gridtypes.RiseOne, moves.altitudecheck(0, 1.5f, Gridtypes.Open));
+		Assert.Equal(Gridtypes.Open, moves.altitudecheck(0, 0.5f, Gridtypes.Open));
+		Assert.True(moves.continuevalue(cell(-2, 0), cell(-1, 0)));
+		cell(-1, 0).gridtype = Gridtypes.Door;
+		Assert.False(moves.continuevalue(cell(-2, 0), cell(-1, 0)));
 	}
 }
