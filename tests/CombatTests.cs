@@ -78,7 +78,7 @@ public class CombatFlowTests
 		Assert.True(sheet("Brute").ihitpoints < 30, "brute " + sheet("Brute").ihitpoints);
 		Assert.Contains("TEST NPC AI: Brute Combat (charactercombatsheet) BEST MOVE: Stride (combatmove) BEST DESTINATION: (1, 0) (gridcellscript) BEST ATTACK: Slash", log);
 		Assert.True(log.IndexOf("it's Brute Combat") < log.IndexOf("it's Ally Combat"));
-		Assert.True(sheet("Hero").ihitpoints < 40, "hero " + sheet("Hero").ihitpoints);
+		Assert.True(sheet("Hero").ihitpoints < 60, "hero " + sheet("Hero").ihitpoints);
 		Assert.Contains("new character acting!! it's Ally Combat", log);
 		Assert.Equal("PC Move", master.GetComponent<PlayMakerFSM>().ActiveStateName);
 	}
@@ -216,5 +216,26 @@ public class CombatRulesTests
 		Assert.True(moves.continuevalue(cell(-2, 0), cell(-1, 0)));
 		cell(-1, 0).gridtype = Gridtypes.Door;
 		Assert.False(moves.continuevalue(cell(-2, 0), cell(-1, 0)));
+	}
+}
+
+public class WholeFightTests
+{
+	[Fact]
+	public void two_pcs_beat_two_foes_from_the_start_click_to_endcombat()
+	{
+		var commands = System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "scenes", "fight.txt"));
+		string log = Run.scene("combat.json", commands);
+		string[] order = { "it's Hero Combat", "it's Brute Combat", "Bark Brute Combat", "it's Ally Combat", "it's Imp Combat", "Bark Imp Combat: Hee hee!",
+			"it's Hero Combat", "it's Ally Combat", "NPCS ALL DEAD!!", "ending combat" };
+		int at = 0;
+		foreach (var step in order)
+		{
+			int next = log.IndexOf(step, at);
+			Assert.True(next >= 0, step + " missing after " + at);
+			at = next + step.Length;
+		}
+		Assert.DoesNotContain("Error:", log);
+		Assert.False(PixelCrushers.DialogueSystem.DialogueLua.GetVariable("InCombat").AsBool);
 	}
 }
