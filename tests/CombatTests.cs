@@ -59,9 +59,13 @@ public class CombatTests
 	[Fact]
 	public void a_push_moves_its_target_away_onto_the_destination_cell()
 	{
-		string log = start("click Grid/(1, -2)", "point 960 900", "wait 3", "click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "point 960 900", "wait 4");
+		string log = start("click Grid/(1, -2)", "point 960 900", "wait 3", "click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "point 960 900", "wait 1.5");
 		Assert.Contains("setting currentattack to: Shove", log);
 		Assert.Equal(cell(1, 2), fighter("Brute").currentcell);
+		// the knockback lands it there and it stands up on its new home cell before the turn passes
+		log = Run.more("wait 1.5");
+		Assert.Equal(cell(1, 2), fighter("Brute").homegrid);
+		Assert.Contains("new character acting!! it's Brute Combat", log);
 	}
 }
 
