@@ -88,6 +88,28 @@ public class CombatFlowTests
 	}
 
 	[Fact]
+	public void starting_a_fight_puts_everyone_on_their_cells_in_combat()
+	{
+		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 1");
+		Assert.Contains("Beginning combat, moving pcs to start locations", log);
+		Assert.True(PixelCrushers.DialogueSystem.DialogueLua.GetVariable("InCombat").AsBool);
+		Assert.Equal("(1, 0)", SceneLoader.find("Brute Combat").GetComponent<charactercombatmovement>().homegrid.name);
+		Assert.Equal("(-2, -1)", SceneLoader.find("Ally Combat").GetComponent<charactercombatmovement>().homegrid.name);
+		Assert.False(GameObject.Find("Brute"));
+	}
+
+	[Fact]
+	public void the_game_over_buttons_show_when_the_party_is_down()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		sheet("Ally").bisdead = true;
+		sheet("Hero").bisdead = true;
+		Run.more("click C1 Combat Master/Over Button", "frames 2", "click C1 Combat Master/Over Button", "frames 3");
+		Assert.True(GameObject.Find("C1 Combat Master/Game Over"));
+		Assert.Equal("Idle", master.GetComponent<PlayMakerFSM>().ActiveStateName);
+	}
+
+	[Fact]
 	public void killing_every_foe_ends_the_fight_and_returns_to_exploration()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
