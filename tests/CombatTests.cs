@@ -99,6 +99,14 @@ public class CombatFlowTests
 	}
 
 	[Fact]
+	public void a_right_click_on_a_combat_button_opens_its_stat_window()
+	{
+		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click C1 Combat Master/Attack Button 0 right", "labels");
+		Assert.Contains("Stat Panel/Stat Info Title Text: Move Power: Stride", log);
+		Assert.Contains("Stat Panel/Move Info/Move Stat Info Text: Move 3 Skiprange 0", log);
+	}
+
+	[Fact]
 	public void the_game_over_buttons_show_when_the_party_is_down()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
