@@ -271,5 +271,10 @@ public class WholeFightTests
 		}
 		Assert.DoesNotContain("Error:", log);
 		Assert.False(PixelCrushers.DialogueSystem.DialogueLua.GetVariable("InCombat").AsBool);
+		// the start button's second click starts the second fight, on its own specs
+		log = Run.more("click Start Combat", "frames 3");
+		Assert.Contains("ENTERING SECOND COMBAT", log);
+		Assert.Equal("(2, 1)", SceneLoader.find("Goblin Combat").GetComponent<charactercombatmovement>().homegrid.name);
+		Assert.Contains("event 'Next PC' from 'Initiative' to 'PC Start'", log);
 	}
 }
