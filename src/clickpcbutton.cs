@@ -25,7 +25,7 @@ public class clickpcbutton : MonoBehaviour {
 		}
 		else
 		{
-			walkingpc walkscript = walkmaster.oactivepc.GetComponent<walkingpc>();
+			basecharacterinfo walkscript = walkmaster.oactivepc.GetComponent<clickoncharacter>().characterscript;
 			GameObject thischaractertoggle = walkscript.opcselectbutton;
 			thischaractertoggle.GetComponent<UIToggle>().value = true;
 			

@@ -40,7 +40,7 @@ public class combatbanemouseover : MonoBehaviour {
 	void OnClick()
 	{
 		// A right-click removal is allowed only while combat controls are on.
-		if (combatmaster.bcombatcontrolson == true)
+		if (combatmaster.bcombatcontrolson == true && banedata != null)
 		{
 			combatscript.rightclickbaneicon(banedata);
 		}

@@ -172,7 +172,8 @@ public class combatgridmain : MonoBehaviour {
 			thisaoe = thisaoe.boostedaoe;
 		}
 		PointyHexPoint[] points = null;
-		if (thisaoe != null) {
+		// A plain combataoe names no shape (its aoe is a placeholder), so the target cell stands alone.
+		if (thisaoe != null && thisaoe.GetType() != typeof(combataoe)) {
 			points = thisaoe.aoe(this, thisattack.irange, pointof(attackercell), pointof(targetcell), thisaoe.branged);
 		}
 		if (points == null || points.Length == 0) {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -1208,7 +1209,7 @@ public class universalgui : MonoBehaviour
          List<string> tempstringlist = new List<string>();
          // Each clause yields parallel text and data arrays. Both are appended in the same order,
          // so row i's icon and text come from the same clause entry.
-         foreach(combatclauseaddbane bane in thisattack.banelist)
+         foreach(combatclauseaddbane bane in thisattack.banelist.OfType<combatclauseaddbane>())
          {
             banedata[] tmpbnadt;
             string[] sbanetxt;
@@ -1252,7 +1253,7 @@ public class universalgui : MonoBehaviour
          //1- bane info stored in the clauseaddbane object, 2- bane data 
          infopanelcurrentbanedata = new List<banedata>();
          List<string> tempstringlist = new List<string>();
-         foreach(combatclauseaddbane bane in thisbooster.banelist)
+         foreach(combatclauseaddbane bane in thisbooster.banelist.OfType<combatclauseaddbane>())
          {
             banedata[] tmpbnadt;
             string[] sbanetxt;
@@ -1292,7 +1293,7 @@ public class universalgui : MonoBehaviour
          infopanelcurrentbanedata = new List<banedata>();
          List<string> tempstringlist = new List<string>();
          int i = 0;
-         foreach(combatclauseaddbane bane in thismove.reactionclauselist)
+         foreach(combatclauseaddbane bane in thismove.reactionclauselist.OfType<combatclauseaddbane>())
          {
             banedata[] tmpbnadt;
             string[] sbanetxt;

@@ -192,7 +192,7 @@ public class GearPanelTests
 	public void dragging_gear_from_the_panel_onto_the_slots_equips_it()
 	{
 		Run.scene("combat.json", "frames 2", "send U1 clickclasstoggle 1", "send U1 clickclasstoggle 5", "send U1 cliackacceptclass", "frames 1");
-		var hero = GameObject.Find("Hero").GetComponent<basecharacterinfo>();
+		var hero = GameObject.Find("Hero Info").GetComponent<basecharacterinfo>();
 		Assert.Equal("Fists", hero.wargear1.swargearname);
 		Assert.False(GameObject.Find("Gear Panel/Accept Gear"));
 		Run.more("drag Gear Panel/Draggable Inventory Panel 2 Gear Panel/Equipment Slot Right Hand/Image",
