@@ -230,9 +230,9 @@ public class CombatRulesTests
 		Run.scene("combat.json", begin);
 		var hero = sheet("Hero");
 		var banes = Object.FindObjectsOfType<combatbane>();
-		hero.copabane(banes.First(b => b.sbanename == "Stunned"), false);
 		hero.copabane(banes.First(b => b.sbanename == "Dazed"), false);
-		Assert.Equal("Dazed", hero.banelist[0].sbanename);
+		hero.copabane(banes.First(b => b.sbanename == "Stunned"), false);
+		Assert.Equal("Stunned", hero.banelist[0].sbanename);
 		Run.more("click C1 Combat Master/Over Button", "frames 3");
 		Assert.Equal("Dazed", hero.banelist[0].sbanename);
 		Assert.Null(hero.banelist[1]);

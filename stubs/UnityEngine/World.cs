@@ -195,12 +195,32 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static Collider under, pressed;
 
+		// renderers seen by a camera last frame, for OnBecameVisible / OnBecameInvisible
+		static HashSet<Renderer> seen = new HashSet<Renderer>();
+
+		static void visibility()
+		{
+			var cams = Camera.allCameras;
+			foreach (var r in Object.FindObjectsOfType<Renderer>().Concat(seen.ToArray()).Distinct().ToList())
+			{
+				bool now = r && r.enabled && r.gameObject.activeInHierarchy && cams.Any(c =>
+				{
+					var v = c.WorldToViewportPoint(r.bounds.center);
+					return v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1 && (c.cullingMask & (1 << r.gameObject.layer)) != 0;
+				});
+				if (now == seen.Contains(r)) continue;
+				if (now) seen.Add(r); else seen.Remove(r);
+				if (r) Engine.sendmessage(r.gameObject, now ? "OnBecameVisible" : "OnBecameInvisible", null, false, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
 		[ModuleInitializer]
 		internal static void hook()
 		{
+			Engine.aftergui += visibility;
 			Engine.fixedstep += contacts;
 			Engine.beforeupdate += mouse;
-			Engine.onreset += () => { touching.Clear(); under = pressed = null; };
+			Engine.onreset += () => { touching.Clear(); under = pressed = null; seen.Clear(); };
 			Commands.screenpoint = go =>
 			{
 				if (go.transform is RectTransform) return go.transform.position;

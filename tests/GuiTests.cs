@@ -1,0 +1,68 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Windows, selection panels, HUDs and small buttons around a fight (tests/scenes/combat.json).</summary>
+public class GuiTests
+{
+	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
+	static string[] fight = { "frames 2", "click Start Combat", "frames 3" };
+
+	[Fact]
+	public void a_bane_icon_shows_its_rounds_on_hover_and_opens_its_window_on_click()
+	{
+		Run.scene("combat.json", fight);
+		sheet("Hero").copabane(Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed"), true);
+		string log = Run.more("hover C1 Combat Master/PC Bane 0 on", "labels");
+		Assert.Contains("C1 Combat Master/PC Box 1: Dazed 2 rounds left", log);
+		log = Run.more("click C1 Combat Master/PC Bane 0", "send U1 clickbaneintertoggle 1", "labels");
+		Assert.Contains("Stat Panel/Stat Info Title Text: Bane: Dazed", log);
+		Assert.Contains("Bane Clause Info Text 1: Stunned resists Dazed", log);
+		Run.more("click C1 Combat Master/PC Bane 1");
+	}
+
+	[Fact]
+	public void a_right_click_on_the_phase_button_opens_the_turn_order()
+	{
+		Run.scene("combat.json", fight.Concat(new[] { "click C1 Combat Master/Over Button right" }).ToArray());
+		Assert.True(GameObject.Find("Turn Panel"));
+		Assert.Equal("PC Move", GameObject.Find("C1 Combat Master").GetComponent<PlayMakerFSM>().ActiveStateName);
+		Run.more("key Escape");
+		Assert.False(GameObject.Find("Turn Panel"));
+	}
+
+	[Fact]
+	public void selecting_a_pc_fills_the_panel_out_of_combat_and_marks_a_waiting_one_in_combat()
+	{
+		string log = Run.scene("combat.json", "frames 2", "send U1 ttstart", "click PC Button 1", "labels");
+		Assert.Contains("C1 Combat Master/PC Name: Ally", log);
+		log = Run.scene("combat.json", fight.Concat(new[] { "click PC Button 1", "labels" }).ToArray());
+		Assert.Contains("C1 Combat Master/PC Box 1: [b]Not their turn![/b]", log);
+	}
+
+	[Fact]
+	public void hovering_a_fighter_reveals_its_hud_while_it_is_in_view()
+	{
+		Run.scene("combat.json", fight.Concat(new[] { "click Grid/(-1, 0)", "point Grid/(-3, 0)", "wait 2", "point Grid/(-1, 0)", "frames 2" }).ToArray());
+		var hud = SceneLoader.find("Hero Combat/Combat Character Hud Canvas(Clone)");
+		Assert.True(hud.GetComponent<Animator>().GetBool("Reveal"));
+		Assert.Equal(Camera.main.transform.rotation, hud.transform.rotation);
+		// out of every camera's view, rendercheck hides the HUD from hovers
+		SceneLoader.find("Hero Combat/Body").GetComponent<Renderer>().enabled = false;
+		Run.more("point Grid/(-3, 0)", "frames 2", "point Grid/(-1, 0)", "frames 2");
+		Assert.False(hud.GetComponent<Animator>().GetBool("Reveal"));
+	}
+
+	[Fact]
+	public void the_small_buttons_show_and_hide_the_info_send_and_quit()
+	{
+		Run.scene("combat.json", "frames 2", "send U1 closeinfowindow", "click Show Info Button");
+		Assert.True(GameObject.Find("Info Panel"));
+		Run.more("hover Hover Blocker on");
+		Assert.True(walkmaster.bisOvergui);
+		Run.more("click Close Info Button");
+		Assert.False(GameObject.Find("Info Panel") || walkmaster.bisOvergui);
+		Assert.Contains("two apples", Run.more("click Info Sender"));
+		Assert.Contains("Application.Quit", Run.more("click Quit Button"));
+	}
+}
