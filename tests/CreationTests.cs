@@ -81,4 +81,19 @@ public class CreationTests
 		log = Run.more("send U1 mouseinfoattack 0", "labels");
 		Assert.Contains("Stat Panel/Stat Info Title Text: Attack Power: Slash", log);
 	}
+
+	[Fact]
+	public void a_bow_fighter_needs_archer_gear_in_both_hands_before_accepting()
+	{
+		Run.scene("combat.json", "frames 2", "send U1 closeinfowindow", "send U1 clickclasstoggle 3", "send U1 clickclasstoggle 5", "send U1 cliackacceptclass", "frames 1");
+		Run.more(drag(1, "Right Hand"));
+		Assert.Equal("Fists", hero.wargear1.swargearname); // the right hand refuses a bow
+		Run.more(drag(1, "Left Hand"));
+		Assert.Equal("Longbow", hero.wargear2.swargearname);
+		Assert.Equal(WeaponStyles.BowArrow, hero.FightingStyle);
+		Assert.False(GameObject.Find("Gear Panel/Accept Gear")); // no quiver in the other hand
+		Run.more("send U1 clickbacktoclassselect");
+		Assert.True(GameObject.Find("Class Panel"));
+		Assert.False(GameObject.Find("Gear Panel"));
+	}
 }

@@ -65,4 +65,15 @@ public class GuiTests
 		Assert.Contains("two apples", Run.more("click Info Sender"));
 		Assert.Contains("Application.Quit", Run.more("click Quit Button"));
 	}
+
+	[Fact]
+	public void the_npc_portrait_and_unit_huds_are_built_once()
+	{
+		string log = Run.scene("combat.json", "frames 3", "show Goblin/TT Hud(Clone)/Portrait BG/Portrait");
+		Assert.Contains("texture = Goblin Portrait", log);
+		Assert.Null(GameObject.Find("Goblin").GetComponent<AddTtHud>());
+		log = Run.more("click Start Combat", "frames 3", "labels");
+		Assert.Contains("UI Camera/Unit HUD(Clone)/Name Label: Ally", log);
+		Assert.Equal(SceneLoader.find("Ally Combat").transform, SceneLoader.find("UI Camera/Unit HUD(Clone)").GetComponent<UnitHUD>().target);
+	}
 }
