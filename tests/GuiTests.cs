@@ -36,6 +36,7 @@ public class GuiTests
 	{
 		string log = Run.scene("combat.json", "frames 2", "send U1 ttstart", "click PC Button 1", "labels");
 		Assert.Contains("C1 Combat Master/PC Name: Ally", log);
+		Assert.Contains("C1 Combat Master/PC Name: Hero", Run.more("send U1 closeinfowindow", "send U1 closeinfowindow", "send U1 selectpcone", "labels"));
 		log = Run.scene("combat.json", fight.Concat(new[] { "click PC Button 1", "labels" }).ToArray());
 		Assert.Contains("C1 Combat Master/PC Box 1: [b]Not their turn![/b]", log);
 	}
@@ -63,6 +64,10 @@ public class GuiTests
 		Run.more("click Close Info Button");
 		Assert.False(GameObject.Find("Info Panel") || walkmaster.bisOvergui);
 		Assert.Contains("two apples", Run.more("click Info Sender"));
+		Run.more("send U1 mainguion");
+		Assert.True(GameObject.Find("Main GUI"));
+		Assert.Contains("Application.LoadLevel 0", Run.more("send U1 reloaddemo", "frames 1"));
+		Assert.False(GameObject.Find("Main GUI")); // the scene is loaded anew
 		Assert.Contains("Application.Quit", Run.more("click Quit Button"));
 	}
 
