@@ -116,7 +116,7 @@ public class TtAnimation : MonoBehaviour
             int iteam=0;
             foreach(Transform tttrav in walkscript.ttravelpcs)
             {
-                if(tttrav!=transform)
+                if(tttrav != null && tttrav!=transform)
                 {
                     TtAnimation ttanim=tttrav.GetComponent<TtAnimation>();
                     Vector3 vhit=hittarget.point;

@@ -55,8 +55,8 @@ public class fowcallbacksmodmod : MonoBehaviour
 	private void populateblocklos() {
 		// The array starts all false, so every tile is open until blocklos marks it.
 		bblockslos = new bool [thismanager._numTilesX, thismanager._numTilesZ];
-		for (int i=0; i<bblockslos.GetUpperBound(0); i++) {
-			for (int j=0; j<bblockslos.GetUpperBound(1); j++) {
+		for (int i=0; i<=bblockslos.GetUpperBound(0); i++) {
+			for (int j=0; j<=bblockslos.GetUpperBound(1); j++) {
 				if (!bblockslos[i,j]) {
 					if (blocklos(i,j)) {
 						bblockslos[i,j]=true;
@@ -90,7 +90,7 @@ public class fowcallbacksmodmod : MonoBehaviour
 		int zclear = zloc - 7;//7 being half grid size
 		for (int i=0; i<15; i++) {
 			for (int j=0; j<15; j++) {
-				if (bblockslos[xclear+i,zclear+j]) {
+				if (xclear+i >= 0 && zclear+j >= 0 && xclear+i <= bblockslos.GetUpperBound(0) && zclear+j <= bblockslos.GetUpperBound(1) && bblockslos[xclear+i,zclear+j]) {
 					float wpointx = (xclear+i) * thismanager.WorldUnitsPerTileSide + thismanager.WorldMin.x;
 					float wpointz = (zclear+j) * thismanager.WorldUnitsPerTileSide + thismanager.WorldMin.z;
 					Vector3 checkpoint = new Vector3(wpointx, gridtoclear.transform.position.y, wpointz);

@@ -123,6 +123,7 @@ public class modAgent : MonoBehaviour
 		agent.stoppingDistance = fleaderdistance;
 
 		agent.destination = tdestination.position;
+		bismoving = true;
 		if(walkmaster.oactivepc == gameObject)
 		{
 			particleClone = Instantiate(particle, tdestination.position, Quaternion.identity);
@@ -156,7 +157,7 @@ public class modAgent : MonoBehaviour
 				locomotion.Do(speed, direction);
 				if(bispc && !bmovementlosset)
 				{
-					thisttpc.movementloson(bisfollowing);
+					thisttpc.movementloson(!bisfollowing);
 					bmovementlosset = true;
 				}
 			}

@@ -145,7 +145,7 @@ public class modelmanager : MonoBehaviour
 			thischaracter.wargear1 = thisgear;
 			guiscript.setgearslot (0, thisgear);
 			// The left-hand item's booster is reapplied after the right hand changes.
-			thischaracter.gainwargearbooster(thischaracter.wargear2, false);
+			if (thischaracter.wargear2) thischaracter.gainwargearbooster(thischaracter.wargear2, false);
 		}
 		if (thisgear.thiswargeartype == wargeartypes.OneHanded && !brighthand)
 		{

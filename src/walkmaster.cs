@@ -148,7 +148,8 @@ public class walkmaster : MonoBehaviour {
 		oactivepc = ttravelpcs[0].gameObject;
 		oactivemover = ttravelpcs[0].gameObject;
 		vfocus = oactivepc.transform.position;
-		maincamera.setzoom(fdefaultplayzoom);
+		// Only the first start zooms out; after a fight the camera keeps the zoom combatstart reset it to.
+		if (pstate != Playstate.Combat) maincamera.setzoom(fdefaultplayzoom);
 		
 		ibuttoncount = 0;
 
@@ -389,10 +390,10 @@ public class walkmaster : MonoBehaviour {
 						bmouseclicked = true;
 					}
 					
-					// A click frame skips the hover update entirely. Clicking a grid cell needs
-					// combatscript and its current grid to exist, even outside combat.
+					// A click frame skips the hover update entirely. A grid cell passes clicks and
+					// hovers on only while a combat grid is current.
 					if (bmouseclicked){
-						if (ogridscript){
+						if (ogridscript && combatscript.currentcombatgrid){
 						combatscript.currentcombatgrid.cellclickedon(ogridscript);
 						}
 						if (ocharacterscript){
@@ -409,7 +410,7 @@ public class walkmaster : MonoBehaviour {
 						lasthovered = ocollidehit;
 						// Clears the previous cell's highlight and, if someone stands on it, that
 						// occupant's hover too.
-						if (lastgridcell){
+						if (lastgridcell && combatscript.currentcombatgrid){
 							combatscript.currentcombatgrid.mouseovercell(false, lastgridcell);
 							if (lastgridcell.whosingrid != null){
 								lastgridcell.whosingrid.thisclickscript.OnHovering(false);
@@ -423,7 +424,7 @@ public class walkmaster : MonoBehaviour {
 						
 						// Hovering a cell also hovers its occupant, so pointing at an occupied
 						// cell highlights the character standing there.
-						if (ogridscript){
+						if (ogridscript && combatscript.currentcombatgrid){
 							combatscript.currentcombatgrid.mouseovercell(true, ogridscript);
 							lastgridcell = ogridscript;
 							lastcharacter = null;
