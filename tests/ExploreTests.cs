@@ -1,0 +1,126 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Exploration on U1's walkmaster: formation moves, the camera, fog of war, doors, traps, the adventure panel (tests/scenes/combat.json).</summary>
+public class ExploreTests
+{
+	static string[] explore = { "frames 2", "send U1 ttstart", "frames 1" };
+	static fowcallbacksmod fog => GameObject.Find("FogOfWar").GetComponent<fowcallbacksmod>();
+	static (int, int) tile(float x, float z) { fog.thismanager.GetTileCoordinatesFromWorldPosition(new Vector3(x, 0, z), out int tx, out int tz); return (tx, tz); }
+
+	[Fact]
+	public void a_ground_click_walks_the_leader_there_and_the_others_to_their_formation_spots()
+	{
+		Run.scene("combat.json", explore.Concat(new[] { "point Ground", "click", "frames 2" }).ToArray());
+		var hero = GameObject.Find("Hero");
+		Assert.True(hero.GetComponent<Animator>().GetFloat("Dist") > 1);
+		Assert.NotNull(GameObject.Find("Marker(Clone)"));
+		Assert.Equal(10, hero.GetComponent<FoWPlayerUnit>().ViewRadiusInTiles);
+		Assert.Equal(1, GameObject.Find("Ally").GetComponent<FoWPlayerUnit>().ViewRadiusInTiles);
+		Run.more("point 960 900", "wait 3");
+		Assert.True(Vector3.Distance(hero.transform.position, Vector3.zero) < 0.5f, hero.transform.position.ToString());
+		Assert.True(Vector3.Distance(GameObject.Find("Ally").transform.position, new Vector3(2.5f, 0, 2)) < 0.5f);
+		Assert.Equal(0f, hero.GetComponent<Animator>().GetFloat("Dist"));
+		Assert.Null(GameObject.Find("Marker(Clone)"));
+		Assert.Equal(5, hero.GetComponent<FoWPlayerUnit>().ViewRadiusInTiles);
+	}
+
+	[Fact]
+	public void the_camera_pans_zooms_and_turns_while_the_view_is_free()
+	{
+		Run.scene("combat.json", explore);
+		var rig = GameObject.Find("Camera Target").transform;
+		var camera = rig.GetChild(0);
+		walkmaster.bviewfixed = false;
+		Vector3 start = rig.position; float zoom = camera.localPosition.magnitude;
+		Run.more("point 960 540", "hold D", "frames 5", "release D");
+		Assert.True(rig.position.x > start.x + 2);
+		Input.wheel = 1;
+		Run.more("frames 1");
+		Assert.True(camera.localPosition.magnitude < zoom);
+		Run.more("hold Q", "frames 3", "release Q");
+		Assert.NotEqual(0f, rig.eulerAngles.y);
+		walkmaster.bviewfixed = true;
+		walkmaster.vfocus = new Vector3(3, 0, 3);
+		Run.more("wait 3");
+		Assert.True(Vector3.Distance(rig.position, new Vector3(3, 0, 3)) < 0.2f);
+	}
+
+	[Fact]
+	public void blockers_stop_sight_and_an_opened_door_clears_its_tiles()
+	{
+		Run.scene("combat.json", explore.Concat(new[] { "frames 2" }).ToArray());
+		var (ax, az) = tile(-7, -3); var (bx, bz) = tile(-2, -3);
+		Assert.False(fog.checklos(ax, az, bx, bz));
+		var (cx, cz) = tile(-7, -6); var (dx, dz) = tile(-2, -6);
+		Assert.True(fog.checklos(cx, cz, dx, dz));
+		var (ex, ez) = tile(1.5f, -2.6f);
+		Assert.True(fog.bblockslos[ex, ez]);
+		var door = SceneLoader.find("Grid/(3, -3)");
+		Run.more("send Grid/(3, -3) gatego Hero");
+		Assert.False(fog.bblockslos[ex, ez]);
+		Assert.Equal(Gridtypes.Open, door.GetComponent<gridcellscript>().gridtype);
+		Assert.False(SceneLoader.find("Grid/(3, -3)/Door Leaf").GetComponent<Collider>().enabled);
+		var leaf = SceneLoader.find("Grid/(3, -3)/Door Leaf").GetComponent<Animator>();
+		Assert.True(leaf.GetBool("gateopen"));
+		Assert.True(leaf.GetBool("gateswingout")); // the Hero stands behind the leaf's facing
+	}
+
+	[Fact]
+	public void the_view_radius_reveals_tiles_and_the_ai_sees_only_what_is_visible()
+	{
+		Run.scene("combat.json", explore.Concat(new[] { "frames 3" }).ToArray());
+		var (hx, hz) = tile(-2, 0);
+		Assert.True(fog.thismanager._tiles[hx, hz].IsVisible);
+		Assert.False(fog.thismanager._tiles[tile(7.5f, 7.5f).Item1, tile(7.5f, 7.5f).Item2].IsVisible);
+		gridcellscript cell(int x, int y) => SceneLoader.find($"Grid/({x}, {y})").GetComponent<gridcellscript>();
+		Assert.True(fog.checkvisfromgrids(cell(1, 0), cell(-2, 0), true));
+		Assert.False(fog.checkvisfromgrids(cell(1, 0), cell(3, -2), true)); // the wall cell (2, -1) stands between
+	}
+
+	[Fact]
+	public void a_trap_springs_or_jams_and_retracts()
+	{
+		Run.scene("combat.json", "frames 2");
+		var trap = SceneLoader.find("Grid/(3, -1)").GetComponent<Trapfire>();
+		Assert.True(trap.bblockfromspring);
+		var jaws = SceneLoader.find("Grid/(3, -1)/Trap Jaws").GetComponent<Animator>();
+		trap.trapgo(true, true);
+		Assert.True(trap.btrapjammed && jaws.GetBool("Jammed") && jaws.GetBool("Retract"));
+		Assert.False(jaws.GetBool("Sprung"));
+	}
+
+	[Fact]
+	public void the_adventure_panel_lists_the_pcs_and_a_pcs_maneuvers_with_tooltips()
+	{
+		string log = Run.scene("combat.json", "frames 3", "labels");
+		Assert.Contains("Adventure Panel/PC Slot 1/Label: Ally", log);
+		Assert.Contains("Adventure Panel/Maneuver 2/Label: Leap", log);
+		log = Run.more("send U1 ttstart", "click Ally", "send U1 mouseovermaneuver2");
+		Assert.True(SceneLoader.find("Adventure Panel/Tick 1").GetComponent<UIToggle>().value);
+		Assert.Equal(GameObject.Find("Ally"), adventureguimain.oadvpc);
+		Assert.Contains("Tooltip: [b]Leap[/b]\nSpecial Maneuver\nStrong: -1 bane from agile\nWeak: +1 fatigue from heavy\n[i]Over the gap.", log);
+	}
+
+	[Fact]
+	public void a_hazard_pushes_whoever_enters_to_its_far_edge()
+	{
+		Run.scene("combat.json", "frames 2", "send Goblin extramoves Hazard Entry", "wait 6");
+		var goblin = GameObject.Find("Goblin").transform.position;
+		Assert.True(Vector3.Distance(goblin, new Vector3(7, 0, -4)) < 1.5f, goblin.ToString());
+	}
+
+	[Fact]
+	public void modagent_gestures_and_drops_dead()
+	{
+		Run.scene("combat.json", "frames 2");
+		var brute = GameObject.Find("Brute").GetComponent<modAgent>();
+		brute.walktalkgestures(3, 0.5f);
+		Assert.Equal(3, brute.GetComponent<Animator>().GetInteger("Gesture"));
+		Run.more("wait 1");
+		Assert.Equal(0, brute.GetComponent<Animator>().GetInteger("Gesture"));
+		Run.more("send Brute dropdead");
+		Assert.True(brute.GetComponent<Animator>().GetBool("dead"));
+	}
+}
