@@ -124,3 +124,23 @@ public class ExploreTests
 		Assert.True(brute.GetComponent<Animator>().GetBool("dead"));
 	}
 }
+
+public class ModelDemoTests
+{
+	[Fact]
+	public void the_demo_switches_armour_cloak_hair_model_and_animation()
+	{
+		string log = Run.scene("srpg.json", "frames 2", "gui Armor", "gui Plate", "gui Show Cloak", "frames 1");
+		GameObject mesh(string n) => SceneLoader.find("Demo/Male Demo(Clone)/" + n);
+		Assert.True(mesh("Platemail_Body").activeSelf);
+		Assert.False(mesh("Robe_Body").activeSelf || mesh("Normal_Body").activeSelf);
+		Assert.True(mesh("Cloak").activeSelf && !mesh("Baldric").activeSelf);
+		Run.more("gui Hair", "gui Long Hair", "frames 1");
+		Assert.Equal("Long Hair(Clone)", mesh("Hair Mount").transform.GetChild(0).name);
+		Run.more("gui Animation", "frames 1", "gui wave", "frames 1");
+		Assert.True(mesh("Hair Mount").transform.parent.GetComponent<Animation>().IsPlaying("Sequence_wave"));
+		Run.more("gui Female", "frames 2");
+		Assert.NotNull(SceneLoader.find("Demo/Female Demo(Clone)"));
+		Assert.Null(GameObject.Find("Demo/Male Demo(Clone)"));
+	}
+}
