@@ -144,3 +144,85 @@ public class ModelDemoTests
 		Assert.Null(GameObject.Find("Demo/Male Demo(Clone)"));
 	}
 }
+
+public class ExploreHandoverTests
+{
+	static string[] explore = { "frames 2", "send U1 ttstart", "frames 1" };
+
+	[Fact]
+	public void walking_into_a_conversation_trigger_hands_the_party_over_and_back()
+	{
+		string log = Run.scene("combat.json", explore.Concat(new[] { "point Gate Post", "click", "point 960 900", "wait 4", "labels" }).ToArray());
+		Assert.Contains("Conversation 'Muster' starts", log);
+		Assert.Contains("C1 Combat Master/NPC Name: Goblin", log);
+		Assert.True(walkmaster.bviewfixed);
+		Assert.False(walkmaster.bttcontrolson);
+		Run.more("send U1 endconversation");
+		Assert.True(walkmaster.bttcontrolson && !walkmaster.bviewfixed);
+		var walk = GameObject.Find("U1").GetComponent<walkmaster>();
+		walk.gestureindialogue("wave", "Gob");
+		Assert.True(GameObject.Find("Goblin").GetComponent<Animator>().GetBool("gesture"));
+		var bark = typeof(walkmaster).GetMethod("bark", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		log = Run.more();
+		var sw = new System.IO.StringWriter(); Debug.output = sw;
+		bark.Invoke(walk, new object[] { "Muster", GameObject.Find("Goblin").transform });
+		Debug.output = System.Console.Out;
+		Assert.Contains("Bark Goblin: What is your trade?", sw.ToString());
+	}
+
+	[Fact]
+	public void clicking_a_pc_through_the_camera_ray_selects_it_and_cells_stay_quiet_outside_combat()
+	{
+		string log = Run.scene("combat.json", explore.Concat(new[] { "click Ally", "labels", "point Grid/(0, 0)", "frames 2", "click Grid/(1, 1)" }).ToArray());
+		Assert.Equal(GameObject.Find("Ally"), walkmaster.oactivepc);
+		Assert.Contains("C1 Combat Master/PC Name: Ally", log);
+		Assert.DoesNotContain("Error:", log);
+	}
+
+	[Fact]
+	public void a_modagent_pc_follows_a_ground_click_and_stops_short_of_it()
+	{
+		Run.scene("combat.json", explore.Concat(new[] { "point Ground", "click", "point 960 900", "wait 6" }).ToArray());
+		var wanderer = GameObject.Find("Wanderer").transform.position;
+		float left = Vector3.Distance(wanderer, Vector3.zero);
+		Assert.True(left >= 2.5f && left <= 5.5f, wanderer.ToString());
+		Assert.True(Vector3.Distance(wanderer, new Vector3(-6, 0, -6)) > 2);
+	}
+}
+
+public class SmallScriptTests
+{
+	[Fact]
+	public void the_small_scripts_do_their_one_thing()
+	{
+		string log = Run.scene("combat.json", "frames 2");
+		Assert.Contains("awake", log);
+		Assert.Contains("start", log);
+		Assert.False(GameObject.Find("Null Cell").GetComponent<Renderer>().enabled);
+		Run.more("click Disable Me");
+		Assert.False(GameObject.Find("Disable Me").GetComponent<Collider>().enabled);
+		Assert.Contains("True", Run.more("send Heloo OnActivate true"));
+		Assert.Contains("Who Button (UnityEngine.GameObject)", Run.more("click Who Button"));
+		Assert.Equal(GameObject.Find("Who Button"), whoisactive.owhosactive);
+		Run.more("hold W", "frames 10", "release W");
+		Assert.True(GameObject.Find("Puppet").GetComponent<Animator>().GetFloat("Speed") > 0.5f);
+		Assert.Contains("was destroyed", Run.more("send U1 reloaddemo", "frames 1"));
+	}
+
+	[Fact]
+	public void createcsv_merges_the_language_files_into_one_table()
+	{
+		Run.scene("combat.json", "frames 1");
+		string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "csv" + System.Guid.NewGuid().ToString("N"));
+		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(dir, "Assets", "Resources"));
+		string was = System.IO.Directory.GetCurrentDirectory();
+		System.IO.Directory.SetCurrentDirectory(dir);
+		try { GameObject.Find("Translator").GetComponent<CreateCSV>().Execute(); }
+		finally { System.IO.Directory.SetCurrentDirectory(was); }
+		string csv = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "Assets", "Resources", "Localization.txt"));
+		Assert.StartsWith("KEY,English,French\n", csv);
+		Assert.Contains("\"Dodge Text\",\"Slip aside.\",\"Esquive.\"", csv);
+		Assert.Contains("\"Leap Text\",\"Over the gap.\",\"Leap Text\"", csv);
+		Assert.Contains("\"Rest Text\",\"Rest Text\",\"Repos.\"", csv);
+	}
+}

@@ -35,6 +35,9 @@ namespace UnityEngine
 	{
 		public string name = "", tag = "";
 		public float length = 1, speed = 1, rootspeed;
+		/// <summary>A float parameter that turns the root (degrees a second = value * turnrate), as a locomotion blend does.</summary>
+		public string turnparameter = "";
+		public float turnrate = 1;
 		public bool loop;
 		public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0];
 	}
@@ -296,6 +299,7 @@ namespace UnityEngine
 			if (!this) return;
 			var motion = next ?? current;
 			if (motion.data.rootspeed != 0) deltaPosition = transform.forward * motion.data.rootspeed * dt;
+			if (motion.data.turnparameter != "") deltaRotation = Quaternion.AngleAxis(GetFloat(motion.data.turnparameter) * motion.data.turnrate * dt, Vector3.up);
 			match();
 			bool handled = false;
 			foreach (var c in GetComponents<MonoBehaviour>())

@@ -27,6 +27,8 @@ namespace UnityEngine
 			{
 				if (!reloadwanted) return;
 				reloadwanted = false;
+				// the old scene's objects are destroyed first, with their OnDisable and OnDestroy
+				foreach (var r in roots.ToArray()) if (r) Engine.destroynow(r);
 				load(lastpath);
 			};
 		}
