@@ -230,18 +230,33 @@ public class InventoryManager : MonoBehaviour
 		}
 	}
 
-	//equip the item in slot i into the equipment slot of its type; what was there goes back to slot i
+	//equip the item in slot i into a slot of its type, an empty one first (two rings); what was there goes back to slot i.
+	//a two-handed weapon and a shield don't go together: the other one goes back to the inventory
 	void EquipItem(int i)
 	{
 		Item item = items[i];
+		EquipmentSlot target = null;
 		foreach (EquipmentSlot slot in equipmentSlots)
 		{
-			if (slot.slotType == item.itemType)
+			if (slot.slotType == item.itemType && (target == null || !isempty(target.item) && isempty(slot.item)))
 			{
-				items[i] = isempty(slot.item) ? emptyitem() : slot.item;
-				slot.item = item;
-				print("Equipped " + item.itemName + " as " + slot.slotType);
-				return;
+				target = slot;
+			}
+		}
+		if (target == null)
+		{
+			return;
+		}
+		items[i] = isempty(target.item) ? emptyitem() : target.item;
+		target.item = item;
+		print("Equipped " + item.itemName + " as " + target.slotType);
+		foreach (EquipmentSlot slot in equipmentSlots)
+		{
+			bool bclash = item.twoHanded && slot.slotType == EquipmentSlotType.offhand || item.itemType == EquipmentSlotType.offhand && slot.item.twoHanded;
+			if (bclash && !isempty(slot.item))
+			{
+				AddItem(slot.item);
+				slot.item = emptyitem();
 			}
 		}
 	}

@@ -1,0 +1,146 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The IMGUI inventory kit on inventory.json: loot, the merchant, the inventory window, chests, save and load.</summary>
+public class InventoryKitTests
+{
+	// screen points (y up) of the windows' parts at 1920x1080
+	const string slot0 = "point 1675 907", slot1 = "point 1725 907", slot2 = "point 1775 907";
+	const string merchantslot0 = "point 123 797", merchantslot1 = "point 262 797", misctab = "point 503 934", chestrow0 = "point 866 571";
+
+	static InventoryManager inventory => GameObject.Find("Inventory").GetComponent<InventoryManager>();
+	static MerchantManager merchant => GameObject.Find("Merchant Window").GetComponent<MerchantManager>();
+	static string[] names => inventory.items.Select(i => i.itemName + (i.stackable ? " x" + i.stackSize : "")).Where(n => n != "").ToArray();
+	static string[] equipped => inventory.equipmentSlots.Select(s => s.item.itemName).ToArray();
+	static void give(params int[] ids) { var db = GameObject.Find("Database").GetComponent<ItemDatabase>(); foreach (int id in ids) inventory.AddItem(db.FindItem(id)); }
+
+	[Fact]
+	public void loot_falls_to_the_ground_shows_its_name_and_a_right_click_picks_it_up()
+	{
+		string log = Run.scene("inventory.json", "wait 2", "point Sword Loot", "frames 1", "screen", "click Sword Loot right", "frames 1");
+		Assert.Contains("] Sword", log);
+		Assert.Equal(new[] { "Sword" }, names);
+		Assert.Null(GameObject.Find("Sword Loot"));
+	}
+
+	[Fact]
+	public void the_merchant_opens_shows_tooltips_sells_one_or_a_stack_buys_back_and_closes()
+	{
+		string log = Run.scene("inventory.json", "click Trader right", merchantslot0, "frames 1", "screen", "click right");
+		Assert.True(merchant.showMerchantWindow);
+		Assert.True(inventory.showInventory);
+		Assert.Contains("(2.67 Damage per second)", log);
+		Assert.Equal(new[] { "Sword" }, names);
+		Assert.DoesNotContain(merchant.itemsWeapons, i => i.itemName == "Sword");
+
+		// the misc tab: one potion, then a stack of the most; the potion stays in stock
+		Run.more(misctab, "click", merchantslot0, "click right", "hold LeftShift", "click", "release LeftShift", "gui Max", "gui Okay");
+		Assert.Equal(new[] { "Sword", "Potion x10", "Potion x1" }, names);
+		Assert.Contains(merchant.itemsMisc, i => i.itemName == "Potion");
+
+		// shift and a right-click sells the sword back into the weapons; a drag onto the merchant sells a potion
+		Run.more(slot0, "hold LeftShift", "click right", "release LeftShift", slot2, "hold Mouse0", merchantslot1, "release Mouse0", "frames 1");
+		Assert.Equal(new[] { "Potion x10" }, names);
+		Assert.Contains(merchant.itemsWeapons, i => i.itemName == "Sword");
+		Assert.Equal(2, merchant.itemsMisc.Count(i => i.itemName == "Potion"));
+		Assert.False(inventory.dragging);
+
+		Run.more("key Escape");
+		Assert.False(merchant.showMerchantWindow);
+		Assert.False(inventory.showInventory);
+	}
+
+	[Fact]
+	public void items_move_merge_and_swap_between_slots_and_a_potion_is_used()
+	{
+		Run.scene("inventory.json", "key I");
+		give(3, 3, 2);
+		Assert.Equal(new[] { "Potion x2", "Helm" }, names);
+		Run.more(slot1, "hold Mouse0", slot2, "release Mouse0");
+		Assert.Equal("", inventory.items[1].itemName);
+		Assert.Equal("Helm", inventory.items[2].itemName);
+		Run.more(slot2, "hold Mouse0", slot0, "release Mouse0");
+		Assert.Equal(new[] { "Helm", "Potion" }, new[] { inventory.items[0].itemName, inventory.items[2].itemName });
+		give(3);
+		Run.more(slot1, "hold Mouse0", slot2, "release Mouse0");
+		Assert.Equal(new[] { "Helm", "Potion x3" }, names);
+		string log = Run.more(slot2, "click right");
+		Assert.Contains("Used Potion: Heals 20", log);
+		Assert.Equal(2, inventory.items[2].stackSize);
+	}
+
+	[Fact]
+	public void a_right_click_equips_by_type_with_the_two_handed_shield_and_two_ring_rules()
+	{
+		Run.scene("inventory.json", "key I");
+		give(1, 5, 6, 7, 4);
+		Run.more(slot0, "click right", slot1, "click right");
+		Assert.Equal(new[] { "Sword", "Buckler", "", "", "" }, equipped);
+		Run.more(slot2, "click right", "point 1825 907", "click right");
+		Assert.Equal(new[] { "Gold Ring", "Silver Ring" }, equipped.Skip(3));
+		// the greatsword swaps with the sword and sends the buckler back; the buckler then sends the greatsword back
+		Run.more("point 1875 907", "click right");
+		Assert.Equal(new[] { "Greatsword", "" }, equipped.Take(2));
+		Assert.Contains("Sword", names);
+		Assert.Contains("Buckler", names);
+		int buckler = inventory.items.FindIndex(i => i.itemName == "Buckler");
+		Run.more($"point {1675 + buckler % 5 * 50} {907 - buckler / 5 * 50}", "click right");
+		Assert.Equal(new[] { "", "Buckler" }, equipped.Take(2));
+		Assert.Contains("Greatsword", names);
+	}
+
+	[Fact]
+	public void the_mmo_chest_gives_up_its_rows_and_closes_and_the_rpg_chest_and_spider_drop_their_loot()
+	{
+		string log = Run.scene("inventory.json", "click MMO Chest right", chestrow0, "frames 1", "screen", "click right");
+		var chest = GameObject.Find("MMO Chest").GetComponent<Animation>();
+		Assert.Contains("] Helm", log);
+		Assert.Equal(new[] { "Helm" }, names);
+		Run.more("key Escape");
+		Assert.True(chest.IsPlaying("Close"));
+		Run.more("click MMO Chest right", chestrow0, "click right");
+		Assert.Equal(new[] { "Helm", "Potion x1" }, names);
+		Assert.True(chest.IsPlaying("Close"));
+
+		Run.more("click RPG Chest right", "click Spider right");
+		var loot = Object.FindObjectsOfType<ItemController>().Where(c => c.name != "Sword Loot").Select(c => c.item.itemName).OrderBy(n => n);
+		Assert.Equal(new[] { "Helm", "Potion", "Sword" }, loot);
+		Assert.True(GameObject.Find("Spider").GetComponent<Animation>().IsPlaying("death1"));
+		Run.more("wait 2.5");
+		Assert.Null(GameObject.Find("Spider"));
+		Assert.NotNull(GameObject.Find("RPG Chest"));
+		Run.more("wait 8");
+		Assert.Null(GameObject.Find("RPG Chest"));
+	}
+
+	[Fact]
+	public void walking_out_of_range_closes_the_mmo_chest()
+	{
+		Run.scene("inventory.json", "click MMO Chest right");
+		GameObject.Find("Player").transform.position = new Vector3(10, 0.5f, 10);
+		Run.more("point MMO Chest", "frames 1");
+		Assert.True(GameObject.Find("MMO Chest").GetComponent<Animation>().IsPlaying("Close"));
+	}
+
+	[Fact]
+	public void loadsave_brings_the_slots_and_equipment_back()
+	{
+		Run.scene("inventory.json", "key I");
+		give(3, 3, 3, 2);
+		Run.more(slot1, "click right", "gui Save Inventory");
+		Assert.Equal(new[] { 3, 3, 2 }, new[] { PlayerPrefs.GetInt("item0"), PlayerPrefs.GetInt("itemCon0"), PlayerPrefs.GetInt("equip2") });
+		Run.more(slot0, "click right", "click right", "gui Load Inventory");
+		Assert.Equal(new[] { "Potion x3" }, names);
+		Assert.Equal("Helm", equipped[2]);
+	}
+
+	[Fact]
+	public void gear_assets_take_their_asset_name_when_they_have_none()
+	{
+		Run.scene("inventory.json");
+		Assert.Equal("Iron Mail", Resources.Load<armor>("Iron Mail").sname);
+		Assert.Equal("Axe Asset", Resources.Load<wargear>("Axe Asset").swargearname);
+		Assert.Equal("Cleaver", Resources.Load<wargear>("Named Axe").swargearname);
+	}
+}
