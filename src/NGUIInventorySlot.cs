@@ -147,10 +147,13 @@ public class NGUIInventorySlot : MonoBehaviour {
                             //ADD TO EXISTING STACK
                             inventory.draggedItem.stackSize = item.stackSize + inventory.draggedItem.stackSize - item.maxStackSize;
                             //SWITCH SLOTS
-                            inventory.slotOrigin.item = inventory.draggedItem;
-                            // Overflow: the part above maxStackSize stays carried, goes back to
-                            // inventory.slotOrigin, and this stack is filled. Example: 8 here plus
-                            // 5 carried with a max of 10 leaves 3 in the origin slot and 10 here.
+                            // Overflow: the part above maxStackSize goes back onto what
+                            // inventory.slotOrigin kept, and this stack is filled. Example: 8 here
+                            // plus 5 carried with a max of 10 leaves 10 here and 3 more in the origin.
+                            if (inventory.slotOrigin.item.itemName == inventory.draggedItem.itemName)
+                                inventory.slotOrigin.item.stackSize += inventory.draggedItem.stackSize;
+                            else
+                                inventory.slotOrigin.item = inventory.draggedItem;
                             inventory.slotOrigin.sprite.spriteName = inventory.draggedItem.spriteName;
                             item.stackSize = item.maxStackSize;
 
@@ -634,19 +637,19 @@ public class NGUIInventorySlot : MonoBehaviour {
                 //STATS
 	        	if(item.strenght > 0)
 	        	{
-	        		txt = txt + " + " +  item.strenght + "Strength \n";
+	        		txt = txt + " + " +  item.strenght + " Strength \n";
 	        	}
 	        	if(item.dexterity > 0)
 	        	{
-	        		txt = txt + "+ " + item.dexterity + "Dexterity \n";
+	        		txt = txt + "+ " + item.dexterity + " Dexterity \n";
 	        	}
 	        	if(item.vitality > 0)
 	        	{
-	        		txt = txt + "+ " + item.vitality + "Vitality" +  "\n";
+	        		txt = txt + "+ " + item.vitality + " Vitality" +  "\n";
 	        	}
 	        	if(item.magic > 0)
 	        	{
-	        		txt = txt + "+ " + item.magic + "Magic" + "\n";
+	        		txt = txt + "+ " + item.magic + " Magic" + "\n";
 	        	}
 	        }
 	        else if(item.itemType != ItemType.consumable)
@@ -660,19 +663,19 @@ public class NGUIInventorySlot : MonoBehaviour {
                 //STATS
 	        	if(item.strenght > 0)
 	        	{
-	        		txt = txt + " + " +  item.strenght + "Strength" + "\n";
+	        		txt = txt + " + " +  item.strenght + " Strength" + "\n";
 	        	}
 	        	if(item.dexterity > 0)
 	        	{
-	        		txt = txt + "+ " + item.dexterity + "Dexterity" + "\n";
+	        		txt = txt + "+ " + item.dexterity + " Dexterity" + "\n";
 	        	}
 	        	if(item.vitality > 0)
 	        	{
-	        		txt = txt + "+ " + item.vitality + "Vitality" +  "\n";
+	        		txt = txt + "+ " + item.vitality + " Vitality" +  "\n";
 	        	}
 	        	if(item.magic > 0)
 	        	{
-	        		txt = txt + "+ " + item.magic + "Magic" + "\n";
+	        		txt = txt + "+ " + item.magic + " Magic" + "\n";
 	        	}
 	        }
 	        else
@@ -792,10 +795,11 @@ public class NGUIInventorySlot : MonoBehaviour {
 
         							inventory.AddItem(NGUIInventory.DeepCopy(inventory.equipmentSlots[i].item));
         							inventory.equipmentSlots[i].item = new NGUIItem();
+        							inventory.equipmentSlots[i].item.itemName = string.Empty;
         							inventory.equipmentSlots[i].sprite.spriteName = inventory.equipmentSlots[i].emptySpriteName;
         							foreach(NGUIEquipmentSlot s in inventory.equipmentSlots)
         							{
-        								if(s.slotType == ItemType.weapon && inventory.equipmentSlots[i].item.itemName != string.Empty)
+        								if(s.slotType == ItemType.weapon && s.item.itemName != string.Empty)
         								{
         									inventory.AddItem(NGUIInventory.DeepCopy(s.item));
         									s.item = equipItem;
@@ -961,7 +965,6 @@ public class NGUIInventorySlot : MonoBehaviour {
 
                                     item = slot.item;
                                     sprite.spriteName = item.spriteName;
-                                    s.sprite.spriteName = equipItem.spriteName;
 
                                     slot.item = equipItem;
                                     slot.sprite.spriteName = slot.item.spriteName;

@@ -152,6 +152,7 @@ public class NGUIMerchant : MonoBehaviour {
 	}
 	
 	public void Close(){
+		showMerchantWindow = false;
 		foreach (Transform child in transform) {
 			child.gameObject.SetActive(false);
 		}

@@ -281,16 +281,16 @@ public class NGUIMerchantSlot : MonoBehaviour {
 					
 					//display bonusses
 					if(item.strenght>0){
-						tooltipText +=" + "+item.strenght.ToString()+"Strength \n";
+						tooltipText +=" + "+item.strenght.ToString()+" Strength \n";
 					}
 					if(item.dexterity>0){
-						tooltipText +="+ "+item.dexterity.ToString()+"Dexterity \n";
+						tooltipText +="+ "+item.dexterity.ToString()+" Dexterity \n";
 					}
 					if(item.vitality>0){
-						tooltipText +="+ "+item.vitality.ToString()+"Vitality\n";
+						tooltipText +="+ "+item.vitality.ToString()+" Vitality\n";
 					}
 					if(item.magic>0){
-						tooltipText+="+ "+item.magic.ToString()+"Magic\n";
+						tooltipText+="+ "+item.magic.ToString()+" Magic\n";
 					}
 					
 					//if armor || accessory
@@ -307,16 +307,16 @@ public class NGUIMerchantSlot : MonoBehaviour {
 					
 					//display bonusses
 					if(item.strenght>0){
-						tooltipText +=" + "+item.strenght.ToString()+"Strength\n";
+						tooltipText +=" + "+item.strenght.ToString()+" Strength\n";
 					}
 					if(item.dexterity>0){
-						tooltipText +="+ "+item.dexterity.ToString()+"Dexterity\n";
+						tooltipText +="+ "+item.dexterity.ToString()+" Dexterity\n";
 					}
 					if(item.vitality>0){
-						tooltipText +="+ "+item.vitality.ToString()+"Vitality\n";
+						tooltipText +="+ "+item.vitality.ToString()+" Vitality\n";
 					}
 					if(item.magic>0){
-						tooltipText +="+ "+item.magic.ToString()+"Magic\n";
+						tooltipText +="+ "+item.magic.ToString()+" Magic\n";
 					}	
 					
 				}else

@@ -144,3 +144,106 @@ public class InventoryKitTests
 		Assert.Equal("Cleaver", Resources.Load<wargear>("Named Axe").swargearname);
 	}
 }
+
+/// <summary>The NGUI inventory kit on ngui.json.</summary>
+public class NGUIKitTests
+{
+	const string ui = "UI Root/Inventory/";
+	static NGUIInventory inventory => GameObject.Find("UI Root/Inventory").GetComponent<NGUIInventory>();
+	static NGUIMerchant merchant => GameObject.Find("UI Root/Merchant").GetComponent<NGUIMerchant>();
+	static NGUIInventorySlot slot(int i) => GameObject.Find(ui + "Slot " + i).GetComponent<NGUIInventorySlot>();
+	static string[] names => Enumerable.Range(0, 8).Select(i => slot(i).item).Select(i => i.itemName == "" ? "" : i.itemName + (i.stackAble ? " x" + i.stackSize : "")).ToArray();
+	static string[] equipped => inventory.equipmentSlots.Select(s => s.item.itemName).ToArray();
+	static void give(int id, int count = 1)
+	{
+		var copy = NGUIInventory.DeepCopy(GameObject.Find("Database").GetComponent<NGUIItemDatabase>().items.First(i => i.ID == id));
+		copy.stackSize = count;
+		inventory.AddItem(copy);
+	}
+
+	[Fact]
+	public void loot_falls_and_a_right_click_picks_it_up()
+	{
+		Run.scene("ngui.json", "wait 1");
+		Assert.Equal(0.5f, GameObject.Find("Potion Loot").transform.position.y, 2);
+		Run.more("click Potion Loot right", "frames 1");
+		Assert.Equal("Potion x1", names[0]);
+		Assert.Null(GameObject.Find("Potion Loot"));
+	}
+
+	[Fact]
+	public void the_merchant_opens_shows_tooltips_sells_one_or_a_stack_buys_back_and_closes()
+	{
+		Run.scene("ngui.json", "wait 1", "click Trader right", "hover UI Root/Merchant/0 on");
+		var tooltip = GameObject.Find("UI Root/Tooltip Panel/Tooltip/Text").GetComponent<UILabel>().text;
+		Assert.Contains("+ 5 Strength", tooltip);
+		Assert.True(GameObject.Find("UI Root/Merchant/0").activeSelf);
+		Run.more("hover UI Root/Merchant/0 off", "click UI Root/Merchant/0 right", "send UI Root/Merchant Misc", "click UI Root/Merchant/0 right");
+		Assert.Equal(new[] { "Sword", "Potion x1" }, names.Take(2));
+		Assert.Equal("", merchant.weapons[0].itemName);
+		Assert.Equal("Potion", merchant.miscellaneous[0].itemName);
+
+		Run.more("hold LeftShift", "click UI Root/Merchant/0", "release LeftShift", "send UI Root/Split Window Plus", "send UI Root/Split Window Plus", "send UI Root/Split Window Okay");
+		Assert.Equal("Potion x4", names[1]);
+
+		Run.more("hold LeftShift", "click " + ui + "Slot 0 right", "release LeftShift");
+		Assert.Equal("", names[0]);
+		Assert.Contains(merchant.weapons, i => i.itemName == "Sword");
+		Run.more("send UI Root/Merchant Close", "hold LeftShift", "click " + ui + "Slot 1 right", "release LeftShift");
+		Assert.False(merchant.showMerchantWindow);
+		Assert.Equal("Potion x4", names[1]);
+		Assert.Null(GameObject.Find("UI Root/Merchant/0"));
+	}
+
+	[Fact]
+	public void items_move_swap_split_merge_are_used_and_drop_into_the_world()
+	{
+		Run.scene("ngui.json", "wait 1");
+		give(1); give(2); give(3, 5);
+		Run.more("drag " + ui + "Slot 0 " + ui + "Slot 4", "frames 2", "drag " + ui + "Slot 1 " + ui + "Slot 4", "frames 2");
+		Assert.Equal(new[] { "", "Sword", "Potion x5", "", "Helm" }, names.Take(5));
+
+		// split 2 off the five and place them; then drag them back onto the rest
+		Run.more("hold LeftShift", "click " + ui + "Slot 2", "release LeftShift", "send UI Root/Split Window Plus", "send UI Root/Split Window Okay", "click " + ui + "Slot 3", "frames 2");
+		Assert.Equal(new[] { "Potion x3", "Potion x2" }, names.Skip(2).Take(2));
+		Assert.Equal("2", GameObject.Find(ui + "Slot 3/Count").GetComponent<UILabel>().text);
+		Run.more("drag " + ui + "Slot 3 " + ui + "Slot 2", "frames 2");
+		Assert.Equal(new[] { "Potion x5", "" }, names.Skip(2).Take(2));
+
+		string log = Run.more("click " + ui + "Slot 2 right");
+		Assert.Contains("Health increased by: 20", log);
+		Assert.Equal("Potion x4", names[2]);
+
+		Run.more("drag " + ui + "Slot 4 Ground", "frames 2");
+		Assert.Equal("", names[4]);
+		Assert.Contains(Object.FindObjectsOfType<NGUIItemController>(), c => c.item.itemName == "Helm");
+	}
+
+	[Fact]
+	public void a_carried_split_part_that_overflows_a_stack_goes_back_to_its_origin()
+	{
+		Run.scene("ngui.json", "wait 1");
+		give(3, 10); give(3, 5);
+		// 9 (of 10) and 5: carry 2 of the five onto the nine
+		Run.more("click " + ui + "Slot 0 right", "hold LeftShift", "click " + ui + "Slot 1", "release LeftShift", "send UI Root/Split Window Plus", "send UI Root/Split Window Okay", "click " + ui + "Slot 0", "frames 2");
+		Assert.Equal(new[] { "Potion x10", "Potion x4" }, names.Take(2));
+	}
+
+	[Fact]
+	public void a_right_click_equips_by_type_with_the_two_handed_shield_and_two_ring_rules()
+	{
+		Run.scene("ngui.json", "wait 1");
+		give(1); give(5); give(6); give(7); give(4);
+		Run.more("click " + ui + "Slot 0 right", "click " + ui + "Slot 1 right", "click " + ui + "Slot 2 right", "click " + ui + "Slot 3 right");
+		Assert.Equal(new[] { "Sword", "Buckler", "", "Gold Ring", "Silver Ring" }, equipped);
+		give(6);
+		Run.more("click " + ui + "Slot 0 right");
+		Assert.Equal(new[] { "Gold Ring", "Silver Ring" }, equipped.Skip(3));
+		Assert.Equal("Gold Ring", names[0]);
+		Assert.Equal("silver ring", GameObject.Find(ui + "Ring Slot 2").GetComponent<UISprite>().spriteName);
+		Run.more("click " + ui + "Slot 4 right");
+		Assert.Equal(new[] { "Greatsword", "" }, equipped.Take(2));
+		Assert.Contains("Sword", names);
+		Assert.Contains("Buckler", names);
+	}
+}

@@ -197,7 +197,8 @@ public class UICamera : MonoBehaviour
 		Commands.pointer += (go, what, button, other) =>
 		{
 			if (what == "press") currentTouchID = -1 - button;
-			if (what == "hover") hoveredObject = go;
+			// the UI camera's ray sees only the widgets under a UIRoot
+			if (what == "hover") hoveredObject = go.GetComponentInParent<UIRoot>() ? go : null;
 			if (what == "unhover" && hoveredObject == go) hoveredObject = null;
 		};
 		Engine.onreset += () => { hoveredObject = null; currentTouchID = -1; UITooltip.text = null; Localization.reset(); };

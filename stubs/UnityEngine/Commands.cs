@@ -63,13 +63,16 @@ namespace UnityEngine
 							if (cut == 0) throw new ArgumentException("no objects " + rest);
 							var go = need(string.Join(" ", args.Take(cut))); var target = need(string.Join(" ", args.Skip(cut)));
 							pointat(go);
+							Input.press(KeyCode.Mouse0);
 							go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 							pointer?.Invoke(go, "press", 0, null);
 							step();
 							pointat(target);
+							pointer?.Invoke(target, "hover", 0, null);
 							pointer?.Invoke(go, "drag", 0, target);
 							go.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
 							step();
+							Input.release(KeyCode.Mouse0);
 							go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 							pointer?.Invoke(go, "release", 0, target);
 							target.SendMessage("OnDrop", go, SendMessageOptions.DontRequireReceiver);
