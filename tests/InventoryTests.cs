@@ -230,6 +230,25 @@ public class NGUIKitTests
 	}
 
 	[Fact]
+	public void dragging_buys_unequips_and_sells_and_escape_and_i_hide_and_show_the_windows()
+	{
+		Run.scene("ngui.json", "wait 1", "click Trader right", "drag UI Root/Merchant/0 " + ui + "Slot 2", "frames 2");
+		Assert.Equal("Sword", names[2]);
+		Assert.Equal("", merchant.weapons[0].itemName);
+		Run.more("click " + ui + "Slot 2 right", "drag " + ui + "Weapon Slot " + ui + "Slot 5", "frames 2");
+		Assert.Equal("", equipped[0]);
+		Assert.Equal("Sword", names[5]);
+		Run.more("drag " + ui + "Slot 5 UI Root/Merchant/3", "frames 2");
+		Assert.Equal("", names[5]);
+		Assert.Contains(merchant.weapons, i => i.itemName == "Sword");
+		Run.more("key Escape");
+		Assert.Null(GameObject.Find(ui + "Slot 0"));
+		Assert.Null(GameObject.Find("UI Root/Merchant/0"));
+		Run.more("key I");
+		Assert.NotNull(GameObject.Find(ui + "Slot 0"));
+	}
+
+	[Fact]
 	public void a_right_click_equips_by_type_with_the_two_handed_shield_and_two_ring_rules()
 	{
 		Run.scene("ngui.json", "wait 1");
