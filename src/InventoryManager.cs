@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// window while showInventory ("I" toggles it, Escape closes it). A left drag moves an item between
 /// slots, merging stacks or swapping; a drop on the open merchant window sells it there; a
 /// right-click equips an item into the slot of its type or uses a consumable, and shift with a
-/// right-click sells it while the merchant is open.
+/// right-click sells it while the merchant is open. Hovering an item shows the merchant's tooltip for it.
 /// </summary>
 public class InventoryManager : MonoBehaviour
 {
@@ -143,6 +143,14 @@ public class InventoryManager : MonoBehaviour
 			if (!r.Contains(current.mousePosition))
 			{
 				continue;
+			}
+			// the hovered item's tooltip, as the merchant writes it
+			MerchantManager tips = merchant != null ? merchant : FindObjectOfType<MerchantManager>();
+			if (!dragging && !isempty(item) && tips != null)
+			{
+				string text = tips.GenerateTooltip(item);
+				Vector2 size = GUI.skin.box.CalcSize(new GUIContent(text));
+				GUI.Box(new Rect(current.mousePosition.x - size.x - slotSize * 0.5f, current.mousePosition.y, size.x, size.y), text);
 			}
 			if (current.type == EventType.MouseDown && current.button == 0 && !dragging && !isempty(item))
 			{

@@ -65,7 +65,9 @@ public class InventoryKitTests
 		give(3);
 		Run.more(slot1, "hold Mouse0", slot2, "release Mouse0");
 		Assert.Equal(new[] { "Helm", "Potion x3" }, names);
-		string log = Run.more(slot2, "click right");
+		string log = Run.more(slot2, "frames 1", "screen", "click right");
+		Assert.Contains("] Potion x3", log);
+		Assert.Contains("Potion\\n<color=#20d717>Heals 20", log);
 		Assert.Contains("Used Potion: Heals 20", log);
 		Assert.Equal(2, inventory.items[2].stackSize);
 	}
