@@ -5,9 +5,10 @@ using System.Collections.Generic;
 /// The hub of the IMGUI inventory, on the object tagged "InventoryManager". It holds the slots
 /// (an empty slot is an Item with ID 0 and itemName "") and the equipment slots, and draws its
 /// window while showInventory ("I" toggles it, Escape closes it). A left drag moves an item between
-/// slots, merging stacks or swapping; a drop on the open merchant window sells it there; a
+/// slots, merging stacks or swapping (with shift it carries half a stack); a drop on the open merchant window sells it there; a
 /// right-click equips an item into the slot of its type or uses a consumable, and shift with a
-/// right-click sells it while the merchant is open. Hovering an item shows the merchant's tooltip for it.
+/// right-click sells it while the merchant is open. A drag released outside the windows drops the
+/// item into the world. Hovering an item shows the merchant's tooltip for it.
 /// </summary>
 public class InventoryManager : MonoBehaviour
 {
@@ -26,6 +27,7 @@ public class InventoryManager : MonoBehaviour
 	public MerchantManager merchant;
 	private int dragorigin = -1;//the slot a dragged item came from
 	private bool bdroppending;//the drag was released outside the slots; put it back next frame unless it was sold
+	private bool bdropoutside;//and outside the window, which drops it into the world
 
 	void Awake()
 	{
@@ -75,7 +77,15 @@ public class InventoryManager : MonoBehaviour
 		if (bdroppending)
 		{
 			bdroppending = false;
-			if (dragging && draggedItem != null)
+			if (dragging && draggedItem != null && bdropoutside)
+			{
+				//released outside the window: the item drops into the world at the player
+				DropItem(GameObject.FindGameObjectWithTag("Player").transform, draggedItem);
+				dragging = false;
+				draggedItem = null;
+				dragorigin = -1;
+			}
+			else if (dragging && draggedItem != null)
 			{
 				putback();
 			}
@@ -155,9 +165,19 @@ public class InventoryManager : MonoBehaviour
 			if (current.type == EventType.MouseDown && current.button == 0 && !dragging && !isempty(item))
 			{
 				dragging = true;
-				draggedItem = item;
 				dragorigin = i;
-				items[i] = emptyitem();
+				if (current.shift && item.stackable && item.stackSize > 1)
+				{
+					//shift splits the stack: half of it is carried and the rest stays
+					draggedItem = DeepCopy(item);
+					draggedItem.stackSize = item.stackSize / 2;
+					item.stackSize -= draggedItem.stackSize;
+				}
+				else
+				{
+					draggedItem = item;
+					items[i] = emptyitem();
+				}
 			}
 			else if (current.type == EventType.MouseUp && current.button == 0 && dragging)
 			{
@@ -186,6 +206,7 @@ public class InventoryManager : MonoBehaviour
 			if (current.type == EventType.MouseUp && current.button == 0)
 			{
 				bdroppending = true;
+				bdropoutside = !windowrect().Contains(current.mousePosition);
 			}
 		}
 	}
@@ -212,7 +233,7 @@ public class InventoryManager : MonoBehaviour
 		else
 		{
 			items[i] = draggedItem;
-			if (dragorigin >= 0)
+			if (dragorigin >= 0 && isempty(items[dragorigin]))
 			{
 				items[dragorigin] = here;
 			}

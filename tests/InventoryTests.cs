@@ -52,7 +52,7 @@ public class InventoryKitTests
 	}
 
 	[Fact]
-	public void items_move_merge_and_swap_between_slots_and_a_potion_is_used()
+	public void items_move_merge_swap_and_split_between_slots_a_potion_is_used_and_a_drop_falls_into_the_world()
 	{
 		Run.scene("inventory.json", "key I");
 		give(3, 3, 2);
@@ -65,11 +65,16 @@ public class InventoryKitTests
 		give(3);
 		Run.more(slot1, "hold Mouse0", slot2, "release Mouse0");
 		Assert.Equal(new[] { "Helm", "Potion x3" }, names);
+		Run.more(slot2, "hold LeftShift", "hold Mouse0", "release LeftShift", slot1, "release Mouse0");
+		Assert.Equal(new[] { "Helm", "Potion x1", "Potion x2" }, names);
 		string log = Run.more(slot2, "frames 1", "screen", "click right");
-		Assert.Contains("] Potion x3", log);
+		Assert.Contains("] Potion x2", log);
 		Assert.Contains("Potion\\n<color=#20d717>Heals 20", log);
 		Assert.Contains("Used Potion: Heals 20", log);
-		Assert.Equal(2, inventory.items[2].stackSize);
+		Assert.Equal(1, inventory.items[2].stackSize);
+		Run.more(slot0, "hold Mouse0", "point 960 540", "release Mouse0", "frames 1");
+		Assert.Equal("", inventory.items[0].itemName);
+		Assert.Equal("Helm", Object.FindObjectsOfType<ItemController>().Single(c => c.name != "Sword Loot").item.itemName);
 	}
 
 	[Fact]
