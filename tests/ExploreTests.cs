@@ -41,6 +41,13 @@ public class ExploreTests
 		Assert.True(camera.localPosition.magnitude < zoom);
 		Run.more("hold Q", "frames 3", "release Q");
 		Assert.NotEqual(0f, rig.eulerAngles.y);
+		Run.more("send Camera Target setzoom -5");
+		Vector3 zoomed = camera.localPosition;
+		Input.wheel = 1;
+		Run.more("frames 1");
+		Assert.NotEqual(zoomed, camera.localPosition);
+		Run.more("send Camera Target resetzoom");
+		Assert.Equal(zoomed, camera.localPosition);
 		walkmaster.bviewfixed = true;
 		walkmaster.vfocus = new Vector3(3, 0, 3);
 		Run.more("wait 3");
@@ -204,6 +211,9 @@ public class SmallScriptTests
 		Assert.Contains("True", Run.more("send Heloo OnActivate true"));
 		Assert.Contains("Who Button (UnityEngine.GameObject)", Run.more("click Who Button"));
 		Assert.Equal(GameObject.Find("Who Button"), whoisactive.owhosactive);
+		var editorcolors = GameObject.Find("Grid/(0, 0)").AddComponent<gridcelleditorcolors>();
+		Run.more("frames 1");
+		Assert.False(editorcolors);
 		Run.more("hold W", "frames 10", "release W");
 		Assert.True(GameObject.Find("Puppet").GetComponent<Animator>().GetFloat("Speed") > 0.5f);
 		Assert.Contains("was destroyed", Run.more("send U1 reloaddemo", "frames 1"));
