@@ -44,6 +44,13 @@ public class TTPC : MonoBehaviour
 			}
 		}
 	}
+	/// <summary>
+	/// The Dialogue System tells the participants that their conversation ended: exploration comes back.
+	/// </summary>
+	void OnConversationEnd (Transform actor) {
+		GameObject.Find ("U1").GetComponent<walkmaster> ().endconversation ();
+	}
+
 	// Use this for initialization
 	void Start () {
 	}

@@ -164,7 +164,7 @@ public class ExploreHandoverTests
 		Assert.Contains("C1 Combat Master/NPC Name: Goblin", log);
 		Assert.True(walkmaster.bviewfixed);
 		Assert.False(walkmaster.bttcontrolson);
-		Run.more("send U1 endconversation");
+		Assert.Contains("Conversation 'Muster' ends", Run.more("respond 1"));
 		Assert.True(walkmaster.bttcontrolson && !walkmaster.bviewfixed);
 		var walk = GameObject.Find("U1").GetComponent<walkmaster>();
 		walk.gestureindialogue("wave", "Gob");
