@@ -31,3 +31,33 @@ public class WorldTests
 		Assert.Equal(new Vector3(0, 1, 0), GameObject.Find("Hero").transform.position);
 	}
 }
+
+public class BarkTests
+{
+	static readonly string[] there = { "point Far Marker", "click right", "wait 2.5" }, back = { "point Back Marker", "click right", "wait 2.5" };
+	static int barks(string log) => log.Split("PC BARKING NOW").Length - 1;
+
+	[Fact]
+	public void a_pc_entering_a_bark_trigger_barks_its_localized_line_for_two_seconds_under_the_once_and_cooldown_rules()
+	{
+		string log = Run.scene("world.json", "click Hero", "point Far Marker", "click right", "wait 1", "labels");
+		Assert.Contains("Hero HUD/Container/Name Label: Something moves in the reeds.", log);
+		Run.more("wait 1.5");
+		Assert.Null(GameObject.Find("Hero HUD/Container"));
+
+		// a slot marked 1 in ibarkonce barks once more and then stays quiet; 0 barks every time
+		var master = GameObject.Find("Bark Area").GetComponent<barkmaster>();
+		master.ibarkonce[0] = 1;
+		Assert.Equal(1, barks(Run.more(back)));
+		log = Run.more(there);
+		Assert.Contains("BARKING NOW TRIGGERED BY: Hero", log);
+		Assert.Equal(0, barks(log));
+
+		// once per entry: the trigger rests for 30 seconds after a bark
+		master.ibarkonce[0] = 0;
+		GameObject.Find("Bark Area/Bark Trigger").GetComponent<barkscript>().bbarkonceperentry = true;
+		Assert.Equal(0, barks(Run.more(back)));
+		Run.more("wait 30");
+		Assert.Equal(1, barks(Run.more(there)));
+	}
+}
