@@ -4,7 +4,7 @@ public class intriguebaneevents : MonoBehaviour {
 
 /// <summary>
 /// Adds a bane to the PC's list, upgrading a held bane it powers up and dropping ones it replaces;
-/// a null bane does nothing.
+/// a null bane does nothing. The count stops at five, the slots' limit.
 /// </summary>
 public void sufferbane(intriguebane banescript, dialoguevalues pcscript){
 	if(banescript){
@@ -49,7 +49,7 @@ public void sufferbane(intriguebane banescript, dialoguevalues pcscript){
 
 		//add ourselves to the end of the bane list
 		addbane (banescript, pcscript.ibanecount, pcscript);
-		pcscript.ibanecount++;
+		pcscript.ibanecount=Mathf.Min(pcscript.ibanecount+1, 5);
 	}
 }
 
@@ -66,18 +66,19 @@ if(banetoset && islottoset<5){
 
 /// <summary>
 /// Shifts each following bane down one slot until the first empty one, overwriting the cleared
-/// slot.
+/// slot, and empties the last slot that moved.
 /// </summary>
 public void removebane(int islottoclear, dialoguevalues pcscript){
 if(pcscript.banescripts[islottoclear]){
 	int islotckecked=islottoclear;
 		while(islottoclear<5){
 			islotckecked++;
-			intriguebane nextbanescript=pcscript.banescripts[islotckecked];
+			intriguebane nextbanescript=islotckecked<5 ? pcscript.banescripts[islotckecked] : null;
 			if(nextbanescript){
 				addbane(nextbanescript, islottoclear, pcscript);
 				islottoclear=islotckecked;
 			} else {
+				addbane(null, islottoclear, pcscript);
 				break;
 			}
 		}
