@@ -435,8 +435,8 @@ public class statemachinedialogue : MonoBehaviour {
 			variabledeets convoholder = oconversation.GetComponent<variabledeets>();
 			int iloop = 0;
 			bool bfound = false;
-			// Names holding "static_" go into the shared static table. dialoguecheck looks for
-			// "_static" instead, so a name is only found by both when it holds both substrings.
+			// Names holding "static_" go into the shared static table, where dialoguecheck looks
+			// for them too.
 			if(srewardstring.Contains("static_"))
 			{
 				for(; iloop < variabledeets.sstaticvariablenamess.Length; iloop++)
@@ -571,7 +571,7 @@ public class statemachinedialogue : MonoBehaviour {
 		// For static variables an int check passes when icheck >= the stored value. For
 		// conversation variables it passes when icheck <= the stored value. An icheck of 0 means a
 		// bool check.
-		if(scheck.Contains("_static"))
+		if(scheck.Contains("static_"))
 		{
 			for(; iloop < variabledeets.sstaticvariablenamess.Length; iloop++)
 			{
@@ -633,7 +633,7 @@ public class statemachinedialogue : MonoBehaviour {
 		
 		if(scheck.Contains("_lasttag"))
 		{
-			bvariableactual = scheck.Contains(slasttag);
+			bvariableactual = slasttag != string.Empty && scheck.Contains(slasttag);
 			
 		}
 		

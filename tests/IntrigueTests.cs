@@ -30,3 +30,66 @@ public class IntrigueBaneTests
 		Assert.Equal(new[] { "Panic", "Fear", "Doubt", "Shame", "Guilt" }, held(pc));
 	}
 }
+
+/// <summary>statemachinedialogue's rewards and checks.</summary>
+public class DialogueCheckTests
+{
+	static statemachinedialogue talk()
+	{
+		SceneLoader.loadtext(@"{ ""objects"": [ { ""name"": ""Convo"", ""components"": [ {""type"": ""variabledeets""} ] },
+			{ ""name"": ""Talk"", ""active"": false, ""components"": [ {""type"": ""statemachinedialogue""} ] } ] }");
+		statemachinedialogue.oconversation = GameObject.Find("Convo");
+		var talk = SceneLoader.find("Talk").GetComponent<statemachinedialogue>();
+		talk.bispreview = false;
+		return talk;
+	}
+
+	// an NPC-side check: dialoguecheck answers with the NPC flag, which newnpcquote resets
+	static bool check(statemachinedialogue t, string name, bool bcheck, int icheck) { t.newnpcquote(); return t.dialoguecheck("check_npc " + name, bcheck, icheck, null); }
+
+	[Fact]
+	public void a_reward_is_read_back_under_its_own_name_in_both_tables()
+	{
+		var t = talk();
+		t.givereward(false, "static_gold_seen", 3, false);
+		t.givereward(false, "met_guard", 0, true);
+		Assert.True(check(t, "static_gold_seen", true, 5));
+		Assert.False(check(t, "static_gold_seen", true, 2));
+		Assert.True(check(t, "met_guard", true, 0));
+		t.bispreview = true;
+		t.givereward(false, "met_king", 0, true);
+		Assert.True(check(t, "met_king", false, 0));
+	}
+
+	[Fact]
+	public void the_board_checks_read_banishment_unlocked_nodes_and_the_pressure_of_an_npc_pair()
+	{
+		var t = talk();
+		walkmaster.oactivepc = new GameObject("Aldo");
+		walkmaster.oactivepc.AddComponent<dialoguevalues>().bisbanished = true;
+		Assert.True(check(t, "_banished", true, 0));
+		t.binfluenceunlocked[4] = true;
+		Assert.True(check(t, "_nodeunlocked", true, 4));
+		Assert.False(check(t, "_nodeunlocked", true, 3));
+		// pair 2 reads nodes 2 and 3, each only while unlocked
+		var npc = new GameObject("Countess").AddComponent<convodeets>();
+		npc.iintriguearraypos = 2;
+		t.iinfluencenumbers[2] = 3; t.iinfluencenumbers[3] = 4;
+		t.binfluenceunlocked[2] = true;
+		t.newnpcquote();
+		Assert.False(t.dialoguecheck("check_npc _pressure", true, 5, npc.gameObject));
+		t.binfluenceunlocked[3] = true;
+		t.newnpcquote();
+		Assert.True(t.dialoguecheck("check_npc _pressure", true, 7, npc.gameObject));
+	}
+
+	[Fact]
+	public void the_lasttag_check_needs_a_tag()
+	{
+		var t = talk();
+		Assert.False(check(t, "_lasttag_bribe", true, 0));
+		t.slasttag = "bribe";
+		Assert.True(check(t, "_lasttag_bribe", true, 0));
+		Assert.False(check(t, "_lasttag_threat", true, 0));
+	}
+}

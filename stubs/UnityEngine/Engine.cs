@@ -433,6 +433,8 @@ namespace UnityEngine
 			if (depth > 6) return;
 			foreach (var f in serialized(o.GetType()))
 			{
+				// the serializer keeps no null string, in arrays either
+				if (f.GetValue(o) is string[] strings) for (int i = 0; i < strings.Length; i++) strings[i] ??= "";
 				if (f.GetValue(o) != null) continue;
 				var t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(o, "");
