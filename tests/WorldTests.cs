@@ -32,7 +32,7 @@ public class WorldTests
 	}
 }
 
-public class BarkTests
+public class TalkTests
 {
 	static readonly string[] there = { "point Far Marker", "click right", "wait 2.5" }, back = { "point Back Marker", "click right", "wait 2.5" };
 	static int barks(string log) => log.Split("PC BARKING NOW").Length - 1;
@@ -59,5 +59,24 @@ public class BarkTests
 		Assert.Equal(0, barks(Run.more(back)));
 		Run.more("wait 30");
 		Assert.Equal(1, barks(Run.more(there)));
+	}
+
+	[Fact]
+	public void adddialoguehud_builds_the_npc_name_balloon_under_the_ui_camera_and_hovering_shows_it()
+	{
+		string log = Run.scene("world.json", "frames 1", "hover Guard on", "labels");
+		var balloon = SceneLoader.find("UI Camera/Name Balloon(Clone)");
+		Assert.Equal(GameObject.Find("Guard").transform, balloon.GetComponent<UnitHUD>().target);
+		Assert.Contains("UI Camera/Name Balloon(Clone)/Container/Name Label: Guard: Keeps the gate", log);
+		Run.more("hover Guard off");
+		Assert.Null(GameObject.Find("UI Camera/Name Balloon(Clone)/Container"));
+	}
+
+	[Fact]
+	public void touching_entertalk_shows_its_talk_object()
+	{
+		string log = Run.scene("world.json", "click Hero", "point Far Marker", "click right", "wait 3");
+		Assert.Contains("TRIGGER ENTERED BY THIS: Hero", log);
+		Assert.NotNull(GameObject.Find("Talk Box"));
 	}
 }
