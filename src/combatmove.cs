@@ -196,11 +196,11 @@ public class combatmove : combatpower
 			}
 			if (Grid_Type_Moves[i].Gridtype.ToString().Contains("ClimbWallDown"))
 			{
-				additional += "Climb Up Walls, ";
+				additional += "Climb Down Walls, ";
 			}
 			if (Grid_Type_Moves[i].Gridtype.ToString().Contains("ClimbWallUp"))
 			{
-				additional += "Climb Down Walls, ";
+				additional += "Climb Up Walls, ";
 			}
 
 			if (Grid_Type_Moves [i].Gridtype == Gridtypes.Threatenedbutlast 

@@ -104,6 +104,7 @@ public class CombatFlowTests
 		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click C1 Combat Master/Attack Button 0 right", "labels");
 		Assert.Contains("Stat Panel/Stat Info Title Text: Move Power: Stride", log);
 		Assert.Contains("Stat Panel/Move Info/Move Stat Info Text: Move 3 Skiprange 0", log);
+		Assert.Contains("Climb Up Ladders, Climb Up Walls, ", log);
 	}
 
 	[Fact]
