@@ -279,3 +279,31 @@ public class WholeFightTests
 		Assert.Contains("event 'Next PC' from 'Initiative' to 'PC Start'", log);
 	}
 }
+
+public class AoeShapeTests
+{
+	static string cells<T>(int ax, int ay, int tx, int ty) where T : combataoe =>
+		string.Join(" ", ScriptableObject.CreateInstance<T>().aoe(GameObject.Find("Grid").GetComponent<combatgridmain>(), 3, new Gamelogic.Grids.PointyHexPoint(ax, ay), new Gamelogic.Grids.PointyHexPoint(tx, ty), true)
+			.Select(p => p.ToString()).OrderBy(p => p));
+
+	[Fact]
+	public void each_area_shape_covers_its_cells_within_line_of_effect()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		string ring1 = "(-1, 0) (-1, 1) (0, -1) (0, 1) (1, -1) (1, 0)";
+		Assert.Equal(ring1, cells<aoering1>(0, 0, -1, 0));
+		Assert.Equal(ring1, cells<aoewall7>(0, 0, -1, 0));
+		Assert.Equal("(-1, 0) (-1, 1) (0, -1) (0, 1) (1, -1)", cells<aoewall5>(0, 0, -1, 0));
+		Assert.Equal("(-1, -1) (-1, 0) (-1, 1) (-2, 0) (-2, 1) (0, -1) (0, 0)", cells<aoeburstonetargetranged>(0, 0, -1, 0));
+		// two rings round the attacker, less the wall at (2, -1)
+		Assert.Equal(17, cells<aoering2>(0, 0, -1, 0).Split(") (").Length);
+		Assert.DoesNotContain("(2, -1)", cells<aoering2>(0, 0, -1, 0));
+		// the close blast starts one cell past the target and spares the attacker
+		Assert.Equal("(-1, -1) (-1, -2) (-1, 0) (-1, 1) (-2, -1) (-2, 0) (-2, 1) (-2, 2) (-3, 0) (-3, 1) (-3, 2) (0, -1) (0, -2)", cells<aoecloseblast2>(0, 0, -1, 0));
+		// nothing behind the wall is reached
+		string pastwall = cells<aoering2>(1, -1, 1, 0);
+		Assert.DoesNotContain("(2, -1)", pastwall);
+		Assert.DoesNotContain("(3, -2)", pastwall);
+		Assert.DoesNotContain("(3, -3)", pastwall);
+	}
+}
