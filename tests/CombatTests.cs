@@ -307,3 +307,30 @@ public class AoeShapeTests
 		Assert.DoesNotContain("(3, -3)", pastwall);
 	}
 }
+
+public class CheckBaneTests
+{
+	static combatbane bane(string name) { var b = ScriptableObject.CreateInstance<combatbane>(); b.sbanename = name; b.iduration = 2; b.clauselist = new combatclause[0]; return b; }
+	static string[] held(charactercombatsheet c) => c.banelist.Take(5).Where(b => b).Select(b => b.sbanename).ToArray();
+
+	[Fact]
+	public void checkbane_resists_upgrades_replaces_and_keeps_five_slots()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var hero = SceneLoader.find("Hero Combat").GetComponent<charactercombatsheet>();
+		var banes = Object.FindObjectsOfType<combatbane>();
+		combatbane dazed = banes.First(b => b.sbanename == "Dazed"), stunned = banes.First(b => b.sbanename == "Stunned");
+		hero.copabane(stunned, false);
+		hero.copabane(dazed, false);
+		Assert.Equal(new[] { "Stunned" }, held(hero));
+		combatbane reeling = bane("Reeling"), staggered = bane("Staggered"), calm = bane("Calm");
+		reeling.upgradingbanes.Add(stunned); reeling.upgradebanes.Add(staggered);
+		hero.copabane(reeling, false);
+		Assert.Equal(new[] { "Staggered", "Stunned" }, held(hero));
+		calm.removedbanes.Add(staggered);
+		hero.copabane(calm, false);
+		Assert.Equal(new[] { "Calm", "Stunned" }, held(hero));
+		foreach (var name in new[] { "A", "B", "C", "D" }) hero.copabane(bane(name), false);
+		Assert.Equal(new[] { "D", "C", "B", "A", "Calm" }, held(hero));
+	}
+}
