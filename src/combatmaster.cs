@@ -1378,9 +1378,8 @@ public class combatmaster : MonoBehaviour
             GameObject ozoneparticle = Instantiate(thisattack.attackzone.findzonesingleparticlesbystyle(currentcombatant.FightingStyle), currentattackcell.transform.position, currentattackcell.transform.rotation) as GameObject;
 
             currentattackcell.ozoneparticle = ozoneparticle;
-            // A single particle is stored at index icount, which is the slot just after the last
-            // recorded cell.
-            zonemasterscript.ozoneparticles[zonemasterscript.icount] = ozoneparticle;
+            // A single particle is stored at index 0, where destroyzone looks for it.
+            zonemasterscript.ozoneparticles[0] = ozoneparticle;
         }
         else
         {

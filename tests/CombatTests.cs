@@ -334,3 +334,24 @@ public class CheckBaneTests
 		Assert.Equal(new[] { "D", "C", "B", "A", "Calm" }, held(hero));
 	}
 }
+
+public class ZoneTests
+{
+	[Fact]
+	public void a_zone_attack_marks_its_cells_for_its_duration_and_takes_its_particle_when_it_ends()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
+			"click C1 Combat Master/Attack Button 5", "click Grid/(1, 0)", "point 960 900", "wait 4");
+		var cell = SceneLoader.find("Grid/(1, 0)").GetComponent<gridcellscript>();
+		Assert.Equal(Gridtypes.OpenZonePC, cell.gridtype);
+		Assert.Equal(Gridtypes.OpenZonePC, SceneLoader.find("Grid/(2, 0)").GetComponent<gridcellscript>().gridtype);
+		Assert.NotNull(GameObject.Find("Flame(Clone)"));
+		// a duration of 1 outlasts its maker's first turn end and goes at the second
+		Run.more("click C1 Combat Master/Over Button", "click C1 Combat Master/Over Button", "wait 6");
+		Assert.NotNull(cell.zonemaster);
+		Run.more("click C1 Combat Master/Over Button", "click C1 Combat Master/Over Button", "wait 3");
+		Assert.Null(cell.zonemaster);
+		Assert.NotEqual(Gridtypes.OpenZonePC, cell.gridtype);
+		Assert.Null(GameObject.Find("Flame(Clone)"));
+	}
+}
