@@ -215,6 +215,16 @@ public class CombatRulesTests
 	static string[] begin = { "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3" };
 
 	[Fact]
+	public void a_push_reaches_its_range_less_resist_but_at_least_one_cell()
+	{
+		Run.scene("combat.json", begin);
+		string log = Run.more("click C1 Combat Master/Attack Button 1", "point Grid/(1, 0)", "frames 2", "labels");
+		Assert.Contains("Pushed up to 2 (see path)", log);
+		SceneLoader.find("Brute Combat").GetComponent<charactercombatsheet>().ipushresist = 4;
+		Assert.Contains("Pushed up to 1 (see path)", Run.more("point Grid/(0, 1)", "frames 1", "point Grid/(1, 0)", "frames 2", "labels"));
+	}
+
+	[Fact]
 	public void a_lunge_adds_a_crit_of_accuracy_over_defence_times_factor_times_damage()
 	{
 		Run.scene("combat.json", begin);
