@@ -365,3 +365,19 @@ public class ZoneTests
 		Assert.Null(GameObject.Find("Flame(Clone)"));
 	}
 }
+
+public class ObjectiveTests
+{
+	[Fact]
+	public void a_kill_objective_fires_its_alert_events_and_quest_once()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
+		Assert.False(GameObject.Find("Bounty Banner").GetComponent<Animator>().GetBool("Go"));
+		string log = Run.more("send Brute Combat flatdmg 20", "click C1 Combat Master/Attack Button 4", "click Grid/(1, 0)", "point 960 900", "wait 3");
+		Assert.Contains("Alert: The brute is down!", log);
+		Assert.Contains("Quest tracker: Defeat the Tyrant (success)", log);
+		Assert.Equal(PixelCrushers.DialogueSystem.QuestState.Success, PixelCrushers.DialogueSystem.QuestLog.GetQuestState("Defeat the Tyrant"));
+		Assert.True(GameObject.Find("Bounty Banner").GetComponent<Animator>().GetBool("Go"));
+		Assert.DoesNotContain("Alert:", Run.more("send Brute Bounty objectivego"));
+	}
+}
