@@ -2002,6 +2002,7 @@ public class combatmaster : MonoBehaviour
                     // Boosters that change fighting style do so as soon as they are picked, before
                     // any attack goes off.
                     currentcombatant.FightingStyle = currentbooster.changetothisstyle;
+                    currentcombatant.GetComponent<charactercombatmovement>().fightstyle(currentbooster.changetothisstyle);
                 }
 
                 currentcombatant.bdodgingthreat = currentbooster.bdodgethreat;

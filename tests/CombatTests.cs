@@ -381,3 +381,18 @@ public class ObjectiveTests
 		Assert.DoesNotContain("Alert:", Run.more("send Brute Bounty objectivego"));
 	}
 }
+
+public class BoosterTests
+{
+	[Fact]
+	public void a_booster_adds_its_damage_and_its_style_change_reaches_the_animator()
+	{
+		string log = Run.scene("combat.json", "frames 2", "send Hero Info findcombobooster", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
+			"click C1 Combat Master/Booster Button 2", "click C1 Combat Master/Attack Button 4", "point Grid/(1, 0)", "frames 2", "labels");
+		// the lunge's 4 and the stance's 3, with the crit (10 - 5) * 1 * 7
+		Assert.Contains("Attack Preview: Takes 42 damage", log);
+		var hero = SceneLoader.find("Hero Combat");
+		Assert.Equal(WeaponStyles.Spear, hero.GetComponent<charactercombatsheet>().FightingStyle);
+		Assert.True(hero.GetComponent<Animator>().GetBool("spearwarrior"));
+	}
+}
