@@ -8,9 +8,13 @@ public class combatbane : banedata
 	public string baneinfo()
 	{
 		string info = "Duration "+ iduration;
+		// unused slots of the clause list are empty
 		foreach (combatclause clausee in clauselist)
 		{
-			info = info +"\n"+clausee.clauseinfo();
+			if (clausee != null)
+			{
+				info = info +"\n"+clausee.clauseinfo();
+			}
 		}
 		return info;
 	}

@@ -18,6 +18,7 @@ public class GuiTests
 		log = Run.more("click C1 Combat Master/PC Bane 0", "send U1 clickbaneintertoggle 1", "labels");
 		Assert.Contains("Stat Panel/Stat Info Title Text: Bane: Dazed", log);
 		Assert.Contains("Bane Clause Info Text 1: Stunned resists Dazed", log);
+		Assert.DoesNotContain("Error", log);
 		Run.more("click C1 Combat Master/PC Bane 1");
 	}
 
