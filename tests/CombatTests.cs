@@ -137,6 +137,27 @@ public class ProjectGapTests
 {
 	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
 
+	static T clause<T>() where T : combatclause { var c = ScriptableObject.CreateInstance<T>(); c.phases = new[] { Combatphase.Any }; c.thisclausestype = new[] { ClauseTypes.Any }; return c; }
+
+	[Fact]
+	public void a_banes_stat_clauses_apply_when_it_lands_and_undo_when_it_goes()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var hero = sheet("Hero");
+		var defence = clause<combatclausemoddefence>(); defence.idefencemod = -2; defence.defencetype = DefenceTypes.Melee;
+		var movement = clause<combatclausemodmovement>(); movement.movementmod = -1;
+		var stealth = clause<combatclausemodstealth>(); stealth.istealthpenalty = 2;
+		var resist = clause<combatclausemodFMresist>(); resist.FMtypetomod = ForcedMoveTypes.Push; resist.imodvalue = 3;
+		var hobbled = ScriptableObject.CreateInstance<combatbane>();
+		hobbled.sbanename = "Hobbled"; hobbled.iduration = 2; hobbled.clauselist = new combatclause[] { defence, movement, stealth, resist };
+		int[] stats() => new[] { hero.imeleedefence, hero.imovementmod, hero.iaggro, hero.ipushresist };
+		int[] before = stats();
+		hero.copabane(hobbled, false);
+		Assert.Equal(new[] { before[0] - 2, before[1] - 1, before[2] + 2, before[3] + 3 }, stats());
+		hero.combatscript.banemanagerscript.removebane(hero, 0, hobbled);
+		Assert.Equal(before, stats());
+	}
+
 	[Fact]
 	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
 	{
