@@ -159,6 +159,24 @@ public class ProjectGapTests
 	}
 
 	[Fact]
+	public void a_burning_bane_knocks_prone_and_burns_at_each_turn_end_until_it_goes()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var hero = sheet("Hero");
+		var burn = clause<combatclauseongoingdamage>(); burn.ongoingdmg = 4;
+		var burning = ScriptableObject.CreateInstance<combatbane>();
+		burning.sbanename = "Burning"; burning.iduration = 3; burning.clauselist = new combatclause[] { burn, clause<combatclauseprone>() };
+		hero.copabane(burning, false);
+		Assert.True(hero.GetComponent<Animator>().GetBool("Prone"));
+		int hp = hero.ihitpoints;
+		Run.more("click C1 Combat Master/Over Button", "click C1 Combat Master/Over Button", "frames 3");
+		Assert.Equal(hp - 4, hero.ihitpoints);
+		hero.combatscript.banemanagerscript.removebane(hero, 0, burning);
+		Assert.False(hero.GetComponent<Animator>().GetBool("Prone"));
+		Assert.Empty(hero.ongoingsources);
+	}
+
+	[Fact]
 	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
