@@ -177,6 +177,25 @@ public class ProjectGapTests
 	}
 
 	[Fact]
+	public void the_stealth_boost_clause_inflicts_its_boosted_bane_from_an_attacker_in_stealth()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var banes = Object.FindObjectsOfType<combatbane>();
+		var sneak = clause<combatclauseaddbanestealthboost>();
+		sneak.BaneTargets = new[] { TargetTypes.Primarytarget };
+		sneak.banetoinflict = banes.First(b => b.sbanename == "Dazed");
+		sneak.boostedbanetoinflict = banes.First(b => b.sbanename == "Stunned");
+		var hero = sheet("Hero"); var brute = sheet("Brute"); var imp = sheet("Imp");
+		hero.iaggro = 0;
+		Assert.True(sneak.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo));
+		Assert.False(sneak.checkclause(ClauseTypes.AddBane, imp, hero, brute, Combatphase.Attackgo));
+		hero.iaggro = 2;
+		sneak.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal(new[] { "Stunned", "Dazed" }, brute.banelist.Take(2).Select(b => b.sbanename));
+		Assert.Null(imp.banelist[0]);
+	}
+
+	[Fact]
 	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
