@@ -196,6 +196,24 @@ public class ProjectGapTests
 	}
 
 	[Fact]
+	public void the_wild_berserker_clause_spends_a_boon_stack_for_its_bane()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		var rage = ScriptableObject.CreateInstance<combatbane>(); rage.sbanename = "Rage"; rage.bisBoon = true; rage.iduration = 3; rage.clauselist = new combatclause[0];
+		var wild = clause<combatclauseaddbanewildbeserker>();
+		wild.BaneTargets = new[] { TargetTypes.Primarytarget };
+		wild.wilderboonstacks = new banedata[] { rage }; wild.wilderbanepowerups = new banedata[] { dazed };
+		var hero = sheet("Hero"); var brute = sheet("Brute");
+		wild.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Null(brute.banelist[0]);
+		hero.copabane(rage, false);
+		wild.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal("Dazed", brute.banelist[0].sbanename);
+		Assert.Null(hero.banelist[0]);
+	}
+
+	[Fact]
 	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
