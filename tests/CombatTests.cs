@@ -214,6 +214,23 @@ public class ProjectGapTests
 	}
 
 	[Fact]
+	public void the_ranger_clause_gives_the_hunting_boon_on_a_target_already_marked()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		var hunting = ScriptableObject.CreateInstance<combatbane>(); hunting.sbanename = "Hunting"; hunting.bisBoon = true; hunting.iduration = 2; hunting.clauselist = new combatclause[0];
+		var ranger = clause<combatclauserangerbaneandboon>();
+		ranger.BaneTargets = new[] { TargetTypes.Primarytarget };
+		ranger.banetoinflict = dazed; ranger.boostedbanetoinflict = dazed; ranger.huntingboon = hunting;
+		var hero = sheet("Hero"); var brute = sheet("Brute");
+		ranger.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal("Dazed", brute.banelist[0].sbanename);
+		Assert.Null(hero.banelist[0]);
+		ranger.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal("Hunting", hero.banelist[0].sbanename);
+	}
+
+	[Fact]
 	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
