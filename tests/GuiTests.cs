@@ -83,3 +83,22 @@ public class GuiTests
 		Assert.Equal(SceneLoader.find("Ally Combat").transform, SceneLoader.find("UI Camera/Unit HUD(Clone)").GetComponent<UnitHUD>().target);
 	}
 }
+
+public class CombatHudCountTests
+{
+	[Fact]
+	public void the_hud_counts_banes_and_boons_and_the_hp_slider_follows_damage()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var hero = SceneLoader.find("Hero Combat").GetComponent<charactercombatsheet>();
+		var rage = ScriptableObject.CreateInstance<combatbane>(); rage.sbanename = "Rage"; rage.bisBoon = true; rage.iduration = 3; rage.clauselist = new combatclause[0];
+		hero.copabane(Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed"), false);
+		hero.copabane(rage, false);
+		string hud = "Hero Combat/Combat Character Hud Canvas(Clone)/HPbar Panel/";
+		Assert.Equal("1", SceneLoader.find(hud + "Right Bar Cap/Bane Count").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("1", SceneLoader.find(hud + "Left Bar Cap/Boon Count").GetComponent<UnityEngine.UI.Text>().text);
+		hero.ihitpoints = 40;
+		hero.guicopattack(true);
+		Assert.Equal(0.4f, hero.GetComponentsInChildren<UnityEngine.UI.Slider>(true).First().value, 3);
+	}
+}
