@@ -339,11 +339,12 @@ public class combatgridmain : MonoBehaviour {
 
 	/// <summary>
 	/// A flee path for a mover forced to flee or taunted: the current move's path to the cell its
-	/// forced movement chose, ignoring threat, or null when there is none.
+	/// forced movement chose, ignoring threat, or null when there is none. The forced movement has
+	/// already set how far it goes (at most 9 cells), so the attacker's move points don't cut it short.
 	/// </summary>
 	public Transform[] fleepath (charactercombatmovement mover, gridcellscript destination) {
 		combatmaster thismaster = master();
-		List<gridcellscript> path = findpath(mover.currentcell, destination, thismaster.currentmove, mover, Mathf.Max(thismaster.imovesleft, 1), true);
+		List<gridcellscript> path = findpath(mover.currentcell, destination, thismaster.currentmove, mover, Mathf.Max(thismaster.imovesleft, 9), true);
 		if (path == null || path.Count < 2) {
 			return null;
 		}
