@@ -77,31 +77,37 @@ public class InventoryManager : MonoBehaviour
 		if (bdroppending)
 		{
 			bdroppending = false;
-			if (dragging && draggedItem != null && bdropoutside)
+			if (dragging && draggedItem != null)
 			{
-				//released outside the window: the item drops into the world at the player
-				DropItem(GameObject.FindGameObjectWithTag("Player").transform, draggedItem);
-				dragging = false;
-				draggedItem = null;
-				dragorigin = -1;
-			}
-			else if (dragging && draggedItem != null)
-			{
-				putback();
+				if (bdropoutside)
+				{
+					//released outside the window: the item drops into the world at the player
+					DropItem(GameObject.FindGameObjectWithTag("Player").transform, draggedItem);
+				}
+				else
+				{
+					returntoorigin(draggedItem);
+				}
+				enddrag();
 			}
 		}
 	}
 
-	void putback()
+	//the item goes to the slot the drag came from while it is empty, else wherever AddItem puts it
+	void returntoorigin(Item item)
 	{
 		if (dragorigin >= 0 && isempty(items[dragorigin]))
 		{
-			items[dragorigin] = draggedItem;
+			items[dragorigin] = item;
 		}
 		else
 		{
-			AddItem(draggedItem);
+			AddItem(item);
 		}
+	}
+
+	void enddrag()
+	{
 		dragging = false;
 		draggedItem = null;
 		dragorigin = -1;
@@ -226,25 +232,15 @@ public class InventoryManager : MonoBehaviour
 			draggedItem.stackSize -= imove;
 			if (draggedItem.stackSize > 0)
 			{
-				putback();
-				return;
+				returntoorigin(draggedItem);
 			}
 		}
 		else
 		{
 			items[i] = draggedItem;
-			if (dragorigin >= 0 && isempty(items[dragorigin]))
-			{
-				items[dragorigin] = here;
-			}
-			else
-			{
-				AddItem(here);
-			}
+			returntoorigin(here);
 		}
-		dragging = false;
-		draggedItem = null;
-		dragorigin = -1;
+		enddrag();
 		bdroppending = false;
 	}
 
