@@ -148,8 +148,7 @@ public class ProjectGapTests
 		var movement = clause<combatclausemodmovement>(); movement.movementmod = -1;
 		var stealth = clause<combatclausemodstealth>(); stealth.istealthpenalty = 2;
 		var resist = clause<combatclausemodFMresist>(); resist.FMtypetomod = ForcedMoveTypes.Push; resist.imodvalue = 3;
-		var hobbled = ScriptableObject.CreateInstance<combatbane>();
-		hobbled.sbanename = "Hobbled"; hobbled.iduration = 2; hobbled.clauselist = new combatclause[] { defence, movement, stealth, resist };
+		var hobbled = CheckBaneTests.bane("Hobbled", 2, false, defence, movement, stealth, resist);
 		int[] stats() => new[] { hero.imeleedefence, hero.imovementmod, hero.iaggro, hero.ipushresist };
 		int[] before = stats();
 		hero.copabane(hobbled, false);
@@ -164,8 +163,7 @@ public class ProjectGapTests
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
 		var hero = sheet("Hero");
 		var burn = clause<combatclauseongoingdamage>(); burn.ongoingdmg = 4;
-		var burning = ScriptableObject.CreateInstance<combatbane>();
-		burning.sbanename = "Burning"; burning.iduration = 3; burning.clauselist = new combatclause[] { burn, clause<combatclauseprone>() };
+		var burning = CheckBaneTests.bane("Burning", 3, false, burn, clause<combatclauseprone>());
 		hero.copabane(burning, false);
 		Assert.True(hero.GetComponent<Animator>().GetBool("Prone"));
 		int hp = hero.ihitpoints;
@@ -200,7 +198,7 @@ public class ProjectGapTests
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
 		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
-		var rage = ScriptableObject.CreateInstance<combatbane>(); rage.sbanename = "Rage"; rage.bisBoon = true; rage.iduration = 3; rage.clauselist = new combatclause[0];
+		var rage = CheckBaneTests.bane("Rage", 3, true);
 		var wild = clause<combatclauseaddbanewildbeserker>();
 		wild.BaneTargets = new[] { TargetTypes.Primarytarget };
 		wild.wilderboonstacks = new banedata[] { rage }; wild.wilderbanepowerups = new banedata[] { dazed };
@@ -218,7 +216,7 @@ public class ProjectGapTests
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
 		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
-		var hunting = ScriptableObject.CreateInstance<combatbane>(); hunting.sbanename = "Hunting"; hunting.bisBoon = true; hunting.iduration = 2; hunting.clauselist = new combatclause[0];
+		var hunting = CheckBaneTests.bane("Hunting", 2, true);
 		var ranger = clause<combatclauserangerbaneandboon>();
 		ranger.BaneTargets = new[] { TargetTypes.Primarytarget };
 		ranger.banetoinflict = dazed; ranger.boostedbanetoinflict = dazed; ranger.huntingboon = hunting;
@@ -413,7 +411,12 @@ public class AoeShapeTests
 
 public class CheckBaneTests
 {
-	static combatbane bane(string name) { var b = ScriptableObject.CreateInstance<combatbane>(); b.sbanename = name; b.iduration = 2; b.clauselist = new combatclause[0]; return b; }
+	internal static combatbane bane(string name, int duration = 2, bool boon = false, params combatclause[] clauses)
+	{
+		var b = ScriptableObject.CreateInstance<combatbane>();
+		b.sbanename = name; b.iduration = duration; b.bisBoon = boon; b.clauselist = clauses;
+		return b;
+	}
 	static string[] held(charactercombatsheet c) => c.banelist.Take(5).Where(b => b).Select(b => b.sbanename).ToArray();
 
 	[Fact]

@@ -91,7 +91,7 @@ public class CombatHudCountTests
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
 		var hero = SceneLoader.find("Hero Combat").GetComponent<charactercombatsheet>();
-		var rage = ScriptableObject.CreateInstance<combatbane>(); rage.sbanename = "Rage"; rage.bisBoon = true; rage.iduration = 3; rage.clauselist = new combatclause[0];
+		var rage = CheckBaneTests.bane("Rage", 3, true);
 		hero.copabane(Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed"), false);
 		hero.copabane(rage, false);
 		string hud = "Hero Combat/Combat Character Hud Canvas(Clone)/HPbar Panel/";
