@@ -433,9 +433,10 @@ namespace UnityEngine
 			if (depth > 6) return;
 			foreach (var f in serialized(o.GetType()))
 			{
+				var value = f.GetValue(o);
 				// the serializer keeps no null string, in arrays either
-				if (f.GetValue(o) is string[] strings) for (int i = 0; i < strings.Length; i++) strings[i] ??= "";
-				if (f.GetValue(o) != null) continue;
+				if (value is string[] strings) for (int i = 0; i < strings.Length; i++) strings[i] ??= "";
+				if (value != null) continue;
 				var t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(o, "");
 				else if (t.IsArray) { if (t.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0)); }
