@@ -775,6 +775,7 @@ public class charactercombatmovement : MonoBehaviour {
 
   public void donefleeing () {
     //Trigger end of fleeing
+    bforcedflee = false;
     newhomegrid (true);
     combatscript.fleecomplete (this, ifleeindex);
   }

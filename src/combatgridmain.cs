@@ -314,11 +314,12 @@ public class combatgridmain : MonoBehaviour {
 		return camefrom;
 	}
 
-	//the cells a move can end on, the start included
+	//the cells a move can end on, the start included; a move with a swap can end on an ally, who takes the start
 	private List<gridcellscript> destinations (gridcellscript startcell, combatmove thismove, charactercombatmovement mover, int imaxsteps) {
 		List<gridcellscript> ends = new List<gridcellscript>();
 		foreach (gridcellscript thiscell in reach(startcell, thismove, mover, imaxsteps, false).Keys) {
-			if (thiscell == startcell || ((thiscell.whosingrid == null || thiscell.whosingrid == mover) && thiscell.gridtype != Gridtypes.Chasm)) {
+			bool bswap = thismove.swapmovefm != null && thiscell.whosingrid != null && !isfoe(mover, thiscell.whosingrid);
+			if (thiscell == startcell || ((thiscell.whosingrid == null || thiscell.whosingrid == mover || bswap) && thiscell.gridtype != Gridtypes.Chasm)) {
 				ends.Add(thiscell);
 			}
 		}

@@ -67,6 +67,41 @@ public class CombatTests
 		Assert.Equal(cell(1, 2), fighter("Brute").homegrid);
 		Assert.Contains("new character acting!! it's Brute Combat", log);
 	}
+
+	[Fact]
+	public void a_flee_runs_its_target_away_before_the_turn_passes_and_it_can_move_again_on_its_own()
+	{
+		start("click Grid/(0, 0)", "point 960 900", "wait 3");
+		var shove = Object.FindObjectsOfType<attackforcedmovement>().First(f => f.name == "Push Two");
+		shove.fmovetype = ForcedMoveTypes.Flee;
+		shove.iFManim = 70;
+		string log = Run.more("click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "point 960 900", "wait 2");
+		Assert.Contains("FLEEYOUFOOL FIRING FOR: Brute Combat", log);
+		Assert.Equal(cell(3, 0), fighter("Brute").homegrid);
+		Assert.True(log.IndexOf("ALL ATTACKS ARE OVER") > log.IndexOf("FLEEYOUFOOL"));
+		log = Run.more("wait 4");
+		Assert.Contains("new character acting!! it's Ally Combat", log);
+		Assert.DoesNotContain("Error:", log);
+	}
+
+	[Fact]
+	public void a_move_with_a_swap_trades_places_with_the_ally_on_its_destination()
+	{
+		Run.scene("combat.json", "frames 2");
+		var stride = Object.FindObjectsOfType<combatmove>().First(m => m.name == "Stride");
+		stride.swapmovefm = Object.FindObjectsOfType<attackforcedmovement>().First(f => f.name == "Push Two");
+		// a blink: every step is a jump with the swap animation, and it may end on an ally
+		stride.Grid_Type_Moves = new[] { Gridtypes.Open, Gridtypes.AllyOccupied }.Select(type => {
+			var jump = ScriptableObject.CreateInstance<gridtypemoves>();
+			jump.Gridtype = type;
+			jump.Animation = 207;
+			jump.MoveType = Movetypes.Jump;
+			return jump;
+		}).ToArray();
+		Run.more("click Start Combat", "frames 3", "click Grid/(-2, -1)", "point 960 900", "wait 4");
+		Assert.Equal(cell(-2, -1), fighter("Hero").homegrid);
+		Assert.Equal(cell(-2, 0), fighter("Ally").homegrid);
+	}
 }
 
 public class CombatFlowTests
