@@ -527,3 +527,47 @@ public class BoosterTests
 		Assert.True(hero.GetComponent<Animator>().GetBool("spearwarrior"));
 	}
 }
+
+/// <summary>Cells in a fight: doors, fragile zone cells and traps on the mover's path.</summary>
+public class CombatCellTests
+{
+	static gridcellscript cell(int x, int y) => SceneLoader.find($"Grid/({x}, {y})").GetComponent<gridcellscript>();
+	static combatmove stride => Object.FindObjectsOfType<combatmove>().First(m => m.name == "Stride");
+	static void addstep(Gridtypes type, int ianimation, Movetypes kind)
+	{
+		var step = ScriptableObject.CreateInstance<gridtypemoves>();
+		step.Gridtype = type;
+		step.Animation = ianimation;
+		step.MoveType = kind;
+		stride.Grid_Type_Moves = stride.Grid_Type_Moves.Append(step).ToArray();
+	}
+
+	[Fact]
+	public void a_move_into_a_door_breaches_it_and_the_door_swings_open_and_stops_blocking()
+	{
+		Run.scene("combat.json", "frames 2");
+		addstep(Gridtypes.Door, 50, Movetypes.Skip);
+		stride.ispeed = 6;
+		string log = Run.more("click Start Combat", "frames 3", "click Grid/(3, -3)", "point 960 900", "wait 4");
+		Assert.Contains("Opening a gate on this cell: (3, -3)", log);
+		Assert.Equal(cell(3, -3), SceneLoader.find("Hero Combat").GetComponent<charactercombatmovement>().homegrid);
+		Assert.False(SceneLoader.find("Grid/(3, -3)/Door Leaf").GetComponent<BoxCollider>().enabled);
+		Assert.True(SceneLoader.find("Grid/(3, -3)/Door Leaf").GetComponent<Animator>().GetBool("gateopen"));
+	}
+
+	[Fact]
+	public void a_fighter_crossing_a_fragile_zone_cell_breaks_that_cell_only()
+	{
+		// the Hero's fire pit leaves zone cells on (1, 0) and (2, 0); the Ally's shove makes the Brute flee across them
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
+			"click C1 Combat Master/Attack Button 5", "click Grid/(1, 0)", "point 960 900", "wait 8");
+		Object.FindObjectsOfType<combatzonescript>().First(z => z.name == "Fire Pit Zone").bcellfragile = true;
+		var shove = Object.FindObjectsOfType<attackforcedmovement>().First(f => f.name == "Push Two");
+		shove.fmovetype = ForcedMoveTypes.Flee;
+		shove.iFManim = 70;
+		Run.more("click C1 Combat Master/Over Button", "frames 2", "click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "point 960 900", "wait 2");
+		Assert.Equal(cell(3, 0), SceneLoader.find("Brute Combat").GetComponent<charactercombatmovement>().homegrid);
+		Assert.Null(cell(2, 0).zonemaster);
+		Assert.NotNull(cell(1, 0).zonemaster);
+	}
+}
