@@ -94,7 +94,7 @@ public class CombatTests
 		stride.Grid_Type_Moves = new[] { Gridtypes.Open, Gridtypes.AllyOccupied }.Select(type => {
 			var jump = ScriptableObject.CreateInstance<gridtypemoves>();
 			jump.Gridtype = type;
-			jump.Animation = 207;
+			jump.Animation = 208;
 			jump.MoveType = Movetypes.Jump;
 			return jump;
 		}).ToArray();
@@ -569,5 +569,41 @@ public class CombatCellTests
 		Assert.Equal(cell(3, 0), SceneLoader.find("Brute Combat").GetComponent<charactercombatmovement>().homegrid);
 		Assert.Null(cell(2, 0).zonemaster);
 		Assert.NotNull(cell(1, 0).zonemaster);
+	}
+
+	[Fact]
+	public void a_trap_on_the_path_springs_on_a_plain_run_jams_for_a_move_that_trashes_traps_and_is_leapt_by_one_that_resists()
+	{
+		Run.scene("combat.json", "frames 2");
+		addstep(Gridtypes.Trap, 207, Movetypes.Run);
+		stride.ispeed = 6;
+		string log = Run.more("click Start Combat", "frames 3", "click Grid/(3, -1)", "point 960 900", "wait 4");
+		Assert.Contains("FIRING SPRINGTRAPGO ON THIS TILE: (3, -1)", log);
+		Assert.True(SceneLoader.find("Grid/(3, -1)/Trap Jaws").GetComponent<Animator>().GetBool("Sprung"));
+		Assert.Contains("checking zone damage bane for this zone: Trap Zone", log);
+		Assert.Equal(Gridtypes.Trap, cell(3, -1).gridtype);
+
+		// a move that resists and trashes traps (slot 0 of those lists is never read) jams it and clears the cell
+		Run.scene("combat.json", "frames 2");
+		addstep(Gridtypes.Trap, 61, Movetypes.Run);
+		stride.ispeed = 6;
+		stride.reactiongrids = new[] { Gridtypes.Nil, Gridtypes.Trap };
+		stride.resistgrid = new[] { false, true };
+		stride.btrashgrid = new[] { false, true };
+		log = Run.more("click Start Combat", "frames 3", "click Grid/(3, -1)", "point 960 900", "wait 4");
+		Assert.Contains("FIRING TRAPJAM ON THIS TILE: (3, -1)", log);
+		Assert.True(SceneLoader.find("Grid/(3, -1)").GetComponent<Trapfire>().btrapjammed);
+		Assert.DoesNotContain("checking zone damage bane", log);
+		Assert.Null(cell(3, -1).hexzone);
+
+		// a move that only resists traps leaps over one and springs it behind
+		Run.scene("combat.json", "frames 2");
+		addstep(Gridtypes.Trap, 62, Movetypes.Skip);
+		stride.ispeed = 8;
+		stride.reactiongrids = new[] { Gridtypes.Nil, Gridtypes.Trap };
+		stride.resistgrid = new[] { false, true };
+		log = Run.more("click Start Combat", "frames 3", "click Grid/(3, 0)", "point 960 900", "wait 5");
+		Assert.Contains("FIRING TRAPDODGE ON THIS TILE: (3, -1)", log);
+		Assert.Equal(cell(3, 0), SceneLoader.find("Hero Combat").GetComponent<charactercombatmovement>().homegrid);
 	}
 }
