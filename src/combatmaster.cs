@@ -933,6 +933,7 @@ public class combatmaster : MonoBehaviour
         System.Array.Resize(ref currentattacktargets, targets.Length);
 		targets.CopyTo(currentattacktargets, 0);
         System.Array.Resize(ref currenttargettypes, targets.Length);
+        System.Array.Clear(currenttargettypes, 0, currenttargettypes.Length);
 
         System.Array.Resize(ref currentzoneaoecells, zoneaoecells.Length);
         zoneaoecells.CopyTo(currentzoneaoecells, 0);

@@ -12,6 +12,7 @@ public class moveaura : StateMachineBehaviour
 	public Transform tburstloc;
 	
 	private bool bgo;
+	private bool bburst;
 	private combatmaster combatscript;
 	private charactercombatsheet thiscombatant;
 	private Transform tauraspawned;
@@ -23,13 +24,18 @@ public class moveaura : StateMachineBehaviour
 	override public void OnStateEnter (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
 		bgo = true;
+		bburst = false;
 		combatscript = animator.GetComponent<charactercombatmovement>().combatscript;
 		thiscombatant = animator.GetComponent<charactercombatsheet>();
 		tauraloc = animator.gameObject.transform;
+		tburstloc = tauraloc;
 		
 		// The effects are chosen by the combatant's fighting style at the moment the state starts.
-		taura = combatscript.currentmove.findsfxbystyle(thiscombatant.FightingStyle).taura;
-		tburst = combatscript.currentmove.findsfxbystyle(thiscombatant.FightingStyle).tburst;
+		if (combatscript.currentmove.MoveSfxByStyle.Length > 0)
+		{
+			taura = combatscript.currentmove.findsfxbystyle(thiscombatant.FightingStyle).taura;
+			tburst = combatscript.currentmove.findsfxbystyle(thiscombatant.FightingStyle).tburst;
+		}
 	}
 	
 	override public void OnStateUpdate (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -41,9 +47,8 @@ public class moveaura : StateMachineBehaviour
 			// bgo is cleared so the aura spawns once per state entry.
 			bgo = false;
 		}
-		// The burst spawns on every update after fdeletetime has passed, and again when the state
-		// exits.
-		if (!bgo && stateInfo.normalizedTime >= fdeletetime && combatscript.currentmove && combatscript.currentmove.MoveSfxByStyle.Length > 0)
+		// The burst spawns once after fdeletetime has passed, or when the state exits before that.
+		if (!bgo && !bburst && stateInfo.normalizedTime >= fdeletetime && combatscript.currentmove && combatscript.currentmove.MoveSfxByStyle.Length > 0)
 		{
 			if (tauraspawned != null)
 			{
@@ -53,12 +58,13 @@ public class moveaura : StateMachineBehaviour
 			{
 				tburstspawned = Instantiate(tburst, tburstloc.position, tburstloc.rotation) as Transform;
 			}
+			bburst = true;
 		} // kill aura at a certain point
 	}
 	
 	override public void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
-		if (combatscript.currentmove && combatscript.currentmove.MoveSfxByStyle.Length > 0)
+		if (!bburst && combatscript.currentmove && combatscript.currentmove.MoveSfxByStyle.Length > 0)
 		{
 			if (tauraspawned != null)
 			{

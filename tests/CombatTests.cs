@@ -85,6 +85,35 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void an_ally_in_a_foes_only_burst_does_not_react_whatever_the_last_attack_made_it()
+	{
+		// the Brute's slash made the Hero its primary target; the Ally's burst on the Hero's cell lists him first
+		start("click Grid/(0, 0)", "point 960 900", "wait 3", "click Grid/(1, 0)", "point 960 900", "wait 8");
+		string log = Run.more("click C1 Combat Master/Over Button", "frames 2", "click C1 Combat Master/Attack Button 2", "click Grid/(0, 0)", "point 960 900", "wait 3");
+		log = log.Substring(0, log.IndexOf("it's Imp Combat"));
+		Assert.Contains("TARGET REACTING TO HIT: (1, 0)", log);
+		Assert.DoesNotContain("TARGET REACTING TO HIT: (0, 0)", log);
+	}
+
+	[Fact]
+	public void a_move_with_effects_shows_its_aura_while_running_then_one_burst()
+	{
+		Run.scene("combat.json", "frames 2");
+		var dust = ScriptableObject.CreateInstance<movesfx>();
+		dust.taura = new GameObject("Dust Aura").transform;
+		dust.tburst = new GameObject("Dust Burst").transform;
+		Object.FindObjectsOfType<combatmove>().First(m => m.name == "Stride").MoveSfxByStyle = new[] { dust };
+		int clones(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)");
+		Run.more("click Start Combat", "frames 3", "click Grid/(0, -1)", "point 960 900", "frames 6");
+		Assert.Equal(1, clones("Dust Aura"));
+		string log = Run.more("wait 3");
+		Assert.Equal(cell(0, -1), fighter("Hero").homegrid);
+		Assert.Equal(0, clones("Dust Aura"));
+		Assert.Equal(1, clones("Dust Burst"));
+		Assert.DoesNotContain("Error:", log);
+	}
+
+	[Fact]
 	public void a_move_with_a_swap_trades_places_with_the_ally_on_its_destination()
 	{
 		Run.scene("combat.json", "frames 2");
@@ -244,6 +273,50 @@ public class ProjectGapTests
 		wild.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
 		Assert.Equal("Dazed", brute.banelist[0].sbanename);
 		Assert.Null(hero.banelist[0]);
+	}
+
+	[Fact]
+	public void the_wild_druid_clause_steps_the_attackers_stack_down_once_per_bane()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		var stacks = new banedata[] { CheckBaneTests.bane("Wild 1", 3, true), CheckBaneTests.bane("Wild 2", 3, true) };
+		var druid = clause<combatclauseaddbanewilddruid>();
+		druid.BaneTargets = new[] { TargetTypes.Primarytarget };
+		druid.wilderboonstacks = stacks; druid.banetoinflict = dazed;
+		var hero = sheet("Hero"); var brute = sheet("Brute");
+		hero.copabane(stacks[1], false);
+		druid.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal("Dazed", brute.banelist[0].sbanename);
+		Assert.Equal("Wild 1", hero.banelist[0].sbanename);
+		druid.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Null(hero.banelist[0]);
+		var before = brute.banelist.ToArray();
+		druid.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal(before, brute.banelist);
+	}
+
+	[Fact]
+	public void the_void_sting_needs_the_attackers_sting_and_spends_it_while_order_from_chaos_always_lands()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		var sting = CheckBaneTests.bane("Sting", 3, true);
+		var voidsting = clause<combatclauseaddphasebladevoidsting>();
+		voidsting.BaneTargets = new[] { TargetTypes.Primarytarget };
+		voidsting.banetocheckfor = sting; voidsting.banetoinflict = dazed;
+		var hero = sheet("Hero"); var brute = sheet("Brute"); var imp = sheet("Imp");
+		voidsting.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Null(brute.banelist[0]);
+		hero.copabane(sting, false);
+		voidsting.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo);
+		Assert.Equal("Dazed", brute.banelist[0].sbanename);
+		Assert.Null(hero.banelist[0]);
+		var order = clause<combatclauseorderfromchaos>();
+		order.BaneTargets = new[] { TargetTypes.Primarytarget };
+		order.banetoinflict = dazed;
+		order.checkclause(ClauseTypes.AddBane, imp, hero, imp, Combatphase.Attackgo);
+		Assert.Equal("Dazed", imp.banelist[0].sbanename);
 	}
 
 	[Fact]
