@@ -620,7 +620,7 @@ public class combatgridmain : MonoBehaviour {
 	/// <summary>
 	/// The push or pull path of each target of the attack on cell (x, y): row i belongs to target
 	/// i, column 0 is where it stands and column 9 its destination. A push that meets a wall
-	/// inflicts the wall's wallcrashbane.
+	/// readies the wall's wallcrashbane for the knockback.
 	/// </summary>
 	public gridcellscript[,] gridFMaoe (int icoord1, int icoord2, gridcellscript attackcell, charactercombatmovement[] targets) {
 		combatmaster thismaster = master();
@@ -647,10 +647,10 @@ public class combatgridmain : MonoBehaviour {
 			for (; istep < isteps && here != null; istep++) {
 				gridcellscript next = fmstep(here, origin, baway, targets[i]);
 				if (next == null) {
-					//a push stopped by a wall crashes the target into it
+					//a push stopped by a wall crashes the target into it when it knocks back: the wall's bane, else the fight's
 					gridcellscript wall = baway ? fmblock(here, origin) : null;
-					if (wall != null && wall.wallcrashbane != null) {
-						thissheet.copabane(wall.wallcrashbane, true);
+					if (wall != null) {
+						targets[i].FMwallcrashbane = wall.wallcrashbane != null ? wall.wallcrashbane : thismaster.wallcrashbane;
 					}
 					break;
 				}

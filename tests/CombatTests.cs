@@ -69,6 +69,25 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void a_push_into_a_wall_crashes_the_target_with_the_walls_bane_when_it_knocks_back()
+	{
+		start("click Grid/(0, 0)", "point 960 900", "wait 3");
+		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		// the push's first step can only go to (2, 0), and walls stand beyond it
+		foreach (var wall in new[] { cell(1, 1), cell(3, 0), cell(3, -1), cell(2, 1) })
+		{
+			wall.gridtype = Gridtypes.Wall;
+			wall.wallcrashbane = dazed;
+		}
+		var brute = fighter("Brute").GetComponent<charactercombatsheet>();
+		Run.more("click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "frames 2");
+		Assert.Null(brute.banelist[0]);
+		Run.more("point 960 900", "wait 3");
+		Assert.Equal(cell(2, 0), fighter("Brute").homegrid);
+		Assert.Equal(dazed, brute.banelist[0]);
+	}
+
+	[Fact]
 	public void a_flee_runs_its_target_away_before_the_turn_passes_and_it_can_move_again_on_its_own()
 	{
 		start("click Grid/(0, 0)", "point 960 900", "wait 3");
@@ -629,17 +648,24 @@ public class CombatCellTests
 	}
 
 	[Fact]
-	public void a_fighter_crossing_a_fragile_zone_cell_breaks_that_cell_only()
+	public void a_fighter_crossing_a_fragile_zone_cell_takes_its_bane_and_breaks_that_cell_only()
 	{
 		// the Hero's fire pit leaves zone cells on (1, 0) and (2, 0); the Ally's shove makes the Brute flee across them
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
 			"click C1 Combat Master/Attack Button 5", "click Grid/(1, 0)", "point 960 900", "wait 8");
-		Object.FindObjectsOfType<combatzonescript>().First(z => z.name == "Fire Pit Zone").bcellfragile = true;
+		var zone = Object.FindObjectsOfType<combatzonescript>().First(z => z.name == "Fire Pit Zone");
+		zone.bcellfragile = true;
+		var burn = ScriptableObject.CreateInstance<combatclauseaddbane>();
+		burn.phases = new[] { Combatphase.Zone }; burn.thisclausestype = new[] { ClauseTypes.AddBane };
+		burn.banetoinflict = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		zone.clauselist = new combatclause[] { burn };
 		var shove = Object.FindObjectsOfType<attackforcedmovement>().First(f => f.name == "Push Two");
 		shove.fmovetype = ForcedMoveTypes.Flee;
 		shove.iFManim = 70;
 		Run.more("click C1 Combat Master/Over Button", "frames 2", "click C1 Combat Master/Attack Button 1", "click Grid/(1, 0)", "point 960 900", "wait 2");
-		Assert.Equal(cell(3, 0), SceneLoader.find("Brute Combat").GetComponent<charactercombatmovement>().homegrid);
+		var brute = SceneLoader.find("Brute Combat");
+		Assert.Equal(cell(3, 0), brute.GetComponent<charactercombatmovement>().homegrid);
+		Assert.Equal("Dazed", brute.GetComponent<charactercombatsheet>().banelist[0].sbanename);
 		Assert.Null(cell(2, 0).zonemaster);
 		Assert.NotNull(cell(1, 0).zonemaster);
 	}
