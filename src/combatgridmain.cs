@@ -781,6 +781,8 @@ public class combatgridmain : MonoBehaviour {
 			return;
 		}
 		PointyHexPoint target = pointof(targetcell);
+		//setmove reads the current move for a start on a threatened cell, as the attack search sets it
+		thismaster.currentmove = move1;
 		foreach (gridcellscript first in destinations(startcell, move1, mover, thismaster.setmove(move1, startcell))) {
 			if (first == startcell) {
 				continue;

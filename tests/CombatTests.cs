@@ -603,6 +603,44 @@ public class ObjectiveTests
 		Assert.True(GameObject.Find("Bounty Banner").GetComponent<Animator>().GetBool("Go"));
 		Assert.DoesNotContain("Alert:", Run.more("send Brute Bounty objectivego"));
 	}
+
+	[Fact]
+	public void an_arrive_objective_fires_when_a_pc_reaches_its_cell_then_the_move_goes_on()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		var chest = new GameObject("Chest").AddComponent<combatobjective>();
+		chest.AlertToSend = "The chest is open!"; chest.ipcaction = 80; chest.QuestTitles = new string[0];
+		chest.gameObject.SetActive(true);
+		SceneLoader.find("Grid/(-1, -1)").GetComponent<gridcellscript>().hexobjective = chest;
+		string log = Run.more("click Grid/(0, -2)", "point 960 900", "wait 4");
+		Assert.Contains("Alert: The chest is open!", log);
+		Assert.Equal("(0, -2)", SceneLoader.find("Hero Combat").GetComponent<charactercombatmovement>().homegrid.name);
+	}
+
+	[Fact]
+	public void a_kill_objectives_events_change_the_imps_booster_and_escape_point_bane_it_and_spawn_their_effect()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
+		var imp = SceneLoader.find("Imp Combat");
+		imp.AddComponent<AIcombattactics>().escapepoint = SceneLoader.find("Grid/(3, 0)").GetComponent<gridcellscript>();
+		var change = imp.AddComponent<objectivechangebooster>(); change.newbooster = ScriptableObject.CreateInstance<combatbooster>();
+		var flee = imp.AddComponent<objectiveflee>(); flee.NewThreshhold = 100;
+		var daze = ScriptableObject.CreateInstance<combatclauseaddbane>();
+		daze.phases = new[] { Combatphase.Any }; daze.thisclausestype = new[] { ClauseTypes.Any };
+		daze.banetoinflict = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		var bane = imp.AddComponent<objectiveinflictbane>(); bane.thisbaneclause = daze;
+		var fx = imp.AddComponent<oeparticlefx>(); fx.eventparticlefx = new GameObject("Panic");
+		var objective = SceneLoader.find("Brute Bounty").GetComponent<combatobjective>();
+		objective.objectiveevents = objective.objectiveevents.Concat(new objectiveevent[] { change, flee, bane, fx }).ToArray();
+		Run.more("send Brute Combat flatdmg 20", "click C1 Combat Master/Attack Button 4", "click Grid/(1, 0)", "point 960 900", "wait 3");
+		var sheet = imp.GetComponent<charactercombatsheet>();
+		Assert.Equal(change.newbooster, sheet.boosters[0]);
+		Assert.Equal("Dazed", sheet.banelist[0].sbanename);
+		// with its escape point above its hit points the Imp runs for its escape point on its turn
+		Run.more("click C1 Combat Master/Over Button", "click C1 Combat Master/Over Button", "wait 8");
+		Assert.Equal(SceneLoader.find("Grid/(3, 0)").GetComponent<gridcellscript>(), imp.GetComponent<charactercombatmovement>().homegrid);
+		Assert.NotNull(GameObject.Find("Panic(Clone)"));
+	}
 }
 
 public class BoosterTests
