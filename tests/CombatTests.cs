@@ -231,7 +231,8 @@ public class ProjectGapTests
 		var movement = clause<combatclausemodmovement>(); movement.movementmod = -1;
 		var stealth = clause<combatclausemodstealth>(); stealth.istealthpenalty = 2;
 		var resist = clause<combatclausemodFMresist>(); resist.FMtypetomod = ForcedMoveTypes.Push; resist.imodvalue = 3;
-		var hobbled = CheckBaneTests.bane("Hobbled", 2, false, defence, movement, stealth, resist);
+		// reducedefence and testsubtype fire with the others and change nothing
+		var hobbled = CheckBaneTests.bane("Hobbled", 2, false, defence, movement, stealth, resist, clause<combatclausereducedefence>(), clause<combatclausetestsubtype>());
 		int[] stats() => new[] { hero.imeleedefence, hero.imovementmod, hero.iaggro, hero.ipushresist };
 		int[] before = stats();
 		hero.copabane(hobbled, false);
@@ -255,6 +256,20 @@ public class ProjectGapTests
 		hero.combatscript.banemanagerscript.removebane(hero, 0, burning);
 		Assert.False(hero.GetComponent<Animator>().GetBool("Prone"));
 		Assert.Empty(hero.ongoingsources);
+	}
+
+	[Fact]
+	public void an_attacks_bane_clause_previews_its_bane_on_the_hovered_target_and_lands_it_on_the_hit()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
+		var daze = clause<combatclauseaddbane>();
+		daze.BaneTargets = new[] { TargetTypes.Primarytarget };
+		daze.banetoinflict = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		Object.FindObjectsOfType<combatattack>().First(a => a.name == "Slash").banelist = new combatclauseaddbane[] { daze };
+		string log = Run.more("point Grid/(1, 0)", "frames 2", "labels");
+		Assert.Contains("Brute Combat/Combat Character Hud Canvas(Clone)/Preview Image/Attack Preview: Takes 18 damage \n Suffers Dazed", log);
+		Run.more("click Grid/(1, 0)", "point 960 900", "wait 3");
+		Assert.Equal("Dazed", sheet("Brute").banelist[0].sbanename);
 	}
 
 	[Fact]
@@ -655,6 +670,24 @@ public class BoosterTests
 		var hero = SceneLoader.find("Hero Combat");
 		Assert.Equal(WeaponStyles.Spear, hero.GetComponent<charactercombatsheet>().FightingStyle);
 		Assert.True(hero.GetComponent<Animator>().GetBool("spearwarrior"));
+	}
+
+	[Fact]
+	public void a_boosters_accuracy_and_stealth_crit_raise_the_damage_and_its_bonus_move_follows_the_attack()
+	{
+		Run.scene("combat.json", "frames 2", "send Hero Info findcombobooster", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
+		var stance = Object.FindObjectsOfType<combatbooster>().First(b => b.name == "Spear Stance");
+		stance.iaccuracy = 2;
+		stance.bonuscritfromstealth = 1;
+		stance.attackmove = Object.FindObjectsOfType<combatmove>().First(m => m.name == "Stride");
+		SceneLoader.find("Hero Combat").GetComponent<charactercombatsheet>().iaggro = 3;
+		string log = Run.more("click C1 Combat Master/Booster Button 2", "click C1 Combat Master/Attack Button 4", "point Grid/(1, 0)", "frames 2", "labels");
+		// 4 + 3 damage, with the crit (10 + 2 - 5) * (1 + 3 * 1) * 7
+		Assert.Contains("Attack Preview: Takes 203 damage", log);
+		log = Run.more("click Grid/(1, 0)", "point 960 900", "wait 3");
+		Assert.Contains("event 'PC Bonus Move'", log);
+		Run.more("click Grid/(-1, 0)", "point 960 900", "wait 3");
+		Assert.Equal("(-1, 0)", SceneLoader.find("Hero Combat").GetComponent<charactercombatmovement>().homegrid.name);
 	}
 }
 
