@@ -81,6 +81,10 @@ public class combatmove : combatpower
 		int i = 0;
 		for (i = 0; i < Grid_Type_Moves.Length; i++)
 		{
+			if (Grid_Type_Moves[i] == null)
+			{
+				continue;
+			}
 			if (Grid_Type_Moves[i].Gridtype==Gridtypes.Open)
 			{
 				breachinfo="\nCross open terrain, ";

@@ -184,7 +184,11 @@ public class CombatFlowTests
 	[Fact]
 	public void a_right_click_on_a_combat_button_opens_its_stat_window()
 	{
-		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click C1 Combat Master/Attack Button 0 right", "labels");
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		// an unused (empty) slot in the move's list is skipped
+		var stride = Object.FindObjectsOfType<combatmove>().First(m => m.name == "Stride");
+		stride.Grid_Type_Moves = stride.Grid_Type_Moves.Append(null).ToArray();
+		string log = Run.more("click C1 Combat Master/Attack Button 0 right", "labels");
 		Assert.Contains("Stat Panel/Stat Info Title Text: Move Power: Stride", log);
 		Assert.Contains("Stat Panel/Move Info/Move Stat Info Text: Move 3 Skiprange 0", log);
 		Assert.Contains("Climb Up Ladders, Climb Up Walls, ", log);
