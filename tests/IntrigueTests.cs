@@ -93,3 +93,38 @@ public class DialogueCheckTests
 		Assert.False(check(t, "_lasttag_threat", true, 0));
 	}
 }
+
+/// <summary>A PlayMaker conversation with the Elder (tests/scenes/talk.json): its FSM calls statemachinedialogue.</summary>
+public class ConversationTests
+{
+	static string reply(int n) => $"UI Root/Scroll/Replies/Reply {n}";
+	static string text(int n) => SceneLoader.find(reply(n) + "/Reply Table/Reply Label").GetComponent<UILabel>().text;
+
+	[Fact]
+	public void a_conversation_opens_on_the_npc_shows_a_node_takes_a_reply_rewards_it_and_ends()
+	{
+		Run.scene("talk.json", "frames 2", "send Elder SendEvent Talk", "frames 1");
+		var talk = GameObject.Find("A2 WalkTalkMaster").GetComponent<statemachinedialogue>();
+		Assert.True(GameObject.Find("UI Root/Dialogue") && statemachinedialogue.bisindialogue);
+		Assert.Equal("Rhea", GameObject.Find("UI Root/Dialogue/NPC Name").GetComponent<UILabel>().text);
+		Assert.Equal("Aldo", GameObject.Find("UI Root/Dialogue/PC Name").GetComponent<UILabel>().text);
+		Assert.Equal(GameObject.Find("Well").transform.position, walkmaster.vfocus);
+		Assert.Equal("Welcome to the well, traveller.", GameObject.Find("UI Root/Dialogue/NPC Line").GetComponent<UILabel>().text);
+		// the unmet check greys its reply, the null_ check hides "Ask Well", a PC out of the party greys its reply
+		Assert.Equal(new[] { "Who are you? I am Aldo.", "[454941]We have met, haven't we?", "[454941]Tova, you ask her.", "[454941]How deep does it go?", "Farewell." }, new[] { 1, 2, 3, 4, 5 }.Select(text));
+		Assert.Equal(6, SceneLoader.find(reply(5)).GetComponent<convobutton>().inode);
+
+		string log = Run.more("click " + reply(1), "frames 2");
+		Assert.Contains("event 'Choose Reply 1' from 'Greeting' to 'Introduce'", log);
+		Assert.Equal("[A9A9A9]Who are you? I am Aldo.", talk.oldpclabelscript.text);
+		Assert.Equal("We have met, haven't we?", text(2));
+		Assert.Equal("Tell me of the well.", text(3));
+		// the well's lore is a sequence: told once, then gone; its static reward is read back by "Ask Depth"
+		Run.more("click " + reply(3), "frames 2");
+		Assert.Equal("The well is older than the town.", GameObject.Find("UI Root/Dialogue/NPC Line").GetComponent<UILabel>().text);
+		Assert.Equal(new[] { "Who are you? I am Aldo.", "We have met, haven't we?", "[454941]Tova, you ask her.", "How deep does it go?", "Farewell." }, new[] { 1, 2, 3, 4, 5 }.Select(text));
+
+		Run.more("click " + reply(5), "frames 2");
+		Assert.False(GameObject.Find("UI Root/Dialogue") || statemachinedialogue.bisindialogue || walkmaster.bviewfixed);
+	}
+}

@@ -186,7 +186,9 @@ namespace HutongGames.PlayMaker
 			var m = c?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == arguments.Length);
 			if (m == null) { Debug.LogError("CallMethod: no " + behaviour + "." + methodName + " with " + arguments.Length + " arguments on " + (go ? go.name : "null")); return; }
 			var ps = m.GetParameters();
-			var r = m.Invoke(c, arguments.Select((a, i) => value(a, ps[i].ParameterType)).ToArray());
+			object r;
+			try { r = m.Invoke(c, arguments.Select((a, i) => value(a, ps[i].ParameterType)).ToArray()); }
+			catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
 			if (r is System.Collections.IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
 		}
 
