@@ -32,8 +32,8 @@ public class dialoguevalues : MonoBehaviour
         {
             currentcreed = creedscripts[0];
         }
-        // Set even when no creed exists.
-        busedcreed = true;
+        // No creed has been used yet; using one sets this.
+        busedcreed = false;
     }
 
 }

@@ -128,3 +128,102 @@ public class ConversationTests
 		Assert.False(GameObject.Find("UI Root/Dialogue") || statemachinedialogue.bisindialogue || walkmaster.bviewfixed);
 	}
 }
+
+/// <summary>The council's intrigue board in tests/scenes/talk.json: Hero, Mira and Bran against Lord Ash, Lady Wren and Father Oake.</summary>
+public class IntrigueBoardTests
+{
+	static string reply(int n) => $"UI Root/Scroll/Replies/Reply {n}";
+	static string label(string path) => SceneLoader.find("UI Root/" + path).GetComponent<UILabel>().text;
+	static Vector3 at(string name) => GameObject.Find(name).transform.position;
+	static statemachinedialogue board => GameObject.Find("A2 WalkTalkMaster").GetComponent<statemachinedialogue>();
+	static string[] convene = { "frames 2", "send Council SendEvent Convene", "frames 2" };
+
+	[Fact]
+	public void the_board_sets_up_walks_a_pc_to_a_pair_and_back_unlocks_a_node_switches_pc_and_ends_in_victory()
+	{
+		Run.scene("talk.json", convene);
+		Assert.Equal(new[] { "1", "[b][ff0000]?[-][/b]", "3" }, new[] { 0, 1, 6 }.Select(i => label($"Intrigue/Node {i}")));
+		Assert.Equal("Three voices, one purse.", label("Dialogue/NPC Intrigue"));
+		Run.more("wait 4");
+		Assert.True(Vector3.Distance(at("Mira"), at("Hub 1")) < 1, at("Mira").ToString());
+		// the Hero leaves the hub for Lord Ash's pair
+		Run.more("click " + reply(1), "frames 2");
+		Assert.Equal(GameObject.Find("Hero"), board.intriguepcs[1]);
+		Assert.True(GameObject.Find("UI Root/Intrigue/Portrait 6") && !GameObject.Find("UI Root/Intrigue/Portrait 0"));
+		Assert.Equal(new[] { "Lord Ash", "Holds the purse.", "Doubt" }, new[] { "Dialogue/NPC Name", "Dialogue/NPC Intrigue", "Dialogue/Bane Label" }.Select(label));
+		Run.more("wait 4");
+		Assert.True(Vector3.Distance(at("Hero"), at("Lord Spot")) < 1, at("Hero").ToString());
+		// the secret unlocks node 4, whose value shows a second later
+		Run.more("click " + reply(2), "frames 2");
+		Assert.Equal("[b][ff0000]?[-][/b]", label("Intrigue/Node 4"));
+		Run.more("wait 1.2");
+		Assert.Equal("5", label("Intrigue/Node 4"));
+		Run.more("click " + reply(3), "frames 2", "wait 4");
+		Assert.Null(board.intriguepcs[1]);
+		Assert.True(GameObject.Find("UI Root/Intrigue/Portrait 0") && !GameObject.Find("UI Root/Intrigue/Portrait 6"));
+		Assert.True(Vector3.Distance(at("Hero"), at("Hub 0")) < 1, at("Hero").ToString());
+		// Mira takes the floor: her sheet and name
+		Assert.Contains("'Hub PC Select' from 'Mira Speaks' to 'Hub'", Run.more("click " + reply(2), "frames 2"));
+		Assert.Equal("Mira", label("Dialogue/PC Name"));
+		Run.more("click " + reply(3), "frames 2");
+		Assert.Equal("YOU HAVE WON", label("Game Over/WinLose Label"));
+		Assert.False(GameObject.Find("UI Root/Dialogue") || statemachinedialogue.bisintrigue);
+	}
+
+	[Fact]
+	public void a_knack_previews_then_moves_influence_banes_the_pc_until_banished_and_a_creed_is_used_once()
+	{
+		Run.scene("talk.json", convene.Concat(new[] { "click " + reply(1), "frames 2" }).ToArray());
+		// Flattery's weak knack: 2 from Lord Ash's node 6 to node 0
+		Assert.Equal(new[] { "2?", "-2?" }, new[] { 0, 6 }.Select(i => label($"Intrigue/Node {i}/Preview")));
+		Assert.Contains("Weak Effect!", label("Dialogue/Knack Summary"));
+		Assert.Equal(new[] { "Flattery", "Creed" }, new[] { 0, 1 }.Select(k => label($"Scroll/Replies/Reply 1/Knack {k}")));
+		// hovering a knack button shows its readout; its first press arms the reply, the second fires it
+		Run.more("hover " + reply(1) + "/Knack 0 on");
+		Assert.StartsWith("[b]Flattery[/b] (praise, Charm)", label("Knack Readout/Label"));
+		Run.more("hover " + reply(1) + "/Knack 0 off", "click " + reply(1), "frames 1");
+		Assert.Equal("1", label("Intrigue/Node 0"));
+		Run.more("click " + reply(1), "frames 2");
+		Assert.Equal("1", label("Intrigue/Node 0"));
+		Run.more("wait 1.2");
+		Assert.Equal(new[] { "3", "1" }, new[] { 0, 6 }.Select(i => label($"Intrigue/Node {i}")));
+		var hero = GameObject.Find("Hero").GetComponent<dialoguevalues>();
+		Assert.Equal("Doubt", hero.banescripts[0].sbanename);
+		Assert.Equal(1, hero.ibanecount);
+		// the creed goes once
+		Run.more("click " + reply(1) + "/Knack 1", "click " + reply(1), "frames 1", "click " + reply(1), "frames 2");
+		Assert.True(hero.busedcreed);
+		Assert.False(GameObject.Find("UI Root/Scroll/Replies/Reply 1/Knack 1"));
+		// each use brings Lord Ash's bane; a fifth banishes the Hero
+		Assert.False(hero.bisbanished);
+		for (int i = 0; i < 3; i++) Run.more("click " + reply(1), "frames 1", "click " + reply(1), "frames 2");
+		Assert.Equal(5, hero.ibanecount);
+		Assert.True(hero.bisbanished);
+	}
+
+	[Fact]
+	public void the_board_tooltips_name_nodes_portraits_and_sheet_knacks()
+	{
+		Run.scene("talk.json", convene);
+		Assert.Contains("Tooltip: The purse.", Run.more("hover UI Root/Intrigue/Node 0 on"));
+		Assert.Contains("Tooltip: Nobody knows yet.", Run.more("hover UI Root/Intrigue/Node 1 on"));
+		Assert.Contains("Tooltip: [b]Mira[/b]", Run.more("hover UI Root/Intrigue/Portrait 1 on"));
+		Assert.Contains("Tooltip: [b]Lord Ash:[/b] Holds the purse.", Run.more("hover UI Root/Intrigue/Portrait 3 on"));
+		Assert.Contains("Tooltip: [b]Flattery[/b] (praise, Charm)", Run.more("hover UI Root/Sheet/Knack 0 on"));
+	}
+
+	[Fact]
+	public void a_knacks_stat_1_pairs_depend_on_the_speaking_npcs_place()
+	{
+		Run.scene("start.json");
+		bool[] open = Enumerable.Repeat(true, 10).ToArray();
+		foreach (var (place, pairs) in new[] { (1, new[] { 6, 0, 7, 1 }), (2, new[] { 6, 2, 8, 3 }), (3, new[] { 7, 4 }) })
+		{
+			var npc = new GameObject("Speaker").AddComponent<convodeets>();
+			npc.iintriguearraypos = place;
+			statemachinedialogue.onpc = npc.gameObject;
+			var found = new GameObject("Board").AddComponent<intrigueevents>().knacktargets(1, 0, open);
+			Assert.Equal(pairs, Enumerable.Range(0, pairs.Length / 2).SelectMany(i => new[] { found[0, i], found[1, i] }));
+		}
+	}
+}
