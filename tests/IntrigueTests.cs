@@ -129,6 +129,20 @@ public class ConversationTests
 	}
 }
 
+public class TextPrototypeTests
+{
+	[Fact]
+	public void the_prototype_shows_its_first_node_through_its_commands()
+	{
+		Run.scene("talk.json", "frames 2");
+		string label(string path) => SceneLoader.find("Prototype/" + path).GetComponent<UILabel>().text;
+		Assert.Equal("Hello, GORDO BUMBLEHERO.", label("NPC Line"));
+		Assert.Equal(new[] { "Who are you?", "Farewell." }, new[] { label("Reply 1/Line"), label("Reply 2/Line") });
+		Assert.Equal(new[] { 1, 2 }, new[] { 1, 2 }.Select(n => SceneLoader.find($"Prototype/Reply {n}").GetComponent<convobutton>().inode));
+		Assert.False(GameObject.Find("Prototype/Reply 3"));
+	}
+}
+
 /// <summary>The council's intrigue board in tests/scenes/talk.json: Hero, Mira and Bran against Lord Ash, Lady Wren and Father Oake.</summary>
 public class IntrigueBoardTests
 {
@@ -202,7 +216,7 @@ public class IntrigueBoardTests
 	}
 
 	[Fact]
-	public void the_board_tooltips_name_nodes_portraits_and_sheet_knacks()
+	public void the_board_tooltips_name_nodes_portraits_and_sheet_knacks_and_the_scrollbar_scrolls()
 	{
 		Run.scene("talk.json", convene);
 		Assert.Contains("Tooltip: The purse.", Run.more("hover UI Root/Intrigue/Node 0 on"));
@@ -210,6 +224,21 @@ public class IntrigueBoardTests
 		Assert.Contains("Tooltip: [b]Mira[/b]", Run.more("hover UI Root/Intrigue/Portrait 1 on"));
 		Assert.Contains("Tooltip: [b]Lord Ash:[/b] Holds the purse.", Run.more("hover UI Root/Intrigue/Portrait 3 on"));
 		Assert.Contains("Tooltip: [b]Flattery[/b] (praise, Charm)", Run.more("hover UI Root/Sheet/Knack 0 on"));
+		// the reply scrollbar scrolls with the wheel and keeps the pointer on the GUI
+		Run.more("hover UI Root/Scroll/Scrollbar on", "send UI Root/Scroll/Scrollbar OnScroll 0.25");
+		Assert.Equal(0.75f, SceneLoader.find("UI Root/Scroll/Scrollbar").GetComponent<UIScrollBar>().value);
+		Assert.True(walkmaster.bisOvergui);
+	}
+
+	[Fact]
+	public void the_defeated_check_passes_only_once_every_party_pc_is_banished()
+	{
+		Run.scene("talk.json", convene);
+		bool defeated() { board.newnpcquote(); return board.dialoguecheck("check_npc _defeated", true, 0, null); }
+		foreach (var pc in new[] { "Hero", "Mira" }) GameObject.Find(pc).GetComponent<dialoguevalues>().bisbanished = true;
+		Assert.False(defeated());
+		GameObject.Find("Bran").GetComponent<dialoguevalues>().bisbanished = true;
+		Assert.True(defeated());
 	}
 
 	[Fact]
