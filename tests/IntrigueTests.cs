@@ -110,9 +110,9 @@ public class ConversationTests
 		Assert.Equal("Aldo", GameObject.Find("UI Root/Dialogue/PC Name").GetComponent<UILabel>().text);
 		Assert.Equal(GameObject.Find("Well").transform.position, walkmaster.vfocus);
 		Assert.Equal("Welcome to the well, traveller.", GameObject.Find("UI Root/Dialogue/NPC Line").GetComponent<UILabel>().text);
-		// the unmet check greys its reply, the null_ check hides "Ask Well", a PC out of the party greys its reply
-		Assert.Equal(new[] { "Who are you? I am Aldo.", "[454941]We have met, haven't we?", "[454941]Tova, you ask her.", "[454941]How deep does it go?", "Farewell." }, new[] { 1, 2, 3, 4, 5 }.Select(text));
-		Assert.Equal(6, SceneLoader.find(reply(5)).GetComponent<convobutton>().inode);
+		// the unmet check greys its reply, the null_ check hides "Ask Well", a PC out of the party greys hers
+		Assert.Equal(new[] { "Who are you? I am Aldo.", "[454941]We have met, haven't we?", "[454941]Tova, you ask her.", "Mira, you ask her.", "[454941]How deep does it go?", "Farewell." }, new[] { 1, 2, 3, 4, 5, 6 }.Select(text));
+		Assert.Equal(7, SceneLoader.find(reply(6)).GetComponent<convobutton>().inode);
 
 		string log = Run.more("click " + reply(1), "frames 2");
 		Assert.Contains("event 'Choose Reply 1' from 'Greeting' to 'Introduce'", log);
@@ -122,9 +122,13 @@ public class ConversationTests
 		// the well's lore is a sequence: told once, then gone; its static reward is read back by "Ask Depth"
 		Run.more("click " + reply(3), "frames 2");
 		Assert.Equal("The well is older than the town.", GameObject.Find("UI Root/Dialogue/NPC Line").GetComponent<UILabel>().text);
-		Assert.Equal(new[] { "Who are you? I am Aldo.", "We have met, haven't we?", "[454941]Tova, you ask her.", "How deep does it go?", "Farewell." }, new[] { 1, 2, 3, 4, 5 }.Select(text));
+		Assert.Equal(new[] { "Who are you? I am Aldo.", "We have met, haven't we?", "[454941]Tova, you ask her.", "Mira, you ask her.", "How deep does it go?", "Farewell." }, new[] { 1, 2, 3, 4, 5, 6 }.Select(text));
+		// Mira takes over
+		Run.more("click " + reply(4), "frames 2");
+		Assert.Equal(GameObject.Find("Mira"), walkmaster.oactivepc);
+		Assert.Equal("Mira", GameObject.Find("C1 Combat Master/PC Name").GetComponent<UILabel>().text);
 
-		Run.more("click " + reply(5), "frames 2");
+		Run.more("click " + reply(6), "frames 2");
 		Assert.False(GameObject.Find("UI Root/Dialogue") || statemachinedialogue.bisindialogue || walkmaster.bviewfixed);
 	}
 }
@@ -179,7 +183,7 @@ public class IntrigueBoardTests
 		// Mira takes the floor: her sheet and name
 		Assert.Contains("'Hub PC Select' from 'Mira Speaks' to 'Hub'", Run.more("click " + reply(2), "frames 2"));
 		Assert.Equal("Mira", label("Dialogue/PC Name"));
-		Run.more("click " + reply(3), "frames 2");
+		Run.more("click " + reply(4), "frames 2");
 		Assert.Equal("YOU HAVE WON", label("Game Over/WinLose Label"));
 		Assert.False(GameObject.Find("UI Root/Dialogue") || statemachinedialogue.bisintrigue);
 	}
@@ -216,7 +220,7 @@ public class IntrigueBoardTests
 	}
 
 	[Fact]
-	public void the_board_tooltips_name_nodes_portraits_and_sheet_knacks_and_the_scrollbar_scrolls()
+	public void the_board_tooltips_name_nodes_portraits_and_sheet_knacks_a_portrait_selects_and_the_scrollbar_scrolls()
 	{
 		Run.scene("talk.json", convene);
 		Assert.Contains("Tooltip: The purse.", Run.more("hover UI Root/Intrigue/Node 0 on"));
@@ -224,6 +228,9 @@ public class IntrigueBoardTests
 		Assert.Contains("Tooltip: [b]Mira[/b]", Run.more("hover UI Root/Intrigue/Portrait 1 on"));
 		Assert.Contains("Tooltip: [b]Lord Ash:[/b] Holds the purse.", Run.more("hover UI Root/Intrigue/Portrait 3 on"));
 		Assert.Contains("Tooltip: [b]Flattery[/b] (praise, Charm)", Run.more("hover UI Root/Sheet/Knack 0 on"));
+		// a portrait's click selects its PC
+		Run.more("click UI Root/Intrigue/Portrait 1");
+		Assert.Equal(GameObject.Find("Mira"), walkmaster.oactivepc);
 		// the reply scrollbar scrolls with the wheel and keeps the pointer on the GUI
 		Run.more("hover UI Root/Scroll/Scrollbar on", "send UI Root/Scroll/Scrollbar OnScroll 0.25");
 		Assert.Equal(0.75f, SceneLoader.find("UI Root/Scroll/Scrollbar").GetComponent<UIScrollBar>().value);
