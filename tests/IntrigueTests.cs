@@ -103,6 +103,7 @@ public class ConversationTests
 	[Fact]
 	public void a_conversation_opens_on_the_npc_shows_a_node_takes_a_reply_rewards_it_and_ends()
 	{
+		combatmaster.bisincombat = false; // statics outlive a scene: an earlier test may have left a fight running
 		Run.scene("talk.json", "frames 2", "send Elder SendEvent Talk", "frames 1");
 		var talk = GameObject.Find("A2 WalkTalkMaster").GetComponent<statemachinedialogue>();
 		Assert.True(GameObject.Find("UI Root/Dialogue") && statemachinedialogue.bisindialogue);
@@ -222,6 +223,7 @@ public class IntrigueBoardTests
 	[Fact]
 	public void the_board_tooltips_name_nodes_portraits_and_sheet_knacks_a_portrait_selects_and_the_scrollbar_scrolls()
 	{
+		combatmaster.bisincombat = false;
 		Run.scene("talk.json", convene);
 		Assert.Contains("Tooltip: The purse.", Run.more("hover UI Root/Intrigue/Node 0 on"));
 		Assert.Contains("Tooltip: Nobody knows yet.", Run.more("hover UI Root/Intrigue/Node 1 on"));
