@@ -118,6 +118,7 @@ public class ConversationTests
 		string log = Run.more("click " + reply(1), "frames 2");
 		Assert.Contains("event 'Choose Reply 1' from 'Greeting' to 'Introduce'", log);
 		Assert.Equal("[A9A9A9]Who are you? I am Aldo.", talk.oldpclabelscript.text);
+		Assert.Equal(2, GameObject.Find("Hero").GetComponent<Animator>().GetInteger("Gesture"));
 		Assert.Equal("We have met, haven't we?", text(2));
 		Assert.Equal("Tell me of the well.", text(3));
 		// the well's lore is a sequence: told once, then gone; its static reward is read back by "Ask Depth"
@@ -213,6 +214,8 @@ public class IntrigueBoardTests
 		Run.more("click " + reply(1) + "/Knack 1", "click " + reply(1), "frames 1", "click " + reply(1), "frames 2");
 		Assert.True(hero.busedcreed);
 		Assert.False(GameObject.Find("UI Root/Scroll/Replies/Reply 1/Knack 1"));
+		// the creed's "calm" tag is what Lord Ash rebukes: his bane and his rebuke
+		Assert.Equal(new[] { "Doubt", "Doubt", "Scorn" }, hero.banescripts.Take(3).Select(b => b.sbanename));
 		// each use brings Lord Ash's bane; a fifth banishes the Hero
 		Assert.False(hero.bisbanished);
 		for (int i = 0; i < 3; i++) Run.more("click " + reply(1), "frames 1", "click " + reply(1), "frames 2");
