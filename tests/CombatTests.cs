@@ -224,12 +224,15 @@ public class ProjectGapTests
 {
 	static charactercombatsheet sheet(string name) => SceneLoader.find(name + " Combat").GetComponent<charactercombatsheet>();
 
+	static void fight() => Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+	static combatbane bane(string name) => Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == name);
+
 	static T clause<T>() where T : combatclause { var c = ScriptableObject.CreateInstance<T>(); c.phases = new[] { Combatphase.Any }; c.thisclausestype = new[] { ClauseTypes.Any }; return c; }
 
 	[Fact]
 	public void a_banes_stat_clauses_apply_when_it_lands_and_undo_when_it_goes()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		fight();
 		var hero = sheet("Hero");
 		var defence = clause<combatclausemoddefence>(); defence.idefencemod = -2; defence.defencetype = DefenceTypes.Melee;
 		var movement = clause<combatclausemodmovement>(); movement.movementmod = -1;
@@ -248,7 +251,7 @@ public class ProjectGapTests
 	[Fact]
 	public void a_burning_bane_knocks_prone_and_burns_at_each_turn_end_until_it_goes()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		fight();
 		var hero = sheet("Hero");
 		var burn = clause<combatclauseongoingdamage>(); burn.ongoingdmg = 4;
 		var burning = CheckBaneTests.bane("Burning", 3, false, burn, clause<combatclauseprone>());
@@ -268,7 +271,7 @@ public class ProjectGapTests
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
 		var daze = clause<combatclauseaddbane>();
 		daze.BaneTargets = new[] { TargetTypes.Primarytarget };
-		daze.banetoinflict = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		daze.banetoinflict = bane("Dazed");
 		Object.FindObjectsOfType<combatattack>().First(a => a.name == "Slash").banelist = new combatclauseaddbane[] { daze };
 		string log = Run.more("point Grid/(1, 0)", "frames 2", "labels");
 		Assert.Contains("Brute Combat/Combat Character Hud Canvas(Clone)/Preview Image/Attack Preview: Takes 18 damage \n Suffers Dazed", log);
@@ -279,12 +282,11 @@ public class ProjectGapTests
 	[Fact]
 	public void the_stealth_boost_clause_inflicts_its_boosted_bane_from_an_attacker_in_stealth()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
-		var banes = Object.FindObjectsOfType<combatbane>();
+		fight();
 		var sneak = clause<combatclauseaddbanestealthboost>();
 		sneak.BaneTargets = new[] { TargetTypes.Primarytarget };
-		sneak.banetoinflict = banes.First(b => b.sbanename == "Dazed");
-		sneak.boostedbanetoinflict = banes.First(b => b.sbanename == "Stunned");
+		sneak.banetoinflict = bane("Dazed");
+		sneak.boostedbanetoinflict = bane("Stunned");
 		var hero = sheet("Hero"); var brute = sheet("Brute"); var imp = sheet("Imp");
 		hero.iaggro = 0;
 		Assert.True(sneak.checkclause(ClauseTypes.AddBane, brute, hero, brute, Combatphase.Attackgo));
@@ -298,8 +300,8 @@ public class ProjectGapTests
 	[Fact]
 	public void the_wild_berserker_clause_spends_a_boon_stack_for_its_bane()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
-		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		fight();
+		var dazed = bane("Dazed");
 		var rage = CheckBaneTests.bane("Rage", 3, true);
 		var wild = clause<combatclauseaddbanewildbeserker>();
 		wild.BaneTargets = new[] { TargetTypes.Primarytarget };
@@ -316,8 +318,8 @@ public class ProjectGapTests
 	[Fact]
 	public void the_wild_druid_clause_steps_the_attackers_stack_down_once_per_bane()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
-		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		fight();
+		var dazed = bane("Dazed");
 		var stacks = new banedata[] { CheckBaneTests.bane("Wild 1", 3, true), CheckBaneTests.bane("Wild 2", 3, true) };
 		var druid = clause<combatclauseaddbanewilddruid>();
 		druid.BaneTargets = new[] { TargetTypes.Primarytarget };
@@ -337,8 +339,8 @@ public class ProjectGapTests
 	[Fact]
 	public void the_void_sting_needs_the_attackers_sting_and_spends_it_while_order_from_chaos_always_lands()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
-		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		fight();
+		var dazed = bane("Dazed");
 		var sting = CheckBaneTests.bane("Sting", 3, true);
 		var voidsting = clause<combatclauseaddphasebladevoidsting>();
 		voidsting.BaneTargets = new[] { TargetTypes.Primarytarget };
@@ -360,8 +362,8 @@ public class ProjectGapTests
 	[Fact]
 	public void the_ranger_clause_gives_the_hunting_boon_on_a_target_already_marked()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
-		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		fight();
+		var dazed = bane("Dazed");
 		var hunting = CheckBaneTests.bane("Hunting", 2, true);
 		var ranger = clause<combatclauserangerbaneandboon>();
 		ranger.BaneTargets = new[] { TargetTypes.Primarytarget };
@@ -377,9 +379,9 @@ public class ProjectGapTests
 	[Fact]
 	public void a_modaccuracy_bane_lowers_accuracy_until_it_is_removed()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		fight();
 		var hero = sheet("Hero");
-		var dazed = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		var dazed = bane("Dazed");
 		int before = hero.iaccuracy;
 		hero.copabane(dazed, false);
 		Assert.Equal(before - 3, hero.iaccuracy);
