@@ -266,17 +266,44 @@ public class ProjectGapTests
 	}
 
 	[Fact]
-	public void an_attacks_bane_clause_previews_its_bane_on_the_hovered_target_and_lands_it_on_the_hit()
+	public void an_attacks_bane_clause_previews_its_bane_on_the_hovered_target_and_lands_it_with_its_effects_on_the_hit()
 	{
 		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3");
 		var daze = clause<combatclauseaddbane>();
 		daze.BaneTargets = new[] { TargetTypes.Primarytarget };
 		daze.banetoinflict = bane("Dazed");
 		Object.FindObjectsOfType<combatattack>().First(a => a.name == "Slash").banelist = new combatclauseaddbane[] { daze };
+		// the bane's own effect clauses fire as it lands: a spark at the attacker, who turns to its target
+		var spark = clause<combatclauseattacksfx>(); spark.oparticle = new GameObject("Spark");
+		((combatbane)daze.banetoinflict).clauselist = new combatclause[] { spark, clause<combatclauseattackanim>() };
 		string log = Run.more("point Grid/(1, 0)", "frames 2", "labels");
 		Assert.Contains("Brute Combat/Combat Character Hud Canvas(Clone)/Preview Image/Attack Preview: Takes 18 damage \n Suffers Dazed", log);
-		Run.more("click Grid/(1, 0)", "point 960 900", "wait 3");
+		log = Run.more("click Grid/(1, 0)", "point 960 900", "wait 3");
 		Assert.Equal("Dazed", sheet("Brute").banelist[0].sbanename);
+		Assert.Contains("SUCCESS! THE CLAUSE SUBTYPE combatclauseattacksfx HAS FIRED!", log);
+		Assert.NotNull(GameObject.Find("Spark(Clone)"));
+	}
+
+	[Fact]
+	public void the_target_rules_answer_by_side_and_by_primary_target()
+	{
+		fight();
+		var hero = sheet("Hero"); var ally = sheet("Ally"); var brute = sheet("Brute");
+		// each rule, asked of (target, primary target, attacker) for: the primary foe, a foe that is not primary, an ally that is primary, the attacker's ally
+		var cases = new[] { (brute, brute, hero), (brute, ally, hero), (ally, ally, hero), (ally, brute, hero) };
+		bool[] answers(System.Func<charactercombatsheet, charactercombatsheet, charactercombatsheet, bool> rule) => cases.Select(c => rule(c.Item1, c.Item2, c.Item3)).ToArray();
+		var holder = new GameObject("Rules");
+		Assert.Equal(new[] { true, false, false, true }, answers(holder.AddComponent<allfoescopbane>().sufferbane));
+		Assert.Equal(new[] { true, true, true, true }, answers(holder.AddComponent<alltgtscopbanes>().sufferbane));
+		Assert.Equal(new[] { true, false, false, false }, answers(holder.AddComponent<primaryfoecopsbane>().sufferbane));
+		Assert.Equal(new[] { true, false, true, false }, answers(holder.AddComponent<primarytgtcopsbane>().sufferbane));
+		Assert.Equal(new[] { false, false, false, false }, answers(holder.AddComponent<sufferbanecheck>().sufferbane));
+		Assert.Equal(new[] { true, true, false, false }, answers(holder.AddComponent<primarydmgdealtofoes>().primarydmg));
+		Assert.Equal(new[] { true, true, true, true }, answers(holder.AddComponent<primrydmgdealtoall>().primarydmg));
+		Assert.Equal(new[] { true, true, false, false }, answers(holder.AddComponent<secondarydmgdealtofoes>().secondarydmg));
+		Assert.Equal(new[] { true, true, true, true }, answers(holder.AddComponent<secondarydmgdealtoall>().secondarydmg));
+		Assert.Equal(new[] { false, false, true, false }, answers(holder.AddComponent<primryallygainsbuff>().getbuffed));
+		Assert.Equal(new[] { false, false, false, false }, answers(holder.AddComponent<gainbuffcheck>().getbuffed));
 	}
 
 	[Fact]

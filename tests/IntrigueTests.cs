@@ -202,14 +202,18 @@ public class IntrigueBoardTests
 		Run.more("hover " + reply(1) + "/Knack 0 on");
 		Assert.StartsWith("[b]Flattery[/b] (praise, Charm)", label("Knack Readout/Label"));
 		Run.more("hover " + reply(1) + "/Knack 0 off", "click " + reply(1), "frames 1");
-		Assert.Equal("1", label("Intrigue/Node 0"));
-		Run.more("click " + reply(1), "frames 2");
+		// the armed knack does not fire while the intrigue tutorial runs
+		intriguetutemaster.bisintute = true;
+		Assert.DoesNotContain("Choose Reply", Run.more("click " + reply(1), "frames 1"));
+		intriguetutemaster.bisintute = false;
+		Assert.Contains("Choose Reply 1", Run.more("click " + reply(1), "frames 2"));
 		Assert.Equal("1", label("Intrigue/Node 0"));
 		Run.more("wait 1.2");
 		Assert.Equal(new[] { "3", "1" }, new[] { 0, 6 }.Select(i => label($"Intrigue/Node {i}")));
 		var hero = GameObject.Find("Hero").GetComponent<dialoguevalues>();
 		Assert.Equal("Doubt", hero.banescripts[0].sbanename);
 		Assert.Equal(1, hero.ibanecount);
+		Assert.Contains("THIS CREED IS FIRING RIGHT FWEAKING NAOWWW Vow", Run.more("send Hero/Vow firecreed"));
 		// the creed goes once
 		Run.more("click " + reply(1) + "/Knack 1", "click " + reply(1), "frames 1", "click " + reply(1), "frames 2");
 		Assert.True(hero.busedcreed);
