@@ -497,6 +497,7 @@ public class combatgridmain : MonoBehaviour {
 				}
 				if (actormoves != null && thiscell == actormoves.homegrid) {
 					thiscell.gridtype = Gridtypes.ActorThreatened;
+					actor.bisthreatened = true;
 				}
 				else if (thiscell.gridtype != Gridtypes.ActorThreatened) {
 					thiscell.gridtype = threattype;

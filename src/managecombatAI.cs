@@ -496,10 +496,7 @@ public class managecombatAI : MonoBehaviour {
 							// Yields before each check is started, one frame per pair and target.
 							yield return null;
 							charactercombatsheet npcsheet = combatscript.currentcombatant.GetComponent<charactercombatsheet> ();
-							// A FoeType that is neither melee nor ranged starts no check while not
-							// fleeing, so the passed-in count is never matched and the wait below
-							// does not end.
-							if (npcsheet.FoeType == FoeTypes.Melee && !bisfleeing)
+							if (npcsheet.FoeType != FoeTypes.Ranged && !bisfleeing)
 							{
 							StartCoroutine (gridscript.AIcheckmeleeapproach(thisattackersmoves.homegrid, thistargetsloc.homegrid, thismove1, thismove2));
 							}

@@ -42,6 +42,31 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void a_fighter_that_starts_its_turn_beside_a_foe_is_threatened_and_its_ranged_attacks_are_blocked()
+	{
+		Run.scene("combat.json", "frames 2");
+		SceneLoader.find("Fight").GetComponent<combatspecs>().tPClocations[0] = cell(0, 0).transform;
+		string log = Run.more("click Start Combat", "frames 3", "click C1 Combat Master/Over Button", "frames 2", "labels");
+		Assert.True(fighter("Hero").GetComponent<charactercombatsheet>().bisthreatened);
+		Assert.Contains("Attack Button 2/Label: Burst\n MELEE BLOCKED", log);
+	}
+
+	[Fact]
+	public void a_boss_out_of_reach_approaches_and_its_turn_passes()
+	{
+		Run.scene("combat.json", "frames 2");
+		SceneLoader.find("Fight").GetComponent<combatspecs>().tfoelocations[0] = cell(2, -3).transform;
+		Run.more("click Start Combat", "frames 3");
+		var brute = fighter("Brute").GetComponent<charactercombatsheet>();
+		brute.FoeType = FoeTypes.Boss;
+		brute.imovementmod = -3;
+		string log = Run.more("click C1 Combat Master/Over Button", "frames 2", "click C1 Combat Master/Over Button", "wait 8");
+		Assert.Contains("AI find approach firing", log);
+		Assert.NotEqual(cell(2, -3), fighter("Brute").homegrid);
+		Assert.Contains("new character acting!! it's Ally Combat", log);
+	}
+
+	[Fact]
 	public void burst_and_wall_areas_hold_exactly_the_fighters_in_their_cells()
 	{
 		start();
@@ -256,12 +281,18 @@ public class ProjectGapTests
 		var burn = clause<combatclauseongoingdamage>(); burn.ongoingdmg = 4;
 		var burning = CheckBaneTests.bane("Burning", 3, false, burn, clause<combatclauseprone>());
 		hero.copabane(burning, false);
-		Assert.True(hero.GetComponent<Animator>().GetBool("Prone"));
+		var anim = hero.GetComponent<Animator>();
+		Assert.True(anim.GetBool("Prone"));
 		int hp = hero.ihitpoints;
-		Run.more("click C1 Combat Master/Over Button", "click C1 Combat Master/Over Button", "frames 3");
+		// lying prone it still walks and strikes, and its turn passes
+		string log = Run.more("click Grid/(0, 0)", "point 960 900", "wait 3", "click Grid/(1, 0)", "point 960 900", "wait 1.6");
 		Assert.Equal(hp - 4, hero.ihitpoints);
+		Assert.Contains("ALL ATTACKS ARE OVER", log);
+		Assert.Contains("new character acting!! it's Brute Combat", log);
 		hero.combatscript.banemanagerscript.removebane(hero, 0, burning);
-		Assert.False(hero.GetComponent<Animator>().GetBool("Prone"));
+		Assert.False(anim.GetBool("Prone"));
+		Run.more("frames 1");
+		Assert.True(anim.GetCurrentAnimatorStateInfo(0).IsName("Stand Up"));
 		Assert.Empty(hero.ongoingsources);
 	}
 
