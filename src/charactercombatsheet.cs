@@ -142,6 +142,7 @@ public class charactercombatsheet : characterbasesheet
 		ilevel = characterscript.ilevel;
 		attacks = characterscript.attackstyle.attacks;
 		ihitpoints = characterscript.attackstyle.ihitpoints;
+		bisdead = false;
 		iaccuracy = characterscript.attackstyle.ibaseaccuracy;
 		iaggro = characterscript.attackstyle.ibaseaggro;
 		imovementmod = characterscript.attackstyle.imovementmod;

@@ -67,10 +67,15 @@ public class managebanes : MonoBehaviour {
 	
 	/// <summary>
 	/// Pushes the new bane into slot 0 and shifts older banes back one slot. Whatever was in slot 4
-	/// is overwritten, so banelist and ibanedurations need at least six entries.
+	/// is overwritten and taken off the counts, so banelist and ibanedurations need at least six entries.
 	/// </summary>
 	public virtual void addbane (characterbasesheet targetsheet, banedata banetoadd, bool bfirebangui)
 	{
+		if (targetsheet.banelist[4] != null)
+		{
+			targetsheet.ibanecount --;
+			if (targetsheet.banelist[4].bisBoon) { targetsheet.igoodbooncount --; } else { targetsheet.ibadbanecount --; }
+		}
 		//shift the battle bane array down, adding the new bane at the front
 		for (int e = 3; e >= 0; e--)
 		{

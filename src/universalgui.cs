@@ -1293,8 +1293,10 @@ public class universalgui : MonoBehaviour
          infopanelcurrentbanedata = new List<banedata>();
          List<string> tempstringlist = new List<string>();
          int i = 0;
-         foreach(combatclauseaddbane bane in thismove.reactionclauselist.OfType<combatclauseaddbane>())
+         for (; i < thismove.reactionclauselist.Length; i++)
          {
+            combatclauseaddbane bane = thismove.reactionclauselist[i] as combatclauseaddbane;
+            if (bane == null) { continue; }
             banedata[] tmpbnadt;
             string[] sbanetxt;
             bane.inflictedbanesinfo(out sbanetxt, out tmpbnadt);
@@ -1307,7 +1309,6 @@ public class universalgui : MonoBehaviour
             {
                 tempstringlist.Add(sreact +" "+ saninf);
             }
-            i++;
          }
         for (i = 0; i < infopanelcurrentbanedata.Count && i < 5; i++)
         {

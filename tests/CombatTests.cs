@@ -213,10 +213,16 @@ public class CombatFlowTests
 		// an unused (empty) slot in the move's list is skipped
 		var stride = Object.FindObjectsOfType<combatmove>().First(m => m.name == "Stride");
 		stride.Grid_Type_Moves = stride.Grid_Type_Moves.Append(null).ToArray();
+		// each reaction clause that adds a bane is labelled with its own grid, past one that adds none
+		var scorch = ScriptableObject.CreateInstance<combatclauseaddbane>();
+		scorch.banetoinflict = Object.FindObjectsOfType<combatbane>().First(b => b.sbanename == "Dazed");
+		stride.reactionclauselist = new combatclause[] { ScriptableObject.CreateInstance<combatclausemodaccuracy>(), scorch };
+		stride.reactiongrids = new[] { Gridtypes.Zone, Gridtypes.Trap };
 		string log = Run.more("click C1 Combat Master/Attack Button 0 right", "labels");
 		Assert.Contains("Stat Panel/Stat Info Title Text: Move Power: Stride", log);
 		Assert.Contains("Stat Panel/Move Info/Move Stat Info Text: Move 3 Skiprange 0", log);
 		Assert.Contains("Climb Up Ladders, Climb Up Walls, ", log);
+		Assert.Contains("Bane Clause Info Text 1: Trap Inflicts Dazed", log);
 	}
 
 	[Fact]
@@ -584,6 +590,24 @@ public class WholeFightTests
 		Assert.Contains("ENTERING SECOND COMBAT", log);
 		Assert.Equal("(2, 1)", SceneLoader.find("Goblin Combat").GetComponent<charactercombatmovement>().homegrid.name);
 		Assert.Contains("event 'Next PC' from 'Initiative' to 'PC Start'", log);
+	}
+
+	[Fact]
+	public void a_pc_who_fell_stands_and_acts_in_the_next_fight()
+	{
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		Object.FindObjectsOfType<combatattack>().First(a => a.name == "Slash").iprimarydmg = 100;
+		// the Hero fells the Brute, the Imp fells the Hero, the Ally fells the Imp
+		string log = Run.more("click Grid/(0, 0)", "point 960 900", "wait 3", "click Grid/(1, 0)", "point 960 900", "wait 6",
+			"click C1 Combat Master/Over Button", "frames 2", "click C1 Combat Master/Over Button", "wait 8",
+			"click Grid/(-1, 1)", "point 960 900", "wait 3", "click Grid/(0, 1)", "point 960 900", "wait 8");
+		Assert.Contains("ending combat", log);
+		var hero = SceneLoader.find("Hero Combat");
+		Assert.True(hero.GetComponent<charactercombatsheet>().bisdead);
+		log = Run.more("click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 5");
+		Assert.Contains("new character acting!! it's Hero Combat", log);
+		Assert.False(hero.GetComponent<charactercombatsheet>().bisdead);
+		Assert.Equal("(0, 0)", hero.GetComponent<charactercombatmovement>().homegrid.name);
 	}
 }
 

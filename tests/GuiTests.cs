@@ -97,6 +97,10 @@ public class CombatHudCountTests
 		string hud = "Hero Combat/Combat Character Hud Canvas(Clone)/HPbar Panel/";
 		Assert.Equal("1", SceneLoader.find(hud + "Right Bar Cap/Bane Count").GetComponent<UnityEngine.UI.Text>().text);
 		Assert.Equal("1", SceneLoader.find(hud + "Left Bar Cap/Boon Count").GetComponent<UnityEngine.UI.Text>().text);
+		// five more push the Dazed bane and the Rage boon out of the five slots, and off the counts
+		foreach (var name in new[] { "A", "B", "C", "D", "E" }) hero.copabane(CheckBaneTests.bane(name), false);
+		Assert.Equal("5", SceneLoader.find(hud + "Right Bar Cap/Bane Count").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("0", SceneLoader.find(hud + "Left Bar Cap/Boon Count").GetComponent<UnityEngine.UI.Text>().text);
 		hero.ihitpoints = 40;
 		hero.guicopattack(true);
 		Assert.Equal(0.4f, hero.GetComponentsInChildren<UnityEngine.UI.Slider>(true).First().value, 3);

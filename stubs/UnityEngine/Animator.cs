@@ -339,6 +339,9 @@ namespace UnityEngine
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Slerp(matchfromrot, matchrot, k), matchmask.rotationWeight);
 		}
 
+		/// <summary>As in Unity, a disabled or deactivated Animator starts again from its default state and parameter defaults.</summary>
+		void OnDisable() { values.Clear(); current = next = null; matchpos = null; started = false; }
+
 		[ModuleInitializer]
 		internal static void hook()
 		{
