@@ -33,9 +33,11 @@ public class NGUIInventory : MonoBehaviour {
 	void Awake () {
 		draggedItem = new NGUIItem();
 		draggedItem.itemName = string.Empty;
-		// Every slot starts with an empty item, before any slot's first Update reads it.
+		// Every slot starts with an empty item and its sprite, before any slot's first Update reads
+		// them or its own Awake runs (an inactive slot's does not).
 		slots = GetComponentsInChildren<NGUIInventorySlot>(true);
 		foreach (NGUIInventorySlot slot in slots) {
+			slot.sprite = slot.GetComponent<UISprite>();
 			if (slot.item == null || slot.item.itemName == null) {
 				slot.item = new NGUIItem();
 				slot.item.itemName = string.Empty;

@@ -623,6 +623,7 @@ public class charactercombatsheet : characterbasesheet
 	{
 		if (ohud)
 		{
+			ohud.SetActive(bactive);
 		}
 	}
 	

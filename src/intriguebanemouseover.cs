@@ -12,4 +12,12 @@ void OnHover(bool bisOver){
 	walkmaster.bisOvergui=bisOver;
 }
 
+void OnTooltip(bool show){
+	if(show){
+		UITooltip.ShowText(sbanetooltip);
+	} else {
+		UITooltip.ShowText(null);
+	}
+}
+
 } //class

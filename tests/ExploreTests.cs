@@ -87,6 +87,21 @@ public class ExploreTests
 	}
 
 	[Fact]
+	public void an_npcs_hud_hides_as_it_leaves_sight_and_shows_as_it_comes_back()
+	{
+		Run.scene("combat.json", explore);
+		var brigand = new GameObject("Brigand");
+		brigand.transform.position = new Vector3(3, 0, 3);
+		var hud = brigand.AddComponent<charactercombatsheet>().ohud = new GameObject("HUD");
+		brigand.AddComponent<FoWNonPlayerUnit>();
+		new GameObject("West Spot").transform.position = new Vector3(-5, 0, 3);
+		Run.more("point West Spot", "click", "point 960 900", "wait 5");
+		Assert.False(hud.activeSelf);
+		Run.more("point Ground", "click", "point 960 900", "wait 5");
+		Assert.True(hud.activeSelf);
+	}
+
+	[Fact]
 	public void a_trap_springs_or_jams_and_retracts()
 	{
 		Run.scene("combat.json", "frames 2");
@@ -216,6 +231,11 @@ public class SmallScriptTests
 		Assert.False(editorcolors);
 		Run.more("hold W", "frames 10", "release W");
 		Assert.True(GameObject.Find("Puppet").GetComponent<Animator>().GetFloat("Speed") > 0.5f);
+		// the jump key holds "Jump" through the frame's animator update, and it clears on the next frame
+		Run.more("hold Space");
+		Assert.True(GameObject.Find("Puppet").GetComponent<Animator>().GetBool("Jump"));
+		Run.more("release Space");
+		Assert.False(GameObject.Find("Puppet").GetComponent<Animator>().GetBool("Jump"));
 		Assert.Contains("was destroyed", Run.more("send U1 reloaddemo", "frames 1"));
 	}
 

@@ -213,6 +213,7 @@ public class IntrigueBoardTests
 		var hero = GameObject.Find("Hero").GetComponent<dialoguevalues>();
 		Assert.Equal("Doubt", hero.banescripts[0].sbanename);
 		Assert.Equal(1, hero.ibanecount);
+		Assert.Contains("Tooltip: [b]Doubt[/b]", Run.more("hover UI Root/PC Intrigue Root/Bane Slot 0 on"));
 		Assert.Contains("THIS CREED IS FIRING RIGHT FWEAKING NAOWWW Vow", Run.more("send Hero/Vow firecreed"));
 		// the creed goes once
 		Run.more("click " + reply(1) + "/Knack 1", "click " + reply(1), "frames 1", "click " + reply(1), "frames 2");

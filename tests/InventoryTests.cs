@@ -179,6 +179,18 @@ public class NGUIKitTests
 	}
 
 	[Fact]
+	public void loot_picked_up_before_the_bag_was_first_opened_fills_a_slot()
+	{
+		string closed = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(closed, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "scenes", "ngui.json"))
+			.Replace("\"name\": \"Slot ", "\"active\": false, \"name\": \"Slot "));
+		Run.scene(closed, "wait 1", "click Potion Loot right", "frames 1");
+		System.IO.File.Delete(closed);
+		Assert.Null(GameObject.Find("Potion Loot"));
+		Assert.Equal("potion", SceneLoader.find(ui + "Slot 0").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
 	public void the_merchant_opens_shows_tooltips_sells_one_or_a_stack_buys_back_and_closes()
 	{
 		Run.scene("ngui.json", "wait 1", "click Trader right", "hover UI Root/Merchant/0 on");

@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal class routine
 		{
 			public MonoBehaviour owner; public IEnumerator root; public string method; public Coroutine handle;
-			public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public float until;
+			public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public float until; public int frame;
 		}
 		class invocation { public MonoBehaviour owner; public string method; public float at, rate; }
 
@@ -285,6 +285,7 @@ namespace UnityEngine
 				var cur = top.Current;
 				if (cur is IEnumerator nested) { r.stack.Push(nested); continue; }
 				r.wait = cur;
+				r.frame = Time.frameCount;
 				if (cur is WaitForSeconds w) r.until = Time.time + w.seconds;
 				return;
 			}
@@ -299,6 +300,8 @@ namespace UnityEngine
 				if (!routines.Contains(r)) continue;
 				if (!r.owner || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); r.handle.done = true; continue; }
 				if (!ready(r.wait)) continue;
+				// yield return null resumes on a later frame than the one it was yielded in
+				if (r.wait == null && r.frame == Time.frameCount) continue;
 				if (r.wait is WaitForSeconds && Time.time < r.until - 1e-5f) continue;
 				step(r);
 			}
