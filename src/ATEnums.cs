@@ -1,8 +1,9 @@
 /*
  * Declares shared enumerations for access checks, AI and PC actions, combat buttons and phases,
- * grid cell kinds, movement, targeting, effects and visibility shapes. None set explicit values,
- * so each member's number is its position from 0, a default field holds the first member, and
- * inserting a member renumbers all later ones.
+ * grid cell kinds, movement, targeting, effects and visibility shapes. Apart from the aliases
+ * that name an existing member (Power = Attack, None = Any, Null = Nil, ...), none set explicit
+ * values, so each member's number is its position from 0, a default field holds the first member,
+ * and inserting a member renumbers all later ones.
  */
 using UnityEngine;
 

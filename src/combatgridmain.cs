@@ -53,8 +53,6 @@ public class combatgridmain : MonoBehaviour {
 		return new PointyHexPoint(thiscell.icoord1, thiscell.icoord2);
 	}
 
-	//////////////////////// cell input ////////////////////////
-
 	public void cellclickedon (gridcellscript thiscell) {
 		if (!combatmaster.bcombatcontrolson) {//control manager passed control to combat only
 			return;
@@ -110,8 +108,6 @@ public class combatgridmain : MonoBehaviour {
 			}
 		}
 	}
-
-	//////////////////////// moving and attacking ////////////////////////
 
 	/// <summary>
 	/// Moves the active fighter from its cell to cell (x, y) along a path that the current move
@@ -208,8 +204,6 @@ public class combatgridmain : MonoBehaviour {
 		smashcells = smashable.ToArray();
 		return targets.ToArray();
 	}
-
-	//////////////////////// path finding ////////////////////////
 
 	private static bool isdoor (Gridtypes thistype) {
 		return thistype == Gridtypes.Door || thistype == Gridtypes.IronDoor || thistype == Gridtypes.StoneDoor;
@@ -356,8 +350,6 @@ public class combatgridmain : MonoBehaviour {
 		return tpath;
 	}
 
-	//////////////////////// area and sight ////////////////////////
-
 	/// <summary>
 	/// Every point within radius of the centre, nearest first.
 	/// </summary>
@@ -449,8 +441,6 @@ public class combatgridmain : MonoBehaviour {
 		}
 		return inrange;
 	}
-
-	//////////////////////// threat and highlights ////////////////////////
 
 	private List<charactercombatsheet> livingcombatants () {
 		List<charactercombatsheet> living = new List<charactercombatsheet>();
@@ -616,8 +606,6 @@ public class combatgridmain : MonoBehaviour {
 		thisdrop.bdropnow = false;
 	}
 
-	//////////////////////// forced movement ////////////////////////
-
 	/// <summary>
 	/// The push or pull path of each target of the attack on cell (x, y): row i belongs to target
 	/// i, column 0 is where it stands and column 9 its destination. A push that meets a wall
@@ -708,8 +696,6 @@ public class combatgridmain : MonoBehaviour {
 	public void clearFMgridarray () {
 		clearall();
 	}
-
-	//////////////////////// AI ////////////////////////
 
 	/// <summary>
 	/// Whether the current fighter sees any living foe.

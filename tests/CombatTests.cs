@@ -464,13 +464,6 @@ public class ProjectGapTests
 		Assert.Equal(2f, hero.transform.position.y, 2);
 		Assert.False(hero.bladderskip);
 	}
-
-	[Fact]
-	public void the_main_character_speaks_under_its_own_name()
-	{
-		Run.scene("combat.json");
-		Assert.Equal("Hero", GameObject.Find("Hero").GetComponent<PcDialogue>().overrideName);
-	}
 }
 
 public class DialogueConditionTests

@@ -217,9 +217,10 @@ public class SmallScriptTests
 	[Fact]
 	public void the_small_scripts_do_their_one_thing()
 	{
-		string log = Run.scene("combat.json", "frames 2");
-		Assert.Contains("awake", log);
-		Assert.Contains("start", log);
+		string[] lines = Run.scene("combat.json", "frames 2").Split('\n');
+		// the Lifecycle object's script prints its own awake and start
+		Assert.Contains("awake", lines);
+		Assert.Contains("start", lines);
 		Assert.False(GameObject.Find("Null Cell").GetComponent<Renderer>().enabled);
 		Run.more("click Disable Me");
 		Assert.False(GameObject.Find("Disable Me").GetComponent<Collider>().enabled);

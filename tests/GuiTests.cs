@@ -19,7 +19,10 @@ public class GuiTests
 		Assert.Contains("Stat Panel/Stat Info Title Text: Bane: Dazed", log);
 		Assert.Contains("Bane Clause Info Text 1: Stunned resists Dazed", log);
 		Assert.DoesNotContain("Error", log);
-		Run.more("click C1 Combat Master/PC Bane 1");
+		// an empty icon's click changes nothing: the window still shows Dazed
+		log = Run.more("click C1 Combat Master/PC Bane 1", "labels");
+		Assert.DoesNotContain("Error", log);
+		Assert.Contains("Stat Panel/Stat Info Title Text: Bane: Dazed", log);
 	}
 
 	[Fact]

@@ -70,21 +70,13 @@ namespace PixelCrushers.DialogueSystem
 		{
 			readonly DynValue v;
 			internal Result(DynValue v) { this.v = v ?? DynValue.Nil; }
-			public bool HasReturnValue => v.Type != DataType.Nil && v.Type != DataType.Void;
-			public bool isString => v.Type == DataType.String;
-			public bool isNumber => v.Type == DataType.Number;
-			public bool isBool => v.Type == DataType.Boolean;
 			public bool AsBool => v.CastToBool();
 			public string AsString => v.Type == DataType.Nil || v.Type == DataType.Void ? "" : v.Type == DataType.String ? v.String : v.ToPrintString();
-			public int AsInt => (int)(v.CastToNumber() ?? 0);
-			public float AsFloat => (float)(v.CastToNumber() ?? 0);
 			public override string ToString() => AsString;
 		}
 
 		public static Result NoResult => new Result(DynValue.Nil);
 
-		public static Result Run(string code) => Run(code, false, true);
-		public static Result Run(string code, bool debug) => Run(code, debug, true);
 		public static Result Run(string code, bool debug, bool allowExceptions)
 		{
 			if (string.IsNullOrWhiteSpace(code)) return NoResult;
@@ -111,7 +103,6 @@ namespace PixelCrushers.DialogueSystem
 				return DynValue.FromObject(env, method.Invoke(target, values));
 			});
 		}
-		public static void UnregisterFunction(string name) => env.Globals.Remove(name);
 
 		internal static string key(string name) => new string((name ?? "").Select(c => char.IsLetterOrDigit(c) ? c : '_').ToArray());
 		internal static Table table(string kind, string name, bool create)
@@ -131,7 +122,6 @@ namespace PixelCrushers.DialogueSystem
 		public static void SetVariable(string name, object value) => Lua.env.Globals.Get("Variable").Table[Lua.key(name)] = DynValue.FromObject(Lua.env, value);
 		public static Lua.Result GetVariable(string name) => new Lua.Result(Lua.env.Globals.Get("Variable").Table.Get(Lua.key(name)));
 		public static void SetActorField(string actor, string field, object value) => Lua.table("Actor", actor, true)[field] = DynValue.FromObject(Lua.env, value);
-		public static Lua.Result GetActorField(string actor, string field) => new Lua.Result(Lua.table("Actor", actor, true).Get(field));
 		public static void SetQuestField(string quest, string field, object value) => Lua.table("Item", quest, true)[field] = DynValue.FromObject(Lua.env, value);
 		public static Lua.Result GetQuestField(string quest, string field) => new Lua.Result(Lua.table("Item", quest, true).Get(field));
 	}
@@ -144,7 +134,6 @@ namespace PixelCrushers.DialogueSystem
 		public static void SetQuestState(string quest, QuestState s) => DialogueLua.SetQuestField(quest, "State", text(s));
 		public static QuestState GetQuestState(string quest) => state(DialogueLua.GetQuestField(quest, "State").AsString);
 		public static void SetQuestEntryState(string quest, int entry, QuestState s) => DialogueLua.SetQuestField(quest, "Entry_" + entry + "_State", text(s));
-		public static QuestState GetQuestEntryState(string quest, int entry) => state(DialogueLua.GetQuestField(quest, "Entry_" + entry + "_State").AsString);
 		/// <summary>Turns tracking on or off for a quest that exists.</summary>
 		public static void SetQuestTracking(string quest, bool on)
 		{
@@ -189,8 +178,6 @@ namespace PixelCrushers.DialogueSystem
 		static List<DialogueEntry> offered = new List<DialogueEntry>();
 
 		public static bool IsConversationActive => current != null;
-		public static Transform CurrentActor => actor;
-		public static Transform CurrentConversant => conversant;
 
 		[ModuleInitializer]
 		internal static void hook()
@@ -231,8 +218,6 @@ namespace PixelCrushers.DialogueSystem
 			return o ? o.GetName() : e.actor;
 		}
 
-		public static void StartConversation(string title) => StartConversation(title, null, null);
-		public static void StartConversation(string title, Transform actor) => StartConversation(title, actor, null);
 		public static void StartConversation(string title, Transform actortransform, Transform conversanttransform)
 		{
 			var c = find(title);

@@ -12,7 +12,6 @@ public class FoWTile
 	public int X, Z;
 	public FoWTileState State = FoWTileState.Unknown;
 	public bool IsVisible => State == FoWTileState.Visible;
-	public bool IsExplored => State == FoWTileState.Explored;
 }
 
 public class FoWPlayerUnit : MonoBehaviour

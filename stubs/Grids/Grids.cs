@@ -36,14 +36,11 @@ namespace Gamelogic.Grids
 		public static readonly PointyHexPoint SouthWest = new PointyHexPoint(0, -1);
 		public static readonly PointyHexPoint SouthEast = new PointyHexPoint(1, -1);
 		public static readonly PointyHexPoint[] MainDirections = { East, NorthEast, NorthWest, West, SouthWest, SouthEast };
-		public int Z => -X - Y;
 		public int Magnitude() => (Math.Abs(X) + Math.Abs(Y) + Math.Abs(X + Y)) / 2;
 		public int DistanceFrom(PointyHexPoint other) => (this - other).Magnitude();
 		public IEnumerable<PointyHexPoint> GetNeighbors() { var me = this; return MainDirections.Select(d => me + d); }
 		public static PointyHexPoint operator +(PointyHexPoint a, PointyHexPoint b) => new PointyHexPoint(a.X + b.X, a.Y + b.Y);
 		public static PointyHexPoint operator -(PointyHexPoint a, PointyHexPoint b) => new PointyHexPoint(a.X - b.X, a.Y - b.Y);
-		public static PointyHexPoint operator -(PointyHexPoint a) => new PointyHexPoint(-a.X, -a.Y);
-		public static PointyHexPoint operator *(PointyHexPoint a, int n) => new PointyHexPoint(a.X * n, a.Y * n);
 		public static bool operator ==(PointyHexPoint a, PointyHexPoint b) => a.X == b.X && a.Y == b.Y;
 		public static bool operator !=(PointyHexPoint a, PointyHexPoint b) => !(a == b);
 		public bool Equals(PointyHexPoint o) => this == o;
@@ -64,7 +61,6 @@ namespace Gamelogic.Grids
 	{
 		readonly Dictionary<TPoint, TCell> cells = new Dictionary<TPoint, TCell>();
 		public TCell this[TPoint p] { get => cells.TryGetValue(p, out var c) ? c : throw new ArgumentOutOfRangeException("no cell at " + p); set => cells[p] = value; }
-		public bool Contains(TPoint p) => cells.ContainsKey(p);
 		public IEnumerable<TPoint> Points => cells.Keys;
 	}
 

@@ -13,9 +13,8 @@ public class UIRect : MonoBehaviour
 	public class AnchorPoint
 	{
 		public Transform target;
-		public float relative, absolute;
 	}
-	public AnchorPoint leftAnchor = new AnchorPoint(), rightAnchor = new AnchorPoint(), bottomAnchor = new AnchorPoint(), topAnchor = new AnchorPoint();
+	public AnchorPoint bottomAnchor = new AnchorPoint();
 	public float alpha = 1;
 	public void ResetAnchors() { }
 	public void UpdateAnchors() { }
@@ -30,7 +29,7 @@ public class UIWidget : UIRect
 	public virtual void MakePixelPerfect() { }
 }
 
-public class UIFont : MonoBehaviour { public int defaultSize = 16; }
+public class UIFont : MonoBehaviour { }
 public class UIAtlas : MonoBehaviour { }
 
 public class UILabel : UIWidget
@@ -59,7 +58,7 @@ public class UITexture : UIWidget
 	public Texture mainTexture;
 }
 
-public class UIPanel : UIRect { public int depth; }
+public class UIPanel : UIRect { }
 
 public class UITable : UIWidget
 {
@@ -175,7 +174,6 @@ public class EventDelegate
 public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	public bool isEnabled { get => enabled; set => enabled = value; }
 	void OnClick() { if (enabled) EventDelegate.Execute(onClick); }
 }
 
@@ -233,7 +231,6 @@ public static class NGUITools
 		w.depth = parent ? parent.GetComponentsInChildren<UIWidget>(true).Select(x => x.depth + 1).DefaultIfEmpty(0).Max() : 0;
 		return w;
 	}
-	public static void SetActive(GameObject go, bool state) { if (go) go.SetActive(state); }
 }
 
 public static class UITooltip
@@ -253,7 +250,6 @@ public class ByteReader
 {
 	readonly string content;
 	public ByteReader(TextAsset asset) { content = asset ? asset.text : ""; }
-	public ByteReader(byte[] bytes) { content = System.Text.Encoding.UTF8.GetString(bytes ?? new byte[0]); }
 	public Dictionary<string, string> ReadDictionary()
 	{
 		var d = new Dictionary<string, string>();
@@ -286,7 +282,6 @@ public static class Localization
 		return texts;
 	}
 	public static string Get(string key) => key != null && loaded().TryGetValue(key, out var v) ? v : key;
-	public static bool Exists(string key) => key != null && loaded().ContainsKey(key);
 }
 
 /// <summary>NGUI example: a HUD that follows its target.</summary>
@@ -299,5 +294,4 @@ public class UnitHUD : MonoBehaviour
 public class HUDText : MonoBehaviour
 {
 	public List<string> texts = new List<string>();
-	public void Add(object obj, Color c, float stayDuration) { texts.Add(obj?.ToString()); Debug.Log("HUDText: " + obj); }
 }

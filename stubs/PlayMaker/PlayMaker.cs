@@ -5,21 +5,17 @@
 // project's methods and fields. Each event and state change is printed.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
-	public enum ActionCategory { Animation, Audio, Camera, GameLogic, GameObject, GUI, Logic, Math, ScriptControl, StateMachine, UnityObject }
-
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute
 	{
 		public string Category { get; }
 		public ActionCategoryAttribute(string category) { Category = category; }
-		public ActionCategoryAttribute(ActionCategory category) { Category = category.ToString(); }
 	}
 
 	[AttributeUsage(AttributeTargets.All)]
@@ -30,11 +26,9 @@ namespace HutongGames.PlayMaker
 	}
 
 	[Serializable] public class NamedVariable { public string Name = ""; }
-	[Serializable] public class FsmBool : NamedVariable { public bool Value; public static implicit operator FsmBool(bool v) => new FsmBool { Value = v }; }
-	[Serializable] public class FsmInt : NamedVariable { public int Value; public static implicit operator FsmInt(int v) => new FsmInt { Value = v }; }
-	[Serializable] public class FsmFloat : NamedVariable { public float Value; public static implicit operator FsmFloat(float v) => new FsmFloat { Value = v }; }
-	[Serializable] public class FsmString : NamedVariable { public string Value = ""; public static implicit operator FsmString(string v) => new FsmString { Value = v }; }
-	[Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; public static implicit operator FsmGameObject(GameObject v) => new FsmGameObject { Value = v }; }
+	[Serializable] public class FsmBool : NamedVariable { public bool Value; }
+	[Serializable] public class FsmInt : NamedVariable { public int Value; }
+	[Serializable] public class FsmString : NamedVariable { public string Value = ""; }
 
 	[Serializable]
 	public class FsmStateAction
@@ -42,7 +36,6 @@ namespace HutongGames.PlayMaker
 		[NonSerialized] internal Fsm fsm;
 		[NonSerialized] internal FsmState state;
 		[NonSerialized] bool finished;
-		public Fsm Fsm => fsm;
 		public FsmState State => state;
 		public GameObject Owner => fsm?.Owner;
 		public bool Finished => finished;
@@ -55,7 +48,6 @@ namespace HutongGames.PlayMaker
 			finished = true;
 			fsm?.finished(state);
 		}
-		public virtual void Reset() { }
 		public virtual void Awake() { }
 		public virtual void OnEnter() { }
 		public virtual void OnUpdate() { }
@@ -75,7 +67,6 @@ namespace HutongGames.PlayMaker
 		public FsmStateAction[] actions = new FsmStateAction[0];
 		public List<FsmTransition> transitions = new List<FsmTransition>();
 		public string Name => name;
-		public FsmStateAction[] Actions => actions;
 	}
 
 	[Serializable]
@@ -92,9 +83,7 @@ namespace HutongGames.PlayMaker
 		public GameObject Owner => owner;
 		public GameObject GameObject => owner;
 		public string Name => name;
-		public FsmState ActiveState => active;
 		public string ActiveStateName => active?.name ?? "";
-		public FsmState[] States => states.ToArray();
 		public FsmState GetState(string n) => states.FirstOrDefault(s => s.name == n);
 
 		string who => (owner ? owner.name : "?") + " FSM";
@@ -187,27 +176,13 @@ namespace HutongGames.PlayMaker
 			if (m == null) { Debug.LogError("CallMethod: no " + behaviour + "." + methodName + " with " + arguments.Length + " arguments on " + (go ? go.name : "null")); return; }
 			var ps = m.GetParameters();
 			object r;
-			try { r = m.Invoke(c, arguments.Select((a, i) => value(a, ps[i].ParameterType)).ToArray()); }
+			try { r = m.Invoke(c, arguments.Select((a, i) => Commands.parse(a, ps[i].ParameterType)).ToArray()); }
 			catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
 			if (r is System.Collections.IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
 		}
 
 		internal static Component component(GameObject go, string type) =>
 			go ? go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == type || type == "") : null;
-
-		/// <summary>Text as a value of the type: numbers, bools, enum names, "null", or the path of a scene object.</summary>
-		internal static object value(string s, Type t)
-		{
-			if (s == "null") return t.IsValueType ? Activator.CreateInstance(t) : null;
-			if (t == typeof(string)) return s;
-			if (t.IsEnum) return Enum.Parse(t, s, true);
-			if (t == typeof(bool)) return bool.Parse(s);
-			if (t.IsPrimitive) return Convert.ChangeType(double.Parse(s, CultureInfo.InvariantCulture), t);
-			var go = SceneLoader.find(s);
-			if (t == typeof(GameObject)) return go;
-			if (t == typeof(Transform)) return go?.transform;
-			return go?.GetComponent(t);
-		}
 	}
 
 	/// <summary>PlayMaker's Set Property: sets a field or property of a component of the target (the owner when null) to a value given as text.</summary>
@@ -224,8 +199,8 @@ namespace HutongGames.PlayMaker
 			const BindingFlags any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 			var f = c?.GetType().GetField(property, any);
 			var p = c?.GetType().GetProperty(property, any);
-			if (f != null) f.SetValue(c, CallMethod.value(value, f.FieldType));
-			else if (p != null) p.SetValue(c, CallMethod.value(value, p.PropertyType));
+			if (f != null) f.SetValue(c, Commands.parse(value, f.FieldType));
+			else if (p != null) p.SetValue(c, Commands.parse(value, p.PropertyType));
 			else Debug.LogError("SetProperty: no " + behaviour + "." + property + " on " + (go ? go.name : "null"));
 			Finish();
 		}
@@ -240,7 +215,6 @@ public class PlayMakerFSM : MonoBehaviour
 	[NonSerialized] bool started;
 
 	public HutongGames.PlayMaker.Fsm Fsm { get { prepare(); return fsm; } }
-	public string FsmName => fsm.name;
 	public string ActiveStateName => fsm.ActiveStateName;
 	public void SendEvent(string eventname) => Fsm.Event(eventname);
 

@@ -73,11 +73,7 @@ namespace UnityEngine
 		internal string name, tagname;
 		public float normalizedTime, length, speed;
 		public bool loop;
-		public int shortNameHash => Animator.StringToHash(name ?? "");
-		public int fullPathHash => Animator.StringToHash("Base Layer." + name);
-		public int tagHash => Animator.StringToHash(tagname ?? "");
 		public bool IsName(string n) => n == name || n == "Base Layer." + name;
-		public bool IsTag(string t) => t == tagname;
 	}
 
 	public class StateMachineBehaviour : ScriptableObject
@@ -85,7 +81,6 @@ namespace UnityEngine
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public class Animator : Behaviour
@@ -96,7 +91,6 @@ namespace UnityEngine
 		public bool applyRootMotion;
 		public float speed = 1;
 		[NonSerialized] Dictionary<string, object> values = new Dictionary<string, object>();
-		[NonSerialized] Dictionary<int, string> hashes = new Dictionary<int, string>();
 		[NonSerialized] Dictionary<AnimatorStateData, StateMachineBehaviour[]> instances;
 		[NonSerialized] running current, next;
 		[NonSerialized] float fade, fadetime;
@@ -113,23 +107,9 @@ namespace UnityEngine
 		public Quaternion deltaRotation { get; private set; } = Quaternion.identity;
 		public Vector3 rootPosition { get => transform.position + deltaPosition; set { } }
 		public Quaternion rootRotation { get => transform.rotation * deltaRotation; set { } }
-		public Vector3 velocity => deltaPosition / Math.Max(Time.deltaTime, 1e-6f);
-		public bool isMatchingTarget => matchpos.HasValue;
-		public bool hasRootMotion => current != null && current.data.rootspeed != 0;
-
-		public static int StringToHash(string s)
-		{
-			unchecked
-			{
-				int h = (int)2166136261;
-				foreach (char c in s) h = (h ^ c) * 16777619;
-				return h;
-			}
-		}
 
 		// ---- parameters ----
-		string key(int hash) => hashes.TryGetValue(hash, out var n) ? n : "#" + hash;
-		void set(string n, object v) { hashes[StringToHash(n)] = n; values[n] = v; }
+		void set(string n, object v) { values[n] = v; }
 		object get(string n)
 		{
 			if (values.TryGetValue(n, out var v)) return v;
@@ -138,24 +118,14 @@ namespace UnityEngine
 			return p.valuetype == AnimatorControllerParameterType.Float ? p.defaultFloat : p.valuetype == AnimatorControllerParameterType.Int ? p.defaultInt : (object)p.defaultBool;
 		}
 		public void SetBool(string n, bool v) => set(n, v);
-		public void SetBool(int id, bool v) => set(key(id), v);
 		public bool GetBool(string n) => get(n) is bool b && b;
-		public bool GetBool(int id) => GetBool(key(id));
 		public void SetInteger(string n, int v) => set(n, v);
-		public void SetInteger(int id, int v) => set(key(id), v);
 		public int GetInteger(string n) => get(n) is int i ? i : 0;
-		public int GetInteger(int id) => GetInteger(key(id));
 		public void SetFloat(string n, float v) => set(n, v);
-		public void SetFloat(int id, float v) => set(key(id), v);
 		/// <summary>Moves the float toward the value as a critically damped step over dampTime.</summary>
 		public void SetFloat(string n, float v, float damptime, float dt) => set(n, damptime <= 0 ? v : GetFloat(n) + (v - GetFloat(n)) * Mathf.Clamp01(dt / damptime));
-		public void SetFloat(int id, float v, float damptime, float dt) => SetFloat(key(id), v, damptime, dt);
 		public float GetFloat(string n) => get(n) is float f ? f : 0;
-		public float GetFloat(int id) => GetFloat(key(id));
 		public void SetTrigger(string n) => set(n, true);
-		public void SetTrigger(int id) => set(key(id), true);
-		public void ResetTrigger(string n) => set(n, false);
-		public void ResetTrigger(int id) => set(key(id), false);
 
 		// ---- states ----
 		StateMachineBehaviour[] behavioursof(AnimatorStateData s)
@@ -182,9 +152,7 @@ namespace UnityEngine
 			normalizedTime = r.data.length > 0 ? r.time / r.data.length : 1
 		};
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => info(current);
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => info(next);
 		public bool IsInTransition(int layer) => next != null;
-		public int layerCount => 1;
 
 		void each(running r, Action<StateMachineBehaviour, AnimatorStateInfo> a)
 		{
@@ -216,16 +184,6 @@ namespace UnityEngine
 		}
 
 		AnimatorStateData find(string n) => runtimeAnimatorController ? runtimeAnimatorController.states.FirstOrDefault(s => s.name == n) : null;
-		public void Play(string state) => Play(state, 0, 0);
-		public void Play(string state, int layer) => Play(state, layer, 0);
-		public void Play(string state, int layer, float normalizedtime)
-		{
-			var s = find(state);
-			if (s == null) { Debug.LogWarning("Animator.Play: state " + state + " could not be found"); return; }
-			enter(s, 0);
-			current.time = normalizedtime * s.length;
-		}
-		public void CrossFade(string state, float duration) { var s = find(state); if (s != null) enter(s, duration * s.length); }
 
 		bool holds(AnimatorConditionData c)
 		{
@@ -311,8 +269,6 @@ namespace UnityEngine
 		{
 			matchpos = pos; matchrot = rot; matchmask = mask; matchstart = start; matchend = Math.Max(end, start + 1e-4f); matchbegun = false;
 		}
-		public void InterruptMatchTarget() => matchpos = null;
-		public void InterruptMatchTarget(bool completematch) { if (completematch && matchpos.HasValue) { matchbegun = true; place(1); } matchpos = null; }
 
 		void match()
 		{

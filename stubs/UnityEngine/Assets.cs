@@ -5,23 +5,16 @@ namespace UnityEngine
 	public class Texture : Object { public int width = 64, height = 64; }
 	public class Texture2D : Texture { }
 	public class Sprite : Object { public Texture2D texture; }
-	public class Mesh : Object { }
-	public class Shader : Object { }
 	public class AudioClip : Object { public float length = 1; }
 	public class TextAsset : Object
 	{
 		public string text = "";
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 	}
 	public class Material : Object
 	{
 		public Texture mainTexture;
 		public Color color = Color.white;
-		public Shader shader;
 		public Material() { }
-		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; shader = source.shader; }
 		public void SetTexture(string property, Texture t) { if (property == "_MainTex") mainTexture = t; }
-		public Texture GetTexture(string property) => property == "_MainTex" ? mainTexture : null;
-		public void SetColor(string property, Color c) { color = c; }
 	}
 }

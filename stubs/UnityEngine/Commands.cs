@@ -189,9 +189,10 @@ namespace UnityEngine
 			go.SendMessage(method, arg);
 		}
 
-		static object parse(string s, Type t)
+		/// <summary>Text as a value of the type: numbers, bools, enum names, "null", or the path of a scene object (the object or its component of that type).</summary>
+		internal static object parse(string s, Type t)
 		{
-			if (s == "null" && !t.IsValueType) return null;
+			if (s == "null") return t.IsValueType ? Activator.CreateInstance(t) : null;
 			if (t == typeof(string)) return s;
 			if (t.IsEnum) return Enum.Parse(t, s, true);
 			if (t == typeof(bool)) return bool.Parse(s);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: the scene's objects, the lifecycle messages, coroutines,
-// Invoke, SendMessage, Instantiate's deep clone and deferred Destroy. The host and the tests drive
+// SendMessage, Instantiate's deep clone and deferred Destroy. The host and the tests drive
 // it with Engine.frame(); Time advances by a fixed step each frame.
 using System;
 using System.Collections;
@@ -17,14 +17,12 @@ namespace UnityEngine
 			public MonoBehaviour owner; public IEnumerator root; public string method; public Coroutine handle;
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public float until; public int frame;
 		}
-		class invocation { public MonoBehaviour owner; public string method; public float at, rate; }
 
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal static List<Object> assets = new List<Object>();
 		static List<Component> all = new List<Component>();
 		static Dictionary<Component, state> states = new Dictionary<Component, state>();
 		static List<routine> routines = new List<routine>();
-		static List<invocation> invokes = new List<invocation>();
 		static List<(Object obj, float at)> doomed = new List<(Object, float)>();
 		static float fixedclock;
 
@@ -40,7 +38,7 @@ namespace UnityEngine
 		public static void reset()
 		{
 			foreach (var go in scene.ToArray()) go.destroyed = true;
-			scene.Clear(); assets.Clear(); all.Clear(); states.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear();
+			scene.Clear(); assets.Clear(); all.Clear(); states.Clear(); routines.Clear(); doomed.Clear();
 			fixedclock = 0; quitrequested = false; reloadscene = null;
 			Time.reset(); Random.InitState(0); PlayerPrefs.DeleteAll(); Resources.registry.Clear(); Input.reset();
 			onreset?.Invoke();
@@ -68,13 +66,6 @@ namespace UnityEngine
 				resume(w => w is WaitForFixedUpdate);
 			}
 			message("Update");
-			foreach (var inv in invokes.ToArray())
-			{
-				if (!invokes.Contains(inv) || Time.time < inv.at - 1e-6f) continue;
-				if (!inv.owner) { invokes.Remove(inv); continue; }
-				if (inv.rate < 0) invokes.Remove(inv); else inv.at += Math.Max(inv.rate, 1e-5f);
-				if (inv.owner.gameObject.activeInHierarchy) invoke(inv.owner, inv.method);
-			}
 			resume(w => !(w is WaitForEndOfFrame || w is WaitForFixedUpdate) && (!(w is Coroutine c) || c.done) && (!(w is CustomYieldInstruction y) || !y.keepWaiting));
 			afterupdate?.Invoke();
 			message("LateUpdate");
@@ -148,11 +139,6 @@ namespace UnityEngine
 					if (c is MonoBehaviour && !c.destroyed) got |= call(c, method, withvalue, value);
 			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
 			return got;
-		}
-
-		static void invoke(MonoBehaviour b, string method)
-		{
-			if (!call(b, method)) Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + method + " couldn't be called.");
 		}
 
 		// ---- objects ----
@@ -312,13 +298,6 @@ namespace UnityEngine
 			foreach (var r in routines.Where(r => r.owner == (object)owner && which(r)).ToArray()) { routines.Remove(r); r.handle.done = true; }
 		}
 
-		internal static void invoke(MonoBehaviour owner, string method, float time, float rate)
-		{
-			invokes.Add(new invocation { owner = owner, method = method, at = Time.time + time, rate = rate });
-		}
-		internal static void cancelinvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		internal static bool isinvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
-
 		// ---- destroy ----
 		internal static void destroylater(Object obj, float t) { doomed.Add((obj, Time.time + t)); }
 
@@ -340,7 +319,7 @@ namespace UnityEngine
 				{
 					g.destroyed = true;
 					scene.Remove(g);
-					foreach (var c in g.components) { c.destroyed = true; all.Remove(c); states.Remove(c); if (c is MonoBehaviour mb) { stopcoroutines(mb, r => true); cancelinvoke(mb, null); } }
+					foreach (var c in g.components) { c.destroyed = true; all.Remove(c); states.Remove(c); if (c is MonoBehaviour mb) stopcoroutines(mb, r => true); }
 				}
 			}
 			else if (obj is Transform) Debug.LogError("Destroying the transform component is not permitted.");
@@ -351,7 +330,7 @@ namespace UnityEngine
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				all.Remove(c); states.Remove(c);
-				if (c is MonoBehaviour mb) { stopcoroutines(mb, r => true); cancelinvoke(mb, null); }
+				if (c is MonoBehaviour mb) stopcoroutines(mb, r => true);
 			}
 			else
 			{

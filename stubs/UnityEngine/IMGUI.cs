@@ -21,25 +21,18 @@ namespace UnityEngine
 		public char character;
 		internal Vector2 screenmouse;
 		public Vector2 mousePosition { get => screenmouse - GUI.offset; set => screenmouse = value + GUI.offset; }
-		public void Use() { type = EventType.Used; }
 	}
 
 	public class GUIContent
 	{
 		public string text = "", tooltip = "";
-		public Texture image;
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text ?? ""; }
-		public GUIContent(string text, string tooltip) { this.text = text ?? ""; this.tooltip = tooltip ?? ""; }
-		public GUIContent(Texture image) { this.image = image; }
 	}
 
 	[Serializable]
 	public class GUIStyle
 	{
 		public string name = "";
-		public int fontSize;
-		public bool wordWrap;
 		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
 		/// <summary>A size from the text: 7 pixels a character and 20 a line, plus padding.</summary>
@@ -72,7 +65,6 @@ namespace UnityEngine
 		}
 		public static Color color = Color.white;
 		public static bool enabled = true;
-		public static int depth;
 		public static string tooltip = "";
 
 		internal static Stack<Vector2> offsets = new Stack<Vector2>();
@@ -122,18 +114,11 @@ namespace UnityEngine
 		}
 
 		public static bool Button(Rect r, string text) { record("Button", r, text); return hit(r, text); }
-		public static bool Button(Rect r, GUIContent c) => Button(r, c.text);
-		public static bool Button(Rect r, string text, GUIStyle style) => Button(r, text);
-		public static bool Button(Rect r, Texture t) { record("Button", r, t ? t.name : ""); return hit(r, t ? t.name : null); }
 		public static void Label(Rect r, string text) => record("Label", r, text);
 		public static void Label(Rect r, string text, GUIStyle style) => record("Label", r, text);
-		public static void Label(Rect r, GUIContent c) => record("Label", r, c.text);
-		public static void Label(Rect r, Texture t) => record("Label", r, t ? t.name : "");
 		public static void Box(Rect r, string text) => record("Box", r, text);
 		public static void Box(Rect r, string text, GUIStyle style) => record("Box", r, text);
-		public static void Box(Rect r, GUIContent c) => record("Box", r, c.text);
 		public static void DrawTexture(Rect r, Texture t) => record("Texture", r, t ? t.name : "none");
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m) => DrawTexture(r, t);
 		public static bool Toggle(Rect r, bool value, string text)
 		{
 			record("Toggle", r, (value ? "[x] " : "[ ] ") + text);
@@ -153,8 +138,6 @@ namespace UnityEngine
 			}
 			return selected;
 		}
-		public static string TextField(Rect r, string text) => textcontrol("TextField", r, text);
-		public static string TextArea(Rect r, string text) => textcontrol("TextArea", r, text);
 		internal static string textcontrol(string kind, Rect r, string text)
 		{
 			string name = nextname; nextname = "";
@@ -179,11 +162,7 @@ namespace UnityEngine
 			return scroll;
 		}
 		public static void EndScrollView() { if (offsets.Count > 0) offsets.Pop(); }
-		public static void BeginGroup(Rect r) { offsets.Push(offset + r.position); }
-		public static void EndGroup() { if (offsets.Count > 0) offsets.Pop(); }
 	}
-
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 	public class GUILayoutOption { }
 
@@ -220,19 +199,10 @@ namespace UnityEngine
 		public static void EndArea() { if (areas.Count > 0) areas.Pop(); if (GUI.offsets.Count > 0) GUI.offsets.Pop(); }
 		public static void BeginHorizontal(params GUILayoutOption[] o) { var a = cur; areas.Push(new area { r = a.r, x = a.x, y = a.y, across = true }); }
 		public static void EndHorizontal() { var h = areas.Pop(); var a = cur; a.y = h.y + 20; }
-		public static void BeginVertical(params GUILayoutOption[] o) { }
-		public static void EndVertical() { }
 		public static void FlexibleSpace() { }
-		public static void Space(float px) { cur.y += px; }
 		public static void Label(string text, params GUILayoutOption[] o) => GUI.Label(next(text), text);
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Label(next(text), text);
-		public static void Box(string text, params GUILayoutOption[] o) => GUI.Box(next(text), text);
 		public static void Box(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Box(next(text), text);
 		public static bool Button(string text, params GUILayoutOption[] o) => GUI.Button(next(text), text);
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Button(next(text), text);
 		public static string TextArea(string text, params GUILayoutOption[] o) => GUI.textcontrol("TextArea", next(text), text);
-		public static string TextField(string text, params GUILayoutOption[] o) => GUI.textcontrol("TextField", next(text), text);
-		public static GUILayoutOption Width(float w) => new GUILayoutOption();
-		public static GUILayoutOption Height(float h) => new GUILayoutOption();
 	}
 }

@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	[Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
@@ -16,10 +15,8 @@ namespace UnityEngine
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal int id = nextid++;
 		[NonSerialized] string objname = "";
-		[NonSerialized] public HideFlags hideFlags;
 
 		public virtual string name { get => objname; set => objname = value ?? ""; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		static bool isnull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -33,24 +30,12 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Object u ? this == u : (o == null && isnull(this));
 		public override int GetHashCode() => id;
 
-		public static Object Instantiate(Object original) => Engine.clone(original, null, null, null);
-		public static Object Instantiate(Object original, Transform parent) => Engine.clone(original, parent, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool worldstays) => Engine.clone(original, parent, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.clone(original, null, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.clone(original, parent, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.clone(original, null, null, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.clone(original, parent, null, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldstays) where T : Object => (T)Engine.clone(original, parent, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.clone(original, null, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.clone(original, parent, position, rotation);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (obj) Engine.destroylater(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.destroynow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowassets) => DestroyImmediate(obj);
 		public static void DestroyObject(Object obj) => Destroy(obj, 0f);
-		public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
@@ -73,14 +58,10 @@ namespace UnityEngine
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool active = true;
 		[NonSerialized] internal bool inscene;
-		[NonSerialized] internal bool wasactive;
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] types) : this(name, true) { foreach (var t in types) AddComponent(t); }
 		internal GameObject(string name, bool inscene)
 		{
 			this.name = name;
@@ -102,7 +83,6 @@ namespace UnityEngine
 			active = value;
 			Engine.activationchanged(this, before);
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public Component AddComponent(Type t)
 		{
@@ -110,16 +90,11 @@ namespace UnityEngine
 			return Engine.addcomponent(this, c);
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string t) => AddComponent(Engine.findtype(t));
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
-		public Component GetComponent(string t) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == t);
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
 		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
-		public T GetComponentInChildren<T>(bool inactive) => (T)(object)GetComponentInChildren(typeof(T), inactive);
-		public Component GetComponentInChildren(Type t) => GetComponentInChildren(t, false);
 		public Component GetComponentInChildren(Type t, bool inactive) => GetComponentsInChildren(t, inactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren(typeof(T), false).Cast<T>().ToArray();
 		public T[] GetComponentsInChildren<T>(bool inactive) => GetComponentsInChildren(typeof(T), inactive).Cast<T>().ToArray();
@@ -139,36 +114,11 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInParent<T>(bool inactive = false)
-		{
-			var list = new List<T>();
-			for (var tr = transform; tr != null; tr = tr.parent) list.AddRange(tr.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
 
 		public void SendMessage(string method) => Engine.sendmessage(this, method, null, false, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string method, object value) => Engine.sendmessage(this, method, value, true, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string method, SendMessageOptions options) => Engine.sendmessage(this, method, null, false, options);
 		public void SendMessage(string method, object value, SendMessageOptions options) => Engine.sendmessage(this, method, value, true, options);
-		public void SendMessageUpwards(string method) => SendMessageUpwards(method, null, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string method, object value) => SendMessageUpwards(method, value, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string method, SendMessageOptions options) => SendMessageUpwards(method, null, options);
-		public void SendMessageUpwards(string method, object value, SendMessageOptions options)
-		{
-			bool got = false;
-			for (var tr = transform; tr != null; tr = tr.parent)
-				got |= Engine.sendmessage(tr.gameObject, method, value, value != null, SendMessageOptions.DontRequireReceiver);
-			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + method + " has no receiver!");
-		}
-		public void BroadcastMessage(string method) => BroadcastMessage(method, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string method, object value) => BroadcastMessage(method, value, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
-		public void BroadcastMessage(string method, object value, SendMessageOptions options)
-		{
-			bool got = false;
-			foreach (var go in Engine.hierarchy(this)) got |= Engine.sendmessage(go, method, value, value != null, SendMessageOptions.DontRequireReceiver);
-			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + method + " has no receiver!");
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -184,7 +134,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.scene.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.scene.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
@@ -199,29 +148,12 @@ namespace UnityEngine
 		public string tag { get => owner.tag; set => owner.tag = value; }
 		public bool CompareTag(string t) => owner.tag == t;
 		public T GetComponent<T>() => owner.GetComponent<T>();
-		public Component GetComponent(Type t) => owner.GetComponent(t);
-		public Component GetComponent(string t) => owner.GetComponent(t);
 		public T[] GetComponents<T>() => owner.GetComponents<T>();
-		public Component[] GetComponents(Type t) => owner.GetComponents(t);
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool inactive) => owner.GetComponentInChildren<T>(inactive);
-		public Component GetComponentInChildren(Type t) => owner.GetComponentInChildren(t);
 		public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool inactive) => owner.GetComponentsInChildren<T>(inactive);
-		public Component[] GetComponentsInChildren(Type t, bool inactive = false) => owner.GetComponentsInChildren(t, inactive);
 		public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-		public Component GetComponentInParent(Type t) => owner.GetComponentInParent(t);
-		public T[] GetComponentsInParent<T>(bool inactive = false) => owner.GetComponentsInParent<T>(inactive);
 		public void SendMessage(string method) => owner.SendMessage(method);
-		public void SendMessage(string method, object value) => owner.SendMessage(method, value);
-		public void SendMessage(string method, SendMessageOptions options) => owner.SendMessage(method, options);
-		public void SendMessage(string method, object value, SendMessageOptions options) => owner.SendMessage(method, value, options);
-		public void SendMessageUpwards(string method) => owner.SendMessageUpwards(method);
-		public void SendMessageUpwards(string method, object value) => owner.SendMessageUpwards(method, value);
-		public void SendMessageUpwards(string method, object value, SendMessageOptions options) => owner.SendMessageUpwards(method, value, options);
-		public void BroadcastMessage(string method) => owner.BroadcastMessage(method);
-		public void BroadcastMessage(string method, object value) => owner.BroadcastMessage(method, value);
-		public void BroadcastMessage(string method, object value, SendMessageOptions options) => owner.BroadcastMessage(method, value, options);
 	}
 
 	public class Behaviour : Component
@@ -243,26 +175,8 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public static void print(object message) => Debug.Log(message);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.startcoroutine(this, routine, null);
-		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
-		public Coroutine StartCoroutine(string method, object value)
-		{
-			var m = Engine.findmethod(GetType(), method, value != null);
-			if (m == null) { Debug.LogError("Coroutine '" + method + "' couldn't be started!"); return null; }
-			return Engine.startcoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), method);
-		}
-		public void StopCoroutine(IEnumerator routine) => Engine.stopcoroutines(this, r => r.root == routine);
-		public void StopCoroutine(Coroutine routine) => Engine.stopcoroutines(this, r => r.handle == routine);
-		public void StopCoroutine(string method) => Engine.stopcoroutines(this, r => r.method == method);
-		public void StopAllCoroutines() => Engine.stopcoroutines(this, r => true);
-		public void Invoke(string method, float time) => Engine.invoke(this, method, time, -1);
-		public void InvokeRepeating(string method, float time, float rate) => Engine.invoke(this, method, time, rate);
-		public void CancelInvoke() => Engine.cancelinvoke(this, null);
-		public void CancelInvoke(string method) => Engine.cancelinvoke(this, method);
-		public bool IsInvoking() => Engine.isinvoking(this, null);
-		public bool IsInvoking(string method) => Engine.isinvoking(this, method);
 	}
 
 	public class ScriptableObject : Object
@@ -277,6 +191,5 @@ namespace UnityEngine
 			return so;
 		}
 		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-		public static ScriptableObject CreateInstance(string t) => CreateInstance(Engine.findtype(t));
 	}
 }

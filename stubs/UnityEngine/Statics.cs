@@ -12,14 +12,10 @@ namespace UnityEngine
 		public const float frameDeltaTime = 1f / 30f;
 		public static float time { get; private set; }
 		public static float deltaTime => frameDeltaTime * timeScale;
-		public static float unscaledDeltaTime => frameDeltaTime;
-		public static float smoothDeltaTime => deltaTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time;
-		public static float unscaledTime => realtimeSinceStartup;
 		internal static void advance() { frameCount++; time += deltaTime; realtimeSinceStartup += frameDeltaTime; }
 		internal static void reset() { time = 0; frameCount = 0; realtimeSinceStartup = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
 	}
@@ -28,13 +24,9 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random(0);
 		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static int seed { set => InitState(value); }
 		public static float value => (float)rng.NextDouble();
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-		public static Vector2 insideUnitCircle { get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-		public static Vector3 onUnitSphere => insideUnitSphere.normalized;
 		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
 	}
 
@@ -42,30 +34,16 @@ namespace UnityEngine
 	{
 		public static int width => 1920;
 		public static int height => 1080;
-		public static float dpi => 96;
 	}
 
 	public static class Debug
 	{
 		/// <summary>Where the log goes: standard output unless a test redirects it.</summary>
 		public static TextWriter output = Console.Out;
-		public static bool isDebugBuild => true;
 		public static void Log(object message) { output.WriteLine(message?.ToString() ?? "Null"); output.Flush(); }
-		public static void Log(object message, Object context) => Log(message);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogWarning(object message) => Log("Warning: " + message);
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Log("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-		public static void LogException(Exception e) => LogError(e.GetType().Name + ": " + e.Message);
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c, float t) { }
-		public static void Break() { }
 	}
 
 	public static class PlayerPrefs
@@ -74,16 +52,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => prefs[key] = value;
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int def) => prefs.TryGetValue(key, out var v) && v is int i ? i : def;
-		public static void SetFloat(string key, float value) => prefs[key] = value;
-		public static float GetFloat(string key) => GetFloat(key, 0);
-		public static float GetFloat(string key, float def) => prefs.TryGetValue(key, out var v) && v is float f ? f : def;
-		public static void SetString(string key, string value) => prefs[key] = value;
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string def) => prefs.TryGetValue(key, out var v) && v is string s ? s : def;
-		public static bool HasKey(string key) => prefs.ContainsKey(key);
-		public static void DeleteKey(string key) => prefs.Remove(key);
 		public static void DeleteAll() => prefs.Clear();
-		public static void Save() { }
 	}
 
 	public static class Resources
@@ -91,28 +60,19 @@ namespace UnityEngine
 		/// <summary>What the scene registers under each resource path.</summary>
 		internal static Dictionary<string, Object> registry = new Dictionary<string, Object>();
 		public static Object Load(string path) => registry.TryGetValue(path, out var o) && o ? o : null;
-		public static Object Load(string path, Type t) { var o = Load(path); return o != null && t.IsInstanceOfType(o) ? o : null; }
 		public static T Load<T>(string path) where T : Object => Load(path) as T;
-		public static void UnloadUnusedAssets() { }
 	}
-
-	public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor }
 
 	public static class Application
 	{
 		public static bool isPlaying => true;
 		public static bool isEditor => false;
-		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static string dataPath => Directory.GetCurrentDirectory();
-		public static string persistentDataPath => Directory.GetCurrentDirectory();
-		public static int loadedLevel => 0;
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.quitrequested = true; }
 		public static void LoadLevel(int level)
 		{
 			Debug.Log("Application.LoadLevel " + level);
 			if (Engine.reloadscene != null) Engine.reloadscene(); else Debug.LogError("no scene to reload");
 		}
-		public static void LoadLevel(string level) => LoadLevel(0);
 	}
 
 	public enum KeyCode
@@ -133,7 +93,6 @@ namespace UnityEngine
 		/// <summary>The wheel's movement this frame, as Input.GetAxis("Mouse ScrollWheel") reads it.</summary>
 		public static float wheel;
 		public static string inputString { get; set; } = "";
-		public static Vector2 mouseScrollDelta => new Vector2(0, wheel * 10);
 
 		/// <summary>Presses a key (or mouse button) for the coming frame; release lets it go.</summary>
 		public static void press(KeyCode k) { if (held.Add(k)) down.Add(k); }
@@ -147,12 +106,9 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 		public static bool GetKey(string k) => GetKey(keycode(k));
 		public static bool GetKeyDown(string k) => GetKeyDown(keycode(k));
-		public static bool GetKeyUp(string k) => GetKeyUp(keycode(k));
 		public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
 		public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
 		public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
-		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 
 		/// <summary>A key by Unity's input name ("a", "1", "space", "left shift") or by KeyCode name.</summary>
 		public static KeyCode keycode(string name)
@@ -184,10 +140,7 @@ namespace UnityEngine
 			}
 			return 0;
 		}
-		public static float GetAxisRaw(string axis) => GetAxis(axis);
 		public static bool GetButton(string b) => buttonkeys(b).Exists(GetKey);
-		public static bool GetButtonDown(string b) => buttonkeys(b).Exists(GetKeyDown);
-		public static bool GetButtonUp(string b) => buttonkeys(b).Exists(GetKeyUp);
 		static List<KeyCode> buttonkeys(string b)
 		{
 			switch (b)
@@ -217,10 +170,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
@@ -232,7 +181,5 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-		public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100), pivot = new Vector2(0.5f, 0.5f), anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
-		public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 		public void GetWorldCorners(Vector3[] corners)
 		{
@@ -36,20 +35,14 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	[RequireComponent(typeof(RectTransform))]
 	public class Canvas : Behaviour
 	{
 		public Camera worldCamera;
-		public RenderMode renderMode;
-		public int sortingOrder;
 	}
 
 	public class CanvasGroup : Component
 	{
-		public float alpha = 1;
-		public bool interactable = true, blocksRaycasts = true;
 	}
 }
 
@@ -92,9 +85,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
-		public void AddListener(UnityAction a) => listeners.Add(a);
-		public void RemoveListener(UnityAction a) => listeners.Remove(a);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { invokepersistent(null); foreach (var l in listeners.ToArray()) l(); }
 	}
 
@@ -102,9 +92,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		[NonSerialized] List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-		public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke(T0 v) { invokepersistent(v); foreach (var l in listeners.ToArray()) l(v); }
 	}
 }
@@ -115,10 +102,9 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public enum InputButton { Left, Right, Middle }
-		public Vector2 position, delta, pressPosition;
+		public Vector2 position;
 		public InputButton button;
-		public GameObject pointerDrag, pointerEnter, pointerPress;
-		public int clickCount = 1;
+		public GameObject pointerDrag, pointerPress;
 	}
 	public interface IEventSystemHandler { }
 	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
@@ -183,18 +169,15 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform => transform as RectTransform;
 	}
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1;
 	}
 	public class RawImage : Graphic
 	{

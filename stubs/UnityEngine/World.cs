@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5, depth;
+		public float fieldOfView = 60, orthographicSize = 5;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public float aspect => (float)Screen.width / Screen.height;
@@ -31,7 +31,6 @@ namespace UnityEngine
 			float h = halfheight(v.z), w = h * aspect;
 			return transform.position + transform.rotation * new Vector3((v.x * 2 - 1) * w, (v.y * 2 - 1) * h, v.z);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
 		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 		public Ray ViewportPointToRay(Vector3 v)
 		{
@@ -45,15 +44,10 @@ namespace UnityEngine
 	{
 		public int value;
 		static readonly string[] builtin = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static string LayerToName(int layer) => layer >= 0 && layer < builtin.Length ? builtin[layer] : "";
-		public static int NameToLayer(string name) => Array.IndexOf(builtin, name);
-		public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
 	}
 
 	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public struct RaycastHit
 	{
@@ -61,7 +55,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform => collider ? collider.transform : null;
-		public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
 	}
 
 	public class Collision
@@ -69,7 +62,6 @@ namespace UnityEngine
 		public Collider collider;
 		public GameObject gameObject => collider ? collider.gameObject : null;
 		public Transform transform => collider ? collider.transform : null;
-		public Rigidbody rigidbody => collider ? collider.attachedRigidbody : null;
 	}
 
 	public class Collider : Component
@@ -92,7 +84,6 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
 		internal bool live => this && enabled && gameObject.activeInHierarchy;
 	}
 	public class BoxCollider : Collider
@@ -100,41 +91,27 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 		protected override Bounds local => new Bounds(center, size);
 	}
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-		protected override Bounds local => new Bounds(center, Vector3.one * radius * 2);
-	}
 	public class CapsuleCollider : Collider
 	{
 		public float radius = 0.5f, height = 2;
 		public int direction = 1;
 		protected override Bounds local { get { var s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return new Bounds(center, s); } }
 	}
-	public class MeshCollider : Collider { }
 	public class CharacterController : CapsuleCollider
 	{
-		public bool isGrounded => true;
 		public Vector3 velocity { get; private set; }
 		/// <summary>Moves at the speed given (units a second) over this frame, without gravity.</summary>
 		public bool SimpleMove(Vector3 speed) { speed.y = 0; velocity = speed; transform.position += speed * Time.deltaTime; return true; }
-		public void Move(Vector3 motion) { velocity = motion / Math.Max(Time.deltaTime, 1e-6f); transform.position += motion; }
 	}
 
 	public class Rigidbody : Component
 	{
 		public bool useGravity = true, isKinematic;
-		public Vector3 velocity;
-		public float mass = 1;
-		public void AddForce(Vector3 f) { velocity += f / mass * Time.fixedDeltaTime; }
-		public void AddForce(Vector3 f, ForceMode m) { velocity += m == ForceMode.Impulse || m == ForceMode.VelocityChange ? f / (m == ForceMode.Impulse ? mass : 1) : f / mass * Time.fixedDeltaTime; }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
 		public static bool queriesHitTriggers = true;
 
 		static IEnumerable<RaycastHit> cast(Ray ray, float radius, float max, int mask, QueryTriggerInteraction q)
@@ -166,30 +143,16 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 dir) => Raycast(origin, dir, out _);
 		public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
 			first(cast(new Ray(origin, dir), 0, max, mask, q), out hit);
-		public static bool Raycast(Vector3 origin, Vector3 dir, float max, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-			first(cast(new Ray(origin, dir), 0, max, mask, q), out _);
-		public static bool Raycast(Ray ray) => Raycast(ray, out _);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
 			first(cast(ray, 0, max, mask, q), out hit);
-		public static bool Raycast(Ray ray, float max, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-			first(cast(ray, 0, max, mask, q), out _);
 		public static RaycastHit[] RaycastAll(Ray ray, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
 			cast(ray, 0, max, mask, q).ToArray();
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 dir, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-			cast(new Ray(origin, dir), 0, max, mask, q).ToArray();
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 dir, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
 			first(cast(new Ray(origin, dir), radius, max, mask, q), out hit);
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-			first(cast(ray, radius, max, mask, q), out hit);
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 dir, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
 			cast(new Ray(origin, dir), radius, max, mask, q).ToArray();
-		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float max = float.PositiveInfinity, int mask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-			cast(ray, radius, max, mask, q).ToArray();
-		public static Collider[] OverlapSphere(Vector3 p, float radius, int mask = AllLayers) =>
-			Object.FindObjectsOfType<Collider>().Where(c => c.live && (mask & (1 << c.gameObject.layer)) != 0 && (c.bounds.ClosestPoint(p) - p).magnitude <= radius).ToArray();
 
 		// ---- triggers, collisions and the mouse ----
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -289,7 +252,7 @@ namespace UnityEngine
 	{
 		[SerializeField] bool m_Enabled = true;
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public bool receiveShadows = true, castShadows = true;
+		public bool receiveShadows = true;
 		public Material[] sharedMaterials = new Material[0];
 		public Material sharedMaterial { get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null; set => sharedMaterials = new[] { value }; }
 		public Material material
@@ -301,36 +264,22 @@ namespace UnityEngine
 			}
 			set => sharedMaterial = value;
 		}
-		public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying { get; private set; } = true;
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-	}
+	public class SkinnedMeshRenderer : Renderer { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, playOnAwake = true;
+		public bool loop;
 		float until = -1;
 		public bool isPlaying => clip && (loop ? until >= 0 : Time.time < until);
 		public void Play() { if (clip) until = Time.time + clip.length; }
-		public void Stop() { until = -1; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float v) { }
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum QueueMode { CompleteOthers, PlayNow }
-	public enum PlayMode { StopSameLayer, StopAll }
 
 	public class AnimationClip : Object
 	{
@@ -345,7 +294,6 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length => clip ? clip.length : 0;
-		public float normalizedTime => length > 0 ? time / length : 1;
 	}
 
 	/// <summary>Legacy animation: named clips with lengths; Play starts one, queued clips follow when it ends.</summary>
@@ -371,9 +319,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() => all().Values.ToList().GetEnumerator();
 		public bool isPlaying => playing != null;
 		public bool IsPlaying(string name) => playing != null && playing.name == name;
-		public int GetClipCount() => all().Count;
-		public AnimationClip GetClip(string name) => this[name]?.clip;
-		public bool Play() => clip && Play(clip.name);
 		public bool Play(string name)
 		{
 			var s = this[name];
@@ -382,11 +327,7 @@ namespace UnityEngine
 			playing = s; s.time = 0; s.enabled = true;
 			return true;
 		}
-		public bool Play(string name, PlayMode mode) => Play(name);
-		public void CrossFade(string name) => Play(name);
-		public void CrossFade(string name, float fade) => Play(name);
 		public AnimationState CrossFadeQueued(string name) => CrossFadeQueued(name, 0.3f, QueueMode.CompleteOthers);
-		public AnimationState CrossFadeQueued(string name, float fade) => CrossFadeQueued(name, fade, QueueMode.CompleteOthers);
 		public AnimationState CrossFadeQueued(string name, float fade, QueueMode mode)
 		{
 			if (mode == QueueMode.PlayNow || playing == null) { queue.Clear(); Play(name); }
@@ -412,21 +353,17 @@ namespace UnityEngine.AI
 	/// <summary>Moves its transform toward the destination along a straight line: by velocity when the code sets it that frame, else by desiredVelocity.</summary>
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
-		public bool updateRotation = true, updatePosition = true, autoBraking = true, isStopped;
+		public float speed = 3.5f, stoppingDistance, radius = 0.5f, height = 2;
+		public bool updateRotation = true, updatePosition = true, isStopped;
 		[NonSerialized] bool path, velocityset;
 		[NonSerialized] Vector3 target, vel;
 
-		public bool hasPath => path;
 		public bool pathPending => false;
-		public bool isOnNavMesh => true;
 		public Vector3 destination { get => path ? target : transform.position; set => SetDestination(value); }
 		public bool SetDestination(Vector3 d) { target = d; path = true; return true; }
 		public void ResetPath() { path = false; }
-		public void Warp(Vector3 p) { transform.position = p; }
 		public float remainingDistance => path ? Vector3.Distance(transform.position, target) : 0;
 		public Vector3 steeringTarget => path ? target : transform.position;
-		public Vector3 nextPosition { get => transform.position; set { } }
 		public Vector3 desiredVelocity
 		{
 			get
