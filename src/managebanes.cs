@@ -67,7 +67,8 @@ public class managebanes : MonoBehaviour {
 	
 	/// <summary>
 	/// Pushes the new bane into slot 0 and shifts older banes back one slot. Whatever was in slot 4
-	/// is overwritten and taken off the counts, so banelist and ibanedurations need at least six entries.
+	/// is overwritten and taken off the counts, so banelist and ibanedurations need at least six
+	/// entries.
 	/// </summary>
 	public virtual void addbane (characterbasesheet targetsheet, banedata banetoadd, bool bfirebangui)
 	{
