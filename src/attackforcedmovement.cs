@@ -42,10 +42,11 @@ public class attackforcedmovement : combatclause{
 					btype = true;
 				}
 		}
-		// Each pass overwrites btarget, so only the last FMTargets entry decides the result.
+		// The loop stops at the first failing entry, so every FMTargets entry must pass.
 		for(int i = 0; i < FMTargets.Length; i++){
 
 			btarget = checksyntax(target, attacker, primarytarget, FMTargets[i],type);
+			if (!btarget) {break;}
 		}
 
 		if (bsyntax && btype && btarget) {
@@ -88,6 +89,9 @@ public class attackforcedmovement : combatclause{
 				bsyntax = false;
 			}
 		}
+		if (banetargettype == TargetTypes.NotPrimary && target == primarytarget) {
+			bsyntax = false;
+		}
 		if (target == attacker && banetargettype != TargetTypes.AttackerinAOE) {
 			bsyntax = false;
 		}
@@ -96,12 +100,12 @@ public class attackforcedmovement : combatclause{
 		}
 		// AlliesOnly and FoesOnly compare bispc, so a side is simply player characters versus
 		// everyone else.
-		if (banetargettype == TargetTypes.AlliesOnly) {
+		if (banetargettype == TargetTypes.AlliesOnly && target != null) {
 			if(attacker.bispc != target.bispc){
 				btarget = false;
 			}
 		}
-		if ( banetargettype == TargetTypes.FoesOnly) {
+		if ( banetargettype == TargetTypes.FoesOnly && target != null) {
 			if(attacker.bispc == target.bispc){
 				btarget = false;
 			}

@@ -713,7 +713,8 @@ public class charactercombatmovement : MonoBehaviour {
       vmatchposition = vmatchdestination;
       vmatchposition += Vector3.down * fvertoffset; //Going down feels more natural that up for matching
       Vector3 vapproachforward = qmatchrotation * Vector3.forward;
-      vapproachforward = Quaternion.AngleAxis (frotateoffset, Vector3.up) * vmatchrotationearly; //Rotate the match
+      vapproachforward = Quaternion.AngleAxis (frotateoffset, Vector3.up) * vapproachforward; //Rotate the match
+      qmatchrotation = Quaternion.LookRotation (vapproachforward);
       vmatchposition += vmatchrotationearly.normalized * foutoffset; //Destination match pushed out distance
       print ("using destination matchstage, changing this rotation: " + vmatchrotationearly + " to this: " + qmatchrotation);
     }

@@ -122,6 +122,7 @@ public class charactercombatsheet : characterbasesheet
 		characterscript = newcharacterscript;
 		FoeType = characterscript.FoeType;
 		creaturetype = characterscript.creaturetype;
+		bisthreatening = threatbyfoetype();
 		updatecombatmodelstats();
 	}
 	/// <summary>
@@ -430,10 +431,14 @@ public class charactercombatsheet : characterbasesheet
 	{
 		if (ohud != null)
 		{
+		// The counts and the sliders belong to the combat HUD (newcombathud), which an NGUI HUD lacks.
+		if (banecounttext != null)
+		{
 		banecounttext.text = ibadbanecount.ToString();
 		booncounttext.text = igoodbooncount.ToString();
+		}
 		float deltahp = 00f;
-		if (damagetaken == true)
+		if (damagetaken == true && hpslider != null)
 		{
 			// Also divides by 100. deltahp is the drop in the bar fraction and is passed to the
 			// bark as damage.

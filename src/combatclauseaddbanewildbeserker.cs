@@ -14,13 +14,13 @@ public class combatclauseaddbanewildbeserker : combatclauseaddbane {
 	public override void fireclause(charactercombatsheet target, charactercombatsheet attacker, Combatphase currentphase, ClauseTypes type){
 		Debug.Log (">>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>BESERKER or VINESNIPER(?) addbane fireclause is firing");
 		bool bwilderbonus = false;
+		banedata poweredbane = banetoinflict;
 		// first check the attackers banelist to see if they have ONLY ONE of the boons from the list
 		for (int i = 0; i < attacker.banelist.Length; i++){
 			for (int x = 0; x < wilderboonstacks.Length; x++){
 				if (attacker.banelist[i] == wilderboonstacks[x]){
-					// This overwrites the asset's banetoinflict, so the tooltip and later previews
-					// show the last picked power-up.
-					banetoinflict = wilderbanepowerups[x];
+					// The asset's own banetoinflict stays as it is for the tooltip and later uses.
+					poweredbane = wilderbanepowerups[x];
 					if (currentphase == Combatphase.Attackgo || currentphase == Combatphase.Any){
 						// now destroy the old bane - this should only ever found to be false if the listis empty
 						attacker.combatscript.banemanagerscript.removebane(attacker, i, attacker.banelist[i]);
@@ -33,7 +33,7 @@ public class combatclauseaddbanewildbeserker : combatclauseaddbane {
 			}
 		}
 		if (!bwilderbonus){return;}
-		// by this stage we know that we have a wild bonus and we only have one bane and that bane modifier is in banetoinflict
+		// by this stage we know that we have a wild bonus and we only have one bane and that bane modifier is in poweredbane
 
 		charactercombatsheet cct;
 		if (target !=null){
@@ -43,13 +43,13 @@ public class combatclauseaddbanewildbeserker : combatclauseaddbane {
 		}
 		// Since the clause must go through, fire it on a target
 		if (currentphase == Combatphase.ChooseAttack){
-			cct.combatscript.previewbane(cct, banetoinflict);
+			cct.combatscript.previewbane(cct, poweredbane);
 		}
 		if (currentphase == Combatphase.Attackgo || currentphase == Combatphase.Any){
-			cct.copabane ( banetoinflict, false);
+			cct.copabane ( poweredbane, false);
 		}
 		if (currentphase == Combatphase.Zone){
-			cct.copabane ( banetoinflict, true);
+			cct.copabane ( poweredbane, true);
 		}
 	}
 

@@ -214,6 +214,7 @@ public class combatmaster : MonoBehaviour
         bisincombat = true;
         DialogueLua.SetVariable("InCombat", true);
         cphase = Combatphase.Begin;
+        izonemastercount = 0;
         currentcombat = thiscombat;
         currentcombatgrid = thiscombat.thiscombatsgrid;
         // The combat gets its start hook before anyone is placed on the grid.
@@ -2313,14 +2314,17 @@ public class combatmaster : MonoBehaviour
 
     void unblockattacks()
     {
+        // The buttons hold the attacks without gaps, so ibutton counts the filled slots.
+        int ibutton = 0;
         for (int i=0; i< currentcombatant.attacks.Length; i++)
         {
             if (currentcombatant.attacks[i] != null)
             {
-                combatbutton thisbutton = tattackbuttons[i].GetComponent<combatbutton>();
+                combatbutton thisbutton = tattackbuttons[ibutton].GetComponent<combatbutton>();
                 thisbutton.label.text = currentcombatant.attacks[i].sname;
                 thisbutton.texture.mainTexture = currentcombatant.attacks[i].txicon;
-                tattackbuttons[i].GetComponent<Collider>().enabled = true;
+                tattackbuttons[ibutton].GetComponent<Collider>().enabled = true;
+                ibutton++;
             }
         }
     }
@@ -2330,6 +2334,7 @@ public class combatmaster : MonoBehaviour
     /// </summary>
     void blockattacks()
     {
+        int ibutton = 0;
         for (int i = 0; i < currentcombatant.attacks.Length; i++)
         {
             if (currentcombatant.attacks[i] != null)
@@ -2337,8 +2342,8 @@ public class combatmaster : MonoBehaviour
                 combatattack cattack = currentcombatant.attacks[i] as combatattack;
                 if(!cattack.buseinmelee && currentcombatant.bisthreatened)
                 {
-                    combatbutton thisbutton = tattackbuttons[i].GetComponent<combatbutton>();
-                    tattackbuttons[i].GetComponent<Collider>().enabled = false;
+                    combatbutton thisbutton = tattackbuttons[ibutton].GetComponent<combatbutton>();
+                    tattackbuttons[ibutton].GetComponent<Collider>().enabled = false;
                     thisbutton.label.text = thisbutton.label.text + "\n MELEE BLOCKED";
 
                     if (cattack == currentattack)
@@ -2355,6 +2360,7 @@ public class combatmaster : MonoBehaviour
                         }
                     }
                 }
+                ibutton++;
             }
         }
     }

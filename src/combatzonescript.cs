@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 //this is a zone attack (think fire on the ground) that can be created by multiple items.
 [CreateAssetMenu(fileName = "CombatZone", menuName = "BraveTix/Values/CombatZone", order = 6)]
@@ -93,9 +94,8 @@ public class combatzonescript : ScriptableObject {
 
         string[] sicons;
         banedata[] ibanes;
-        // The foreach casts every clause to combatclauseaddbane, so a clause of another type
-        // throws here.
-        foreach(combatclauseaddbane clause in clauselist)
+        // Empty slots and clauses of other types add nothing.
+        foreach(combatclauseaddbane clause in clauselist.OfType<combatclauseaddbane>())
         {
             clause.inflictedbanesinfo(out sicons, out ibanes);
 

@@ -5,7 +5,7 @@ public class managebanes : MonoBehaviour {
 	/// <summary>
 	/// Applies a bane to a character, checking its existing banes in slot order. Any existing bane
 	/// listed as resistant blocks the new one completely. An upgrading bane swaps in the matching
-	/// upgrade, and a removed bane is taken off before the add.
+	/// upgrade, and a removed bane is taken off after the check, before the add.
 	/// </summary>
 	public void checkbane (banedata banetocheck, GameObject ochar, bool bfirebanegui)
 	{
@@ -16,6 +16,7 @@ public class managebanes : MonoBehaviour {
 		bool bisthere = false;
 		bool benhanced = false;
 		bool bwaspreviously = false;
+		int iremove = 0;
 		
 		//go through the character's existing banes:
 		for (int b = 0; b < ocharsheet.banelist.Length; b ++)
@@ -27,8 +28,8 @@ public class managebanes : MonoBehaviour {
 				if (ocharsheet.banelist[b] && ocharsheet.banelist[b] == banetocheck.resistantbanes[rb])
 				{
 					bisthere = true;
-					// Returns straight away, so nothing is removed or added even when an earlier
-					// slot already matched an upgrading or removing bane.
+					// Returns straight away, so nothing is removed or added, whatever the earlier
+					// slots matched.
 					return;
 				}
 			}
@@ -51,13 +52,17 @@ public class managebanes : MonoBehaviour {
 			{
 				if (ocharsheet.banelist[b] && ocharsheet.banelist[b] == banetocheck.removedbanes[rmb])
 				{
-					// Only one bane is removed per call. Once bwaspreviously is set the removal
-					// loop no longer runs for later slots.
-					removebane(ocharsheet, b, ocharsheet.banelist[b]);
+					// Only one bane is removed per call, once every slot has been checked. Once
+					// bwaspreviously is set the removal loop no longer runs for later slots.
+					iremove = b;
 					bwaspreviously = true;
 					break;
 				}
 			}
+		}
+		if (bwaspreviously)
+		{
+			removebane(ocharsheet, iremove, ocharsheet.banelist[iremove]);
 		}
 		
 		//add the bane, or the new improved bane!
@@ -105,13 +110,14 @@ public class managebanes : MonoBehaviour {
 	
 	/// <summary>
 	/// An index above 5 means the slot is unknown, so it is looked up by identity. Lookup returns 9
-	/// when the bane is not found, which skips both loops but still decrements the counts.
+	/// when the bane is not found, and then nothing is removed.
 	/// </summary>
 	public virtual void removebane(characterbasesheet targetsheet, int iindextoremove, banedata baneremoved)
 	{
 		if (iindextoremove > 5)
 		{
 			iindextoremove = findbane (targetsheet, baneremoved);
+			if (iindextoremove == 9) {return;}
 		}
 		
 		//shift the battle bane array up, losing whatever bane happened to be in the removed position:

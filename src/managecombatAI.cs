@@ -207,7 +207,7 @@ public class managecombatAI : MonoBehaviour {
 
 		// Scoring is lexicographic against the current best. Lower total target aggro wins first,
 		// then more kills, then higher net damage, then more banes applied. The first option that
-		// beats the zero baselines is taken.
+		// beats the zero baselines is taken; aggro only counts against an option already taken.
 		for (int i = 0; i < allattacks.Length; i ++)
 		{
 			//while the tactic's opening attack or move is unused, ignore every other option:
@@ -346,7 +346,7 @@ public class managecombatAI : MonoBehaviour {
 			}
 			
 			//this section is all about comparing options made in the innermost for loop	
-			if (boptionisworse == false && iThisAggro > ibestaggro)
+			if (boptionisworse == false && bestattack != null && iThisAggro > ibestaggro)
 			{
 				boptionisworse = true;
 			}
@@ -771,13 +771,13 @@ public class managecombatAI : MonoBehaviour {
 		
 		charactercombatmovement thisattackersmoves = combatscript.currentcombatant.GetComponent<charactercombatmovement> ();
 		combatscript.currentbooster = combatscript.currentcombatant.boosters[0] as combatbooster;
-		//create all possible first move/approach targets to ponder: 
-		for (; iThinkingInt < combatscript.currentcombatant.moves.Length; iThinkingInt ++)
+		//create all possible first move/approach targets to ponder (the move list stops at the first null entry):
+		for (; iThinkingInt < combatscript.currentcombatant.moves.Length && combatscript.currentcombatant.moves[iThinkingInt] != null; iThinkingInt ++)
 		{
 			yield return null;
 			combatmove thismove1 = combatscript.currentcombatant.moves[iThinkingInt] as combatmove;
 				
-				for (; iThinkingTwo < combatscript.currentcombatant.moves.Length; iThinkingTwo ++)
+				for (; iThinkingTwo < combatscript.currentcombatant.moves.Length && combatscript.currentcombatant.moves[iThinkingTwo] != null; iThinkingTwo ++)
 				{
 					
 					

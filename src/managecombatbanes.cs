@@ -49,7 +49,8 @@ public class managecombatbanes : managebanes {
 	public override void removebane (characterbasesheet targetssheet, int iindextoremove, banedata baneremoved) {
 
 		// The bane is taken out before its RemoveBane clauses run, so those clauses see the target
-		// without it.
+		// without it. A bane that is not there has nothing to remove.
+		if (iindextoremove > 5 && findbane (targetssheet, baneremoved) == 9) {return;}
 		base.removebane (targetssheet, iindextoremove, baneremoved);
 
 		combatbane tmpbane = baneremoved as combatbane;

@@ -185,8 +185,9 @@ public class CombatFlowTests
 	[Fact]
 	public void the_hero_attacks_then_the_brute_picks_and_makes_its_attack_before_the_ally()
 	{
-		string log = Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
-			"click Grid/(1, 0)", "point 960 900", "wait 12");
+		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3");
+		sheet("Hero").iaggro = 2; // stealthed, it is still the best target
+		string log = Run.more("click Grid/(0, 0)", "point 960 900", "wait 3", "click Grid/(1, 0)", "point 960 900", "wait 12");
 		Assert.True(sheet("Brute").ihitpoints < 30, "brute " + sheet("Brute").ihitpoints);
 		Assert.Contains("TEST NPC AI: Brute Combat (charactercombatsheet) BEST MOVE: Stride (combatmove) BEST DESTINATION: (1, 0) (gridcellscript) BEST ATTACK: Slash", log);
 		Assert.True(log.IndexOf("it's Brute Combat") < log.IndexOf("it's Ally Combat"));
@@ -223,6 +224,9 @@ public class CombatFlowTests
 		Assert.Contains("Stat Panel/Move Info/Move Stat Info Text: Move 3 Skiprange 0", log);
 		Assert.Contains("Climb Up Ladders, Climb Up Walls, ", log);
 		Assert.Contains("Bane Clause Info Text 1: Trap Inflicts Dazed", log);
+		var pit = Object.FindObjectsOfType<combatzonescript>().First(z => z.sname == "Fire Pit");
+		pit.clauselist = new combatclause[] { null, ScriptableObject.CreateInstance<combatclausemodaccuracy>(), scorch };
+		Assert.Contains("Inflicts Dazed", pit.zoneinfo());
 	}
 
 	[Fact]
@@ -341,6 +345,14 @@ public class ProjectGapTests
 		Assert.Equal(new[] { true, true, true, true }, answers(holder.AddComponent<secondarydmgdealtoall>().secondarydmg));
 		Assert.Equal(new[] { false, false, true, false }, answers(holder.AddComponent<primryallygainsbuff>().getbuffed));
 		Assert.Equal(new[] { false, false, false, false }, answers(holder.AddComponent<gainbuffcheck>().getbuffed));
+		// a forced move's filters all hold, whatever entry comes last
+		var push = clause<attackforcedmovement>();
+		bool pushes(charactercombatsheet t, charactercombatsheet p, charactercombatsheet a) => push.checkclause(ClauseTypes.ForcedMovement, t, a, p, Combatphase.Attackgo);
+		push.FMTargets = new[] { TargetTypes.FoesOnly, TargetTypes.None };
+		Assert.Equal(new[] { true, true, false, false }, answers(pushes));
+		Assert.False(pushes(null, brute, hero));
+		push.FMTargets = new[] { TargetTypes.NotPrimary };
+		Assert.Equal(new[] { false, true, false, true }, answers(pushes));
 	}
 
 	[Fact]
@@ -641,6 +653,7 @@ public class CheckBaneTests
 		return b;
 	}
 	static string[] held(charactercombatsheet c) => c.banelist.Take(5).Where(b => b).Select(b => b.sbanename).ToArray();
+	static banedata held(charactercombatsheet c, string name) => c.banelist.First(b => b && b.sbanename == name);
 
 	[Fact]
 	public void checkbane_resists_upgrades_replaces_and_keeps_five_slots()
@@ -661,6 +674,17 @@ public class CheckBaneTests
 		Assert.Equal(new[] { "Calm", "Stunned" }, held(hero));
 		foreach (var name in new[] { "A", "B", "C", "D" }) hero.copabane(bane(name), false);
 		Assert.Equal(new[] { "D", "C", "B", "A", "Calm" }, held(hero));
+		// a resistant bane in a later slot blocks a removal in an earlier one
+		var blocked = bane("E"); blocked.removedbanes.Add(held(hero, "C")); blocked.resistantbanes.Add(held(hero, "A"));
+		hero.copabane(blocked, false);
+		Assert.Equal(new[] { "D", "C", "B", "A", "Calm" }, held(hero));
+		// the bane after a removed one is still checked for its upgrade
+		var surge = bane("F"); surge.removedbanes.Add(held(hero, "D")); surge.upgradingbanes.Add(held(hero, "C")); surge.upgradebanes.Add(bane("G"));
+		hero.copabane(surge, false);
+		Assert.Equal(new[] { "G", "C", "B", "A", "Calm" }, held(hero));
+		// a bane the fighter does not hold is not taken off the counts
+		hero.combatscript.banemanagerscript.removebane(hero, 9, bane("H"));
+		Assert.Equal(5, hero.ibanecount);
 	}
 }
 
@@ -669,7 +693,9 @@ public class ZoneTests
 	[Fact]
 	public void a_zone_attack_marks_its_cells_for_its_duration_and_takes_its_particle_when_it_ends()
 	{
-		Run.scene("combat.json", "frames 2", "click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
+		Run.scene("combat.json", "frames 2");
+		GameObject.Find("C1 Combat Master").GetComponent<combatmaster>().izonemastercount = 10; // ten zones made in earlier fights
+		Run.more("click Start Combat", "frames 3", "click Grid/(0, 0)", "point 960 900", "wait 3",
 			"click C1 Combat Master/Attack Button 5", "click Grid/(1, 0)", "point 960 900", "wait 4");
 		var cell = SceneLoader.find("Grid/(1, 0)").GetComponent<gridcellscript>();
 		Assert.Equal(Gridtypes.OpenZonePC, cell.gridtype);
