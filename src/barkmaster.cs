@@ -24,12 +24,8 @@ public class barkmaster : MonoBehaviour
 
 			// PC slot: barks only when the entering character is that PC.
 			if (tbarkchars [ibarks [i]] && tbarkchars [ibarks [i]].gameObject.tag == "PC" && ibarkonce [ibarks [i]] < 2 && tbarkchars [ibarks [i]] == tcharacter) {   //if we are a PC and we've barked less than twice
-				// The count starts at 0 and is raised only once it is above 0, so from 0 it never
-				// reaches 2 and the bark repeats.
-				if (ibarkonce [ibarks [i]] > 0)  //if we have already barked once
-				{
-					ibarkonce [ibarks [i]] = ibarkonce [ibarks [i]] + 1;  //add count
-				}
+				// Each bark adds to the count, so a slot barks twice at most.
+				ibarkonce [ibarks [i]] = ibarkonce [ibarks [i]] + 1;  //add count
                     print ("PC BARKING NOWWWWWWWWWWWWWWWWWWWWWWWWWWW: " + tcharacter.name);
 				dialoguehud hudscript = tcharacter.GetComponent<dialoguehud> ();  //get hud from tag
 
@@ -46,10 +42,7 @@ public class barkmaster : MonoBehaviour
 			// An empty slot barks over whoever entered the trigger.
 			if(!tbarkchars[ibarks[i]]  && ibarkonce[ibarks[i]] < 2)  //if the PC barker is not set
 			{
-					if (ibarkonce [ibarks [i]] > 0)  //if we have already barked once
-					{
-						ibarkonce [ibarks [i]] = ibarkonce [ibarks [i]] + 1;  //add count
-					}
+					ibarkonce [ibarks [i]] = ibarkonce [ibarks [i]] + 1;  //add count
 					print ("PC BARKING NOWWWWWWWWWWWWWWWWWWWWWWWWWWW: " + tcharacter.name);
                     dialoguehud hudscript = tcharacter.GetComponent<dialoguehud> ();  //get hud from tag
 
@@ -65,14 +58,11 @@ public class barkmaster : MonoBehaviour
 			// NPC slot: the NPC speaks instead of the one who entered, and there is no break, so
 			// several NPCs can bark in one call.
 			if (tbarkchars [ibarks [i]] && tbarkchars [ibarks [i]].gameObject.tag != "PC" && ibarkonce [ibarks [i]] < 2) {   //if we are not the PC and we've barked less than twice
-				if (ibarkonce [ibarks [i]] > 0)  //if we have already barked once
-				{
-					ibarkonce [ibarks [i]] = ibarkonce [ibarks [i]] + 1;  //add count
-				}
+				ibarkonce [ibarks [i]] = ibarkonce [ibarks [i]] + 1;  //add count
 				print ("NPC BARKING NOWWWWW");
 
-                    tcharacter = tbarkchars[ibarks[i]]; // This is the character that the target of the dialogue will be set to
-                    dialoguehud hudscript = tcharacter.GetComponent<dialoguehud> ();  //get hud from tag
+                    Transform tnpc = tbarkchars[ibarks[i]]; // This is the character that the target of the dialogue will be set to
+                    dialoguehud hudscript = tnpc.GetComponent<dialoguehud> ();  //get hud from tag
 
 				objecttooltip hudlocscript = hudscript.omyhud.GetComponent<objecttooltip> ();  //get hud from tag
 

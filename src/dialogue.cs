@@ -31,10 +31,9 @@ public class dialogue : MonoBehaviour
     public bool bisvampireslayer;
 
     /// <summary>
-    /// Splits only on the platform newline, so a text asset with other line endings stays as one
-    /// line.
+    /// Splits on Windows and Unix line endings alike.
     /// </summary>
-    private string[] sbreaks = new string[] { System.Environment.NewLine };
+    private string[] sbreaks = new string[] { "\r\n", "\n" };
     private string[] sheaders = new string[] { "node_" };
 
     /// <summary>
@@ -193,7 +192,7 @@ public class dialogue : MonoBehaviour
         string srawnum;
         if (sline.Length < iindex + 1)
         {
-            srawnum = sline.Substring(iindex, iindex + 1);
+            srawnum = string.Empty;
         }
         else
         {
@@ -215,7 +214,7 @@ public class dialogue : MonoBehaviour
         string srawnum;
         if (sline.Length < iindex +1)
         {
-            srawnum = sline.Substring(iindex, iindex + 1);
+            srawnum = string.Empty;
         }
         else
         {
@@ -251,7 +250,7 @@ public class dialogue : MonoBehaviour
         //find the space then read out the arguments in between
         int ivarnameindex = sline.IndexOf("check_npc");
         // 10 skips "check_npc" plus one space, for example "check_npc gold 5" gives "gold".
-        ivarnameindex += 10; //chomps off the string command for var
+        ivarnameindex = Mathf.Min(ivarnameindex + 10, sline.Length); //chomps off the string command for var
 
         int ivarendindex = sline.IndexOf(' ', ivarnameindex); //so we find the space - should be a space between name and value
 
@@ -292,19 +291,18 @@ public class dialogue : MonoBehaviour
 
     void ischeckfailpcc(bool bisfail)
     {
-        // The pcc check sets the npc failure flag, and ischeckfailnpc sets the pcc one. Each
-        // latches until the next load.
-        if (!bnpcheckfail)
+        // Each check sets its own failure flag, which latches until the next load.
+        if (!bpcccheckfail)
         {
-            bnpcheckfail = bisfail;
+            bpcccheckfail = bisfail;
         }
     }
 
     void ischeckfailnpc(bool bisfail)
     {
-        if (!bpcccheckfail)
+        if (!bnpcheckfail)
         {
-            bpcccheckfail = bisfail;
+            bnpcheckfail = bisfail;
         }
     }
 

@@ -38,9 +38,11 @@ public void sufferbane(intriguebane banescript, dialoguevalues pcscript){
 				for(k=0;k<6;k++){
 						if(pcscript.banescripts[i] && pcscript.banescripts[i]==replacebanescheck[k]){
 							// removebane shifts later banes down one slot, so slot i now holds the
-							// next bane and the count drops by one.
+							// next bane, which is checked next, and the count drops by one.
 							removebane (i, pcscript);
 							pcscript.ibanecount=pcscript.ibanecount-1;
+							i--;
+							break;
 						} 
 				}
 

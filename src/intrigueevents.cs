@@ -114,16 +114,16 @@ public void fireknack(knackdata currentknack, int isecondtarget, bool bispreview
 					//loop through the rest of the array looking for aggregations
 					for(k=0;k<ialleventscount;k++){
 					
-						// Same direction adds to the total; the inner loop also reaches j itself,
-						// which is marked already and is skipped.
-						if(ialleventsrawarr[0,j]==ialleventsrawarr[0,k] && ialleventsrawarr[1,j]==ialleventsrawarr[1,k] && ialleventsrawarr[3,k]==0){
+						// Same direction as the merged total (it may flip below) adds to it; the inner
+						// loop also reaches j itself, which is marked already and is skipped.
+						if(ialleventsaggarr[0,ialleventsaggcount]==ialleventsrawarr[0,k] && ialleventsaggarr[1,ialleventsaggcount]==ialleventsrawarr[1,k] && ialleventsrawarr[3,k]==0){
 							ialleventsaggarr[2,ialleventsaggcount]=ialleventsaggarr[2,ialleventsaggcount]+(ialleventsrawarr[2,k]);
 							ialleventsrawarr[3,k]=1;
 						}
 						
 						// The reverse direction subtracts: 5 from 0 to 6 and 3 from 6 to 0 gives a
 						// net 2 from 0 to 6.
-						if(ialleventsrawarr[0,j]==ialleventsrawarr[1,k] && ialleventsrawarr[1,j]==ialleventsrawarr[0,k] && ialleventsrawarr[3,k]==0){
+						if(ialleventsaggarr[0,ialleventsaggcount]==ialleventsrawarr[1,k] && ialleventsaggarr[1,ialleventsaggcount]==ialleventsrawarr[0,k] && ialleventsrawarr[3,k]==0){
 							ialleventsaggarr[2,ialleventsaggcount]=ialleventsaggarr[2,ialleventsaggcount]-(ialleventsrawarr[2,k]);
 							
 							//if the opposing relationship weight is higher than ours,
@@ -136,6 +136,7 @@ public void fireknack(knackdata currentknack, int isecondtarget, bool bispreview
 								//flip values so we can show the more 'negative' one first in the list
 								ialleventsaggarr[0,ialleventsaggcount]=itemppos;
 								ialleventsaggarr[1,ialleventsaggcount]=itempneg;
+								ialleventsaggarr[2,ialleventsaggcount]=-ialleventsaggarr[2,ialleventsaggcount];
 								
 							}
 							ialleventsrawarr[3,k]=1;

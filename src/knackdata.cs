@@ -11,7 +11,8 @@ public class knackdata : MonoBehaviour {
 		if(gameObject.transform.parent.gameObject!=null){
 			parenttech=gameObject.transform.parent.gameObject.GetComponent<intriguetechnique>();
 			if(parenttech){
-			sknacktag=parenttech.sknackname;
+			// The technique's Start names it later, so its object name is read here.
+			sknacktag=parenttech.gameObject.name;
 
 			}
 		}

@@ -1346,6 +1346,7 @@ public class statemachinedialogue : MonoBehaviour {
 		intriguetextures[2].mainTexture = pcscript.txbase;
 		intriguetexturesclick[2].opc = walkscript.ocombatpcs[2];
 		intriguetexturesclick[2].sloctooltip = "[b]" + pcscript.sfullname + "[/b]";
+		pcscript = walkmaster.oactivepc.GetComponent<dialoguevalues>();
 		
 		npcscript = intriguedetailsscript.onpc[1].GetComponent<convodeets>();
 		intriguetextures[3].gameObject.SetActive(true);

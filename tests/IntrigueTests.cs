@@ -146,6 +146,12 @@ public class TextPrototypeTests
 		Assert.Equal(new[] { "Who are you?", "Farewell." }, new[] { label("Reply 1/Line"), label("Reply 2/Line") });
 		Assert.Equal(new[] { 1, 2 }, new[] { 1, 2 }.Select(n => SceneLoader.find($"Prototype/Reply {n}").GetComponent<convobutton>().inode));
 		Assert.False(GameObject.Find("Prototype/Reply 3"));
+		// Windows line endings split too, and a reply command with no node after it goes to node 0
+		var proto = SceneLoader.find("Prototype").GetComponent<dialogue>();
+		proto.scommands = new[] { "npc_c", "reply_npc", "reply_pcc" };
+		proto.testtext.text = "node_0\r\nnpc_c Row on.\r\nreply_npc\r\nnode_1\r\nreply_pcc";
+		proto.loaddialogue(1, "");
+		Assert.Equal("Row on.", label("NPC Line"));
 	}
 }
 
@@ -226,6 +232,21 @@ public class IntrigueBoardTests
 		for (int i = 0; i < 3; i++) Run.more("click " + reply(1), "frames 1", "click " + reply(1), "frames 2");
 		Assert.Equal(5, hero.ibanecount);
 		Assert.True(hero.bisbanished);
+	}
+
+	[Fact]
+	public void a_bane_pulling_harder_the_other_way_turns_a_knacks_transfer_round_and_replies_name_the_speaker()
+	{
+		Run.scene("talk.json", convene);
+		var rift = new GameObject("Rift").AddComponent<intriguebane>();
+		rift.ibanestats[0] = 3; rift.ibanesvalues[0] = 5;
+		var hero = GameObject.Find("Hero").GetComponent<dialoguevalues>();
+		hero.banescripts[0] = rift; hero.ibanecount = 1;
+		Run.more("click " + reply(1), "frames 2");
+		// Flattery's 2 from node 6 to node 0 against the bane's 5 back: 3 from node 0 to node 6, cut to the 1 node 0 holds
+		Assert.Equal(new[] { "-1?", "1?" }, new[] { 0, 6 }.Select(i => label($"Intrigue/Node {i}/Preview")));
+		board.pcdialogue("I am $pcname.", false);
+		Assert.Contains("Replies/Reply 4/Reply Table/Reply Label: I am Aldo.", Run.more("labels"));
 	}
 
 	[Fact]

@@ -45,9 +45,8 @@ public class TalkTests
 		Run.more("wait 1.5");
 		Assert.Null(GameObject.Find("Hero HUD/Container"));
 
-		// a slot marked 1 in ibarkonce barks once more and then stays quiet; 0 barks every time
+		// a slot barks twice and then stays quiet
 		var master = GameObject.Find("Bark Area").GetComponent<barkmaster>();
-		master.ibarkonce[0] = 1;
 		Assert.Equal(1, barks(Run.more(back)));
 		log = Run.more(there);
 		Assert.Contains("BARKING NOW TRIGGERED BY: Hero", log);
