@@ -212,7 +212,7 @@ public class ChestMMOStyle : MonoBehaviour {
 			tooltip += item.minDamage.ToString() + "-" + item.maxDamage.ToString() + " Damage\t\t" + "Speed " + item.attackSpeed.ToString() + " \n";
 			// The average hit divided by attack speed, rounded to two places. For example, 10-20
 			// damage at speed 1.5 gives 10.
-			tooltip += "(" + System.Math.Round(( ( item.minDamage + item.maxDamage ) / 2 / item.attackSpeed) , 2) + " Damage per second)\n \n";
+			tooltip += "(" + System.Math.Round(( ( item.minDamage + item.maxDamage ) / 2f / item.attackSpeed) , 2) + " Damage per second)\n \n";
 			
 			if(item.strenght > 0)
 			{

@@ -51,7 +51,7 @@ public class InventoryManager : MonoBehaviour
 		}
 	}
 
-	static Item emptyitem()
+	public static Item emptyitem()
 	{
 		Item empty = new Item();
 		empty.itemName = string.Empty;

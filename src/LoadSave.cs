@@ -44,8 +44,8 @@ public class LoadSave : MonoBehaviour {
 		{
 			for( int i = 0 ; i < inventory.items.Count; i++)
 			{
-				// GetInt returns 0 for a missing key, so slots that were never saved or that hold
-				// ID 0 are left unchanged.
+				// GetInt returns 0 for a missing key, so slots that were never saved are left
+				// unchanged; a slot saved empty (ID 0) is emptied.
 				if(PlayerPrefs.GetInt("item"+i.ToString()) != 0)
 				{
 					if( dataBase.FindItem(PlayerPrefs.GetInt("item"+i.ToString())).itemType == EquipmentSlotType.consumable)
@@ -73,6 +73,10 @@ public class LoadSave : MonoBehaviour {
 						inventory.items[i] = dataBase.FindItem(PlayerPrefs.GetInt("item"+i.ToString()));
 					}
 				}
+				else if(PlayerPrefs.GetInt("item"+i.ToString(), -1) == 0)
+				{
+					inventory.items[i] = InventoryManager.emptyitem();
+				}
 				
 			}
 			
@@ -80,6 +84,8 @@ public class LoadSave : MonoBehaviour {
 			{
 				if(PlayerPrefs.GetInt("equip"+i.ToString()) != 0)
 					inventory.equipmentSlots[i].item = dataBase.FindItem(PlayerPrefs.GetInt("equip"+i.ToString()));
+				else if(PlayerPrefs.GetInt("equip"+i.ToString(), -1) == 0)
+					inventory.equipmentSlots[i].item = InventoryManager.emptyitem();
 			}
 		}
 			

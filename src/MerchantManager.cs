@@ -81,6 +81,7 @@ public class MerchantManager : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) && showMerchantWindow)
         {
             showMerchantWindow = false;
+            showStackSizeWindow = false;
         }
     }
 
@@ -139,6 +140,7 @@ public class MerchantManager : MonoBehaviour
             if (curEvent.type == EventType.MouseDown)
             {
                 showMerchantWindow = false;
+                showStackSizeWindow = false;
             }
         }
         else
@@ -480,9 +482,9 @@ public class MerchantManager : MonoBehaviour
                 tooltip += "One-Hand" + "\t\t\t\t\t" + item.itemType.ToString() + "\n";
             }
             tooltip += item.minDamage.ToString() + "-" + item.maxDamage.ToString() + " Damage" + "\t\t" + "Speed " + item.attackSpeed.ToString() + " \n";
-            // Damage per second is the average hit divided by attack speed; integer division drops
-            // fractions, e.g. 3-6 damage at speed 1.5 gives 4 / 1.5 = 2.67, not 3.
-            tooltip += "(" + System.Math.Round((double)((item.minDamage + item.maxDamage) / 2 / item.attackSpeed), 2).ToString() + " Damage per second)" + "\n \n";
+            // Damage per second is the average hit divided by attack speed, e.g. 3-6 damage at speed
+            // 1.5 gives 4.5 / 1.5 = 3.
+            tooltip += "(" + System.Math.Round((double)((item.minDamage + item.maxDamage) / 2f / item.attackSpeed), 2).ToString() + " Damage per second)" + "\n \n";
 
             if (item.strenght > 0)
             {

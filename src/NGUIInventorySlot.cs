@@ -285,11 +285,11 @@ public class NGUIInventorySlot : MonoBehaviour {
         {
             //DROP THE DRAG AND DROP ITEM ON THE GROUND
             yield return new WaitForFixedUpdate();
-            // On release the coroutine first waits for the next fixed update. If the pointer is
-            // then over no NGUI object, the carried item's worldObject prefab is spawned 2 units
-            // above the player and up to 1 unit off in x and z. The prefab's NGUIItemController
-            // gets a DeepCopy of the item.
-            if (!UICamera.hoveredObject)
+            // On release the coroutine first waits for the next fixed update. If a drag is under
+            // way and the pointer is then over no NGUI object, the carried item's worldObject
+            // prefab is spawned 2 units above the player and up to 1 unit off in x and z. The
+            // prefab's NGUIItemController gets a DeepCopy of the item.
+            if (!UICamera.hoveredObject && dragging)
             {
                 //CHECK IF IVE DRAGGED TO OUTSIDE THE WINDOW IF I HAVE INSTANTIATE THE DROPPED ITEM
 
@@ -304,8 +304,8 @@ public class NGUIInventorySlot : MonoBehaviour {
                 dragging = false;
 
                 inventory.draggedItem = new NGUIItem();
-                Destroy(dragItem);
-                Destroy(dragLabel);
+                Destroy(dragItem.gameObject);
+                Destroy(dragLabel.gameObject);
             }
             else if (dragItem && dragging)
             {
@@ -319,8 +319,8 @@ public class NGUIInventorySlot : MonoBehaviour {
 
                 inventory.draggedItem = new NGUIItem();
 
-                Destroy(dragItem);
-                Destroy(dragLabel);
+                Destroy(dragItem.gameObject);
+                Destroy(dragLabel.gameObject);
             }
 
         }
@@ -339,7 +339,7 @@ public class NGUIInventorySlot : MonoBehaviour {
         {
             //DESTROY DRAGANDDROP ITEM AND SET SPRITE BACK TO DEFAULT
             Destroy(dragItem.gameObject);
-            Destroy(dragLabel);
+            Destroy(dragLabel.gameObject);
             item = new NGUIItem();
             item.itemName = string.Empty;
             sprite.spriteName = inventory.emptySlotName;
@@ -560,9 +560,12 @@ public class NGUIInventorySlot : MonoBehaviour {
 
 
             }
-            // dragging is set on each left-button drag event, including on an empty slot where no
-            // drag sprite is made.
-            dragging = true;
+            // dragging is set on each left-button drag event that has a drag sprite, so not on an
+            // empty slot.
+            if (dragItem)
+            {
+                dragging = true;
+            }
 
 
         }
@@ -633,7 +636,7 @@ public class NGUIInventorySlot : MonoBehaviour {
 	        	// (minDamage + maxDamage) / 2 is integer division, and only then is the result
 	        	// divided by attackSpeed. Example: 4 and 9 give 6, and at speed 1.5 that is 4
 	        	// damage per second. A speed of 0 gives infinity.
-	        	txt = txt + "("+System.Math.Round((double)((item.minDamage + item.maxDamage)/2/item.attackSpeed), 2)+" Damage per second)\n \n";
+	        	txt = txt + "("+System.Math.Round((double)((item.minDamage + item.maxDamage)/2f/item.attackSpeed), 2)+" Damage per second)\n \n";
                 //STATS
 	        	if(item.strenght > 0)
 	        	{

@@ -113,8 +113,9 @@ public class NGUIMerchantController : MonoBehaviour {
 		//Raycast from mousepos to check if an interactionbox is clicked
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
-		// Opens only on a right click landing on a collider whose object has this merchant's name.
-		if(Physics.Raycast(ray, out hit) && Input.GetMouseButtonDown(1)){
+		// Opens only on a right click landing on a collider whose object has this merchant's name,
+		// once Start has found the merchant window.
+		if(Physics.Raycast(ray, out hit) && Input.GetMouseButtonDown(1) && merchant){
 			if(hit.transform.name == gameObject.name  )
 			{
 				// The window receives these lists themselves, so buying and selling there also

@@ -73,7 +73,9 @@ public class NGUIMerchantSlot : MonoBehaviour {
 		// Only the drag widgets are removed; the slot sprite is emptied because its item has left
 		// the merchant.
 		Destroy(dragItem.gameObject);
-		Destroy(dragLabel);
+		if(dragLabel){
+			Destroy(dragLabel.gameObject);
+		}
 		sprite.spriteName = inventory.emptySlotName;
 		dragging = false;
 	}
@@ -159,8 +161,12 @@ public class NGUIMerchantSlot : MonoBehaviour {
 				sprite.spriteName = item.spriteName ;
 				dragging = false;
 				inventory.draggedItem = new NGUIItem();	
-				Destroy(dragItem);
-				Destroy( dragLabel);
+				if(dragItem){
+					Destroy(dragItem.gameObject);
+				}
+				if(dragLabel){
+					Destroy(dragLabel.gameObject);
+				}
 			}
 			
 		}

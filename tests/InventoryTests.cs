@@ -30,7 +30,7 @@ public class InventoryKitTests
 		string log = Run.scene("inventory.json", "click Trader right", merchantslot0, "frames 1", "screen", "click right");
 		Assert.True(merchant.showMerchantWindow);
 		Assert.True(inventory.showInventory);
-		Assert.Contains("(2.67 Damage per second)", log);
+		Assert.Contains("(3 Damage per second)", log);
 		Assert.Equal(new[] { "Sword" }, names);
 		Assert.DoesNotContain(merchant.itemsWeapons, i => i.itemName == "Sword");
 
@@ -137,9 +137,13 @@ public class InventoryKitTests
 		give(3, 3, 3, 2);
 		Run.more(slot1, "click right", "gui Save Inventory");
 		Assert.Equal(new[] { 3, 3, 2 }, new[] { PlayerPrefs.GetInt("item0"), PlayerPrefs.GetInt("itemCon0"), PlayerPrefs.GetInt("equip2") });
-		Run.more(slot0, "click right", "click right", "gui Load Inventory");
+		// slots and equipment saved empty come back empty
+		Run.more(slot0, "click right", "click right");
+		give(1, 6);
+		Run.more(slot1, "click right", "gui Load Inventory");
 		Assert.Equal(new[] { "Potion x3" }, names);
 		Assert.Equal("Helm", equipped[2]);
+		Assert.DoesNotContain("Sword", equipped);
 	}
 
 	[Fact]
@@ -236,6 +240,11 @@ public class NGUIKitTests
 		Run.more("drag " + ui + "Slot 4 Ground", "frames 2");
 		Assert.Equal("", names[4]);
 		Assert.Contains(Object.FindObjectsOfType<NGUIItemController>(), c => c.item.itemName == "Helm");
+
+		// a drag from an empty slot drops nothing and leaves the slot free to drag what it gets later
+		log = Run.more("drag " + ui + "Slot 7 Ground", "drag " + ui + "Slot 7 " + ui + "Slot 6", "drag " + ui + "Slot 1 " + ui + "Slot 7", "frames 2", "drag " + ui + "Slot 7 " + ui + "Slot 6", "frames 2");
+		Assert.DoesNotContain("Error:", log);
+		Assert.Equal("Sword", names[6]);
 	}
 
 	[Fact]
