@@ -115,9 +115,9 @@ public class SRPGMeshManager : MonoBehaviour
 	/// <param name="color">Hair color to set.</param>
 	public void SetHair(string hairStyle, string color)
 	{
-		// An empty string removes the hair; an unmatched name also ends in removal, because
+		// Null or an empty string removes the hair; an unmatched name also ends in removal, because
 		// FirstOrDefault returns null.
-		if (hairStyle == string.Empty)
+		if (string.IsNullOrEmpty(hairStyle))
 		{
 			SetHair((GameObject)null, color);
 			return;

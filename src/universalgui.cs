@@ -193,7 +193,7 @@ public class universalgui : MonoBehaviour
     void Update()
     {
               // Escape closes all three overlay windows at once. Each close also restores the walk
-              // controls, except the stat window before the first info close.
+              // controls, except while a creation panel shows or before the first info close.
               if (Input.GetKeyDown(KeyCode.Escape))
               {                                 
                 closeinfowindow();
@@ -795,8 +795,8 @@ public class universalgui : MonoBehaviour
                     {
                         return;
                     }
-                    // Weapon slot images are not set here, unlike the armor path. Only the model
-                    // is changed through newwargear.
+                    // newwargear changes the model and sets the slot image of the hand the weapon
+                    // lands in.
                     if (i == 0)
                     {
                         walkscript.mainpc.modelscript.newwargear(owearingweapon, walkscript.mainpc, true);
@@ -1030,12 +1030,15 @@ public class universalgui : MonoBehaviour
             infodonefirsttime();
         }
 
-        else
+        else if (!bcreationshowing)
         {
             walkmaster.bisOvergui = false;
             walkmaster.bttcontrolson = true;
         } 
     }
+
+    // The class and gear panels cover the screen while the character is made.
+    private bool bcreationshowing { get { return (ChooseClassPanel && ChooseClassPanel.gameObject.activeSelf) || (ChooseGearPanel && ChooseGearPanel.gameObject.activeSelf); } }
 
     public void openinfowindow()
     {
@@ -1057,8 +1060,11 @@ public class universalgui : MonoBehaviour
 
     public void closeturnorderinfo()
     {
+        if (!bcreationshowing)
+        {
         walkmaster.bisOvergui= false;
         walkmaster.bttcontrolson= true;
+        }
         TurnInfoPanel.gameObject.SetActive(false);
         nguiroot.SetActive(true);
     }
@@ -1069,9 +1075,9 @@ public class universalgui : MonoBehaviour
     {
         nguiroot.SetActive(true);
         StatInfoPanel.gameObject.SetActive(false);
-        // The controls are restored only after the info window has been closed once, so the stat
-        // window cannot re-enable them during the first-time flow.
-        if (binfoalreadyclosed)
+        // The controls are restored only after the info window has been closed once and while no
+        // creation panel shows, so the stat window cannot re-enable them during the first-time flow.
+        if (binfoalreadyclosed && !bcreationshowing)
         {
         walkmaster.bisOvergui = false;
         print("close stat info window: " + walkmaster.bisOvergui);

@@ -15,7 +15,10 @@ public class CreationTests
 	{
 		string log = Run.scene("combat.json", "frames 1");
 		Assert.True(GameObject.Find("Info Panel"));
-		log = Run.more(toclass.Skip(1).Concat(new[] { "send U1 changename Aldo", "labels" }).ToArray());
+		// escape closes the info into the class panel and leaves the controls off while it shows
+		Run.more("key Escape", "key Escape");
+		Assert.True(GameObject.Find("Class Panel") && !walkmaster.bttcontrolson);
+		log = Run.more(toclass.Skip(2).Concat(new[] { "send U1 changename Aldo", "labels" }).ToArray());
 		Assert.Contains("Class Panel/Fighting Style Toggle 1/Name: Blade", log);
 		Assert.Contains("Class Panel/Fighting Style Toggle 1/Description: Steel up close.", log);
 		Assert.Contains("Class Panel/Class Name: Duelist", log);
