@@ -50,16 +50,16 @@ public class CreateCSV : MonoBehaviour
 
         foreach (var kv in full)
 		{
-			writer.Write("\"" + kv.Key + "\"");
+			writer.Write("\"" + kv.Key.Replace("\"", "\"\"") + "\"");
 
 			for (int i = 0; i < assets.Length; ++i) 
 			{
 				string val = kv.Value[i];
 				// A missing translation falls back to the key itself rather than an empty cell.
 				if (string.IsNullOrEmpty(val)) val = kv.Key;
-				// Newlines are escaped so every key stays on a single CSV row; quotes inside
-				// values are left as they are.
-				writer.Write(",\"" + val.Replace("\n", "\\n") + "\"");
+				// Newlines are escaped so every key stays on a single CSV row, and quotes inside
+				// values are doubled as CSV escapes them.
+				writer.Write(",\"" + val.Replace("\"", "\"\"").Replace("\n", "\\n") + "\"");
 			}
 
 			writer.Write("\n");

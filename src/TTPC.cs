@@ -64,7 +64,7 @@ public class TTPC : MonoBehaviour
 	public void movementloson (bool bisleading) {		// used to manage player positioning in combat
 		if (this.gameObject.tag == "PC") {		// not required on npcs at this point
 		// 1-2-16 placing condition to ensure that FOW grid is ready for use first; causes error at load
-			if (thisfow.bblockslos != null) {	// we give it one frame or event runs
+			if (thisfow && thisfow.bblockslos != null) {	// we give it one frame or event runs
 				if (bisleading == false) {
 					// A character that is not leading sees only one tile while moving.
 					thisplayerlos.ViewRadiusInTiles = 1;
@@ -78,7 +78,7 @@ public class TTPC : MonoBehaviour
 	public void movementlosoff () {		// done to allow accurate placement for "ready to act" positioning
 		if (this.gameObject.tag == "PC") {		// not required on npcs at this point
 		// 1-2-16 placing condition to ensure that FOW grid is ready for use first; causes error at load
-			if (thisfow.bblockslos != null) {	// we give it one frame or event runs
+			if (thisfow && thisfow.bblockslos != null) {	// we give it one frame or event runs
 				thisplayerlos.ViewRadiusInTiles = (byte)istandingsightrange;
 				// Passing true forces the fog to recompute now, so the stationary radius shows
 				// without waiting for movement.

@@ -93,9 +93,9 @@ public class TtAnimation : MonoBehaviour
         bool bhitfound=false;
         for(int i=0; i<hits.Length; i++){
             RaycastHit hit=hits[i];
-            // Distance runs from the camera to each hit object's transform position, and the
-            // nearest Ground, Stair or Terrain collider wins; all other colliders are ignored.
-            float fhit= Vector3.Distance(vcamera, hit.transform.position);
+            // Distance runs from the camera to each hit point, and the nearest Ground, Stair or
+            // Terrain collider wins; all other colliders are ignored.
+            float fhit= Vector3.Distance(vcamera, hit.point);
             bool bcollidergoodtomove=false;
             if(hit.collider.name.Contains("Ground")||hit.collider.name.Contains("Stair")||hit.collider.name=="Terrain"){
                 bcollidergoodtomove=true;

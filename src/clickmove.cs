@@ -32,6 +32,7 @@ public class clickmove : MonoBehaviour {
 			//Set the target position to move the player to
 			if (playerPlane.Raycast (ray, out hit)) {
 				targetPosition = ray.GetPoint(hit);
+				olddist = 0; //a new target takes a new direction
 			}
 		}
 		

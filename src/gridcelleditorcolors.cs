@@ -52,7 +52,7 @@ public class gridcelleditorcolors : MonoBehaviour {
 		if (!Application.isPlaying && maingridscript != null) {//in editor mode
 			maingridscript.editorcolorcell(icoord1,icoord2);
 		}
-		else if (maingridscript == null) {
+		else if (maingridscript == null && gameObject.transform.parent != null) {
 			maingridscript = gameObject.transform.parent.GetComponent<combatgridmain>();
 		}
 	}

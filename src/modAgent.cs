@@ -75,7 +75,7 @@ public class modAgent : MonoBehaviour
 		for(int i =0; i<hits.Length; i++)
 		{
 			RaycastHit testhit = hits[i];
-			float testDistance = Vector3.Distance(worldPos, testhit.transform.position);
+			float testDistance = Vector3.Distance(worldPos, testhit.point);
 			if(testhit.collider.name.Contains("Ground") && testDistance < groundDistance)
 			{
 				bisground = true;
@@ -124,6 +124,10 @@ public class modAgent : MonoBehaviour
 
 		agent.destination = tdestination.position;
 		bismoving = true;
+		if (particleClone!=null)
+		{
+			Destroy(particleClone);
+		}
 		if(walkmaster.oactivepc == gameObject)
 		{
 			particleClone = Instantiate(particle, tdestination.position, Quaternion.identity);

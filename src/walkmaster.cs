@@ -366,9 +366,8 @@ public class walkmaster : MonoBehaviour {
 		
 		
 		foreach (RaycastHit ohit in ohits){
-			// Measures to each hit object's transform position rather than the hit point, so
-			// nearness depends on where each collider's pivot sits.
-			float fthisdist = Vector3.Distance(ohit.transform.position, tcamerabasetransform.position);
+			// Measures to each hit point, so the collider the ray meets first is the nearest.
+			float fthisdist = Vector3.Distance(ohit.point, tcamerabasetransform.position);
 			if (fthisdist < fshortestdist){
 				ocollidehit = ohit.collider;
 				fshortestdist = fthisdist;
@@ -433,11 +432,11 @@ public class walkmaster : MonoBehaviour {
 							}
 						}
 						// If one collider has both scripts, this branch runs last, so
-						// lastcharacter is kept and lastgridcell is cleared.
+						// lastcharacter is kept and lastgridcell keeps the cell to clear later.
 						if (ocharacterscript){
 							ocharacterscript.OnHovering(true);
 							lastcharacter = ocharacterscript;
-							lastgridcell = null;
+							lastgridcell = ogridscript;
 						}
 						
 					}

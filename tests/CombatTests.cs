@@ -818,7 +818,10 @@ public class CombatCellTests
 		Run.scene("combat.json", "frames 2");
 		addstep(Gridtypes.Door, 50, Movetypes.Skip);
 		stride.ispeed = 6;
-		string log = Run.more("click Start Combat", "frames 3", "click Grid/(3, -3)", "point 960 900", "wait 4");
+		string log = Run.more("click Start Combat", "frames 3");
+		// the click lands on the cell in front of the door leaf, which stands on the cell's pivot
+		var step = Camera.main.WorldToScreenPoint(cell(3, -3).transform.position + new Vector3(0, 0.05f, -0.35f));
+		log += Run.more($"point {step.x} {step.y}", "click", "point 960 900", "wait 4");
 		Assert.Contains("Opening a gate on this cell: (3, -3)", log);
 		Assert.Equal(cell(3, -3), SceneLoader.find("Hero Combat").GetComponent<charactercombatmovement>().homegrid);
 		Assert.False(SceneLoader.find("Grid/(3, -3)/Door Leaf").GetComponent<BoxCollider>().enabled);

@@ -7,12 +7,16 @@ public class ExploreTests
 {
 	static string[] explore = { "frames 2", "send U1 ttstart", "frames 1" };
 	static fowcallbacksmod fog => GameObject.Find("FogOfWar").GetComponent<fowcallbacksmod>();
+	// a floor below Ground whose pivot sits by the camera: the ray meets Ground first
+	internal static void lowerground() { var box = new GameObject("Lower Ground") { transform = { position = new Vector3(0, 11, -7) } }.AddComponent<BoxCollider>(); box.center = new Vector3(0, -13, 7); box.size = new Vector3(60, 0.1f, 60); }
 	static (int, int) tile(float x, float z) { fog.thismanager.GetTileCoordinatesFromWorldPosition(new Vector3(x, 0, z), out int tx, out int tz); return (tx, tz); }
 
 	[Fact]
 	public void a_ground_click_walks_the_leader_there_and_the_others_to_their_formation_spots()
 	{
-		Run.scene("combat.json", explore.Concat(new[] { "point Ground", "click", "frames 2" }).ToArray());
+		Run.scene("combat.json", explore);
+		lowerground();
+		Run.more("point Ground", "click", "frames 2");
 		var hero = GameObject.Find("Hero");
 		Assert.True(hero.GetComponent<Animator>().GetFloat("Dist") > 1);
 		Assert.NotNull(GameObject.Find("Marker(Clone)"));
@@ -204,7 +208,9 @@ public class ExploreHandoverTests
 	[Fact]
 	public void a_modagent_pc_follows_a_ground_click_and_stops_short_of_it()
 	{
-		Run.scene("combat.json", explore.Concat(new[] { "point Ground", "click", "point 960 900", "wait 6" }).ToArray());
+		Run.scene("combat.json", explore);
+		ExploreTests.lowerground();
+		Run.more("point Ground", "click", "point 960 900", "wait 6");
 		var wanderer = GameObject.Find("Wanderer").transform.position;
 		float left = Vector3.Distance(wanderer, Vector3.zero);
 		Assert.True(left >= 2.5f && left <= 5.5f, wanderer.ToString());
@@ -248,12 +254,15 @@ public class SmallScriptTests
 		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(dir, "Assets", "Resources"));
 		string was = System.IO.Directory.GetCurrentDirectory();
 		System.IO.Directory.SetCurrentDirectory(dir);
-		try { GameObject.Find("Translator").GetComponent<CreateCSV>().Execute(); }
+		var translator = GameObject.Find("Translator").GetComponent<CreateCSV>();
+		translator.assets[0].text += "\nShout Text = Say \"halt\"";
+		try { translator.Execute(); }
 		finally { System.IO.Directory.SetCurrentDirectory(was); }
 		string csv = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "Assets", "Resources", "Localization.txt"));
 		Assert.StartsWith("KEY,English,French\n", csv);
 		Assert.Contains("\"Dodge Text\",\"Slip aside.\",\"Esquive.\"", csv);
 		Assert.Contains("\"Leap Text\",\"Over the gap.\",\"Leap Text\"", csv);
 		Assert.Contains("\"Rest Text\",\"Rest Text\",\"Repos.\"", csv);
+		Assert.Contains("\"Shout Text\",\"Say \"\"halt\"\"\",\"Shout Text\"", csv);
 	}
 }

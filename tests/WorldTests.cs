@@ -22,6 +22,12 @@ public class WorldTests
 		Assert.Equal(hero.transform, GameObject.Find("Hero/Selector").transform.parent);
 		Assert.Contains("Bell (UnityEngine.GameObject)moo! the trigger as been entered!!", log);
 		Assert.True(hero.transform.position.x > 5, hero.transform.position.ToString());
+		// a nearer target clicked mid-walk turns the walk toward it
+		Run.scene("world.json", "click Hero", "point Far Marker", "click right");
+		new GameObject("Side Marker").transform.position = new Vector3(3, 1, 4);
+		Run.more("point Side Marker", "click right", "frames 3");
+		hero = GameObject.Find("Hero");
+		Assert.True(hero.transform.position.z > 0.5f, hero.transform.position.ToString());
 	}
 
 	[Fact]
