@@ -14,7 +14,9 @@ public class CombatTests
 	[Fact]
 	public void a_click_on_a_reachable_cell_walks_the_hero_there()
 	{
-		string log = start("click Grid/(0, -1)", "point 960 900", "wait 3");
+		start();
+		ExploreTests.lowerground().layer = 10; // under the cells, on their layer: the ray meets the cell first
+		string log = Run.more("click Grid/(0, -1)", "point 960 900", "wait 3");
 		var hero = fighter("Hero");
 		Assert.Contains("Movego is firing, this path has a length of: 3", log);
 		Assert.Equal(cell(0, -1), hero.homegrid);

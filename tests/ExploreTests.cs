@@ -8,7 +8,7 @@ public class ExploreTests
 	static string[] explore = { "frames 2", "send U1 ttstart", "frames 1" };
 	static fowcallbacksmod fog => GameObject.Find("FogOfWar").GetComponent<fowcallbacksmod>();
 	// a floor below Ground whose pivot sits by the camera: the ray meets Ground first
-	internal static void lowerground() { var box = new GameObject("Lower Ground") { transform = { position = new Vector3(0, 11, -7) } }.AddComponent<BoxCollider>(); box.center = new Vector3(0, -13, 7); box.size = new Vector3(60, 0.1f, 60); }
+	internal static GameObject lowerground() { var box = new GameObject("Lower Ground") { transform = { position = new Vector3(0, 11, -7) } }.AddComponent<BoxCollider>(); box.center = new Vector3(0, -13, 7); box.size = new Vector3(60, 0.1f, 60); return box.gameObject; }
 	static (int, int) tile(float x, float z) { fog.thismanager.GetTileCoordinatesFromWorldPosition(new Vector3(x, 0, z), out int tx, out int tz); return (tx, tz); }
 
 	[Fact]
