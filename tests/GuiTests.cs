@@ -59,6 +59,21 @@ public class GuiTests
 	}
 
 	[Fact]
+	public void an_ngui_unit_hud_set_up_in_a_fight_without_the_combat_hud_takes_the_fighters_name()
+	{
+		string scene = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(scene, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "scenes", "combat.json"))
+			.Replace("\"hudprefab\": {\"ref\": \"Combat Character Hud Canvas\"}", ""));
+		Run.scene(scene, fight);
+		System.IO.File.Delete(scene);
+		var hud = new GameObject("Unit HUD");
+		foreach (var n in new[] { "Name Label", "Preview Label" }) new GameObject(n).AddComponent<UILabel>().transform.parent = hud.transform;
+		for (int i = 0; i < 5; i++) new GameObject("Bane " + i).AddComponent<UITexture>().transform.parent = hud.transform;
+		sheet("Brute").pchuddata(hud);
+		Assert.Equal(sheet("Brute").characterscript.sname, hud.transform.Find("Name Label").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
 	public void the_small_buttons_show_and_hide_the_info_send_and_quit()
 	{
 		Run.scene("combat.json", "frames 2", "send U1 closeinfowindow", "click Show Info Button");
