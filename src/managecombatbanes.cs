@@ -49,9 +49,10 @@ public class managecombatbanes : managebanes {
 	public override void removebane (characterbasesheet targetssheet, int iindextoremove, banedata baneremoved) {
 
 		// The bane is taken out before its RemoveBane clauses run, so those clauses see the target
-		// without it. A bane that is not there has nothing to remove.
-		if (iindextoremove > 5 && findbane (targetssheet, baneremoved) == 9) {return;}
+		// without it. A bane that was not there leaves the count, and nothing is undone.
+		int ibanecount = targetssheet.ibanecount;
 		base.removebane (targetssheet, iindextoremove, baneremoved);
+		if (targetssheet.ibanecount == ibanecount) {return;}
 
 		combatbane tmpbane = baneremoved as combatbane;
 		charactercombatsheet targetcombatsheet = targetssheet.GetComponent<charactercombatsheet>();
