@@ -68,7 +68,7 @@ public class charactercombatmovement : MonoBehaviour {
 
     //Instantiate the line of sight and save it as the right range
     if (gameObject.tag == "PC") {
-      GameObject losclone = (GameObject)Instantiate (losprefab, transform.position, transform.rotation);
+      GameObject losclone = Instantiate (losprefab, transform.position, transform.rotation);
       thisplayerlos = losclone.GetComponent<FoWPlayerUnit> ();
       thisplayerlos.ViewRadiusInTiles = (byte)istandingsightrange;
     }
@@ -624,7 +624,7 @@ public class charactercombatmovement : MonoBehaviour {
 		// of the line. Its slot in zonemasters, and the zonecells and ozoneparticles arrays, are
 		// indexed by counters with no bound check here.
 		if (thismoveszonemaster == null) { //Create a new zone controller for the zone this move spawns
-			GameObject clonemaster = (GameObject)Instantiate (combatscript.ozonemasterprefab, combatscript.transform.position, combatscript.transform.rotation);
+			GameObject clonemaster = Instantiate (combatscript.ozonemasterprefab, combatscript.transform.position, combatscript.transform.rotation);
 			thismoveszonemaster = clonemaster.GetComponent<combatzonemaster> ();
 			combatscript.zonemasters [combatscript.izonemastercount] = thismoveszonemaster; //Give it a number in the array
 			thismoveszonemaster.iduration = thiszone.iduration; //The duration of the move is the duration of this particular zone effect
@@ -650,7 +650,7 @@ public class charactercombatmovement : MonoBehaviour {
     zonecell.zonemaster = thismoveszonemaster;
 
     //Assign the particle to the grid
-		GameObject clonezone = (GameObject)Instantiate (thiszone.findzoneparticlesbystyle (combatscript.currentcombatant.FightingStyle), zonecell.transform.position, zonecell.transform.rotation);
+		GameObject clonezone = Instantiate (thiszone.findzoneparticlesbystyle (combatscript.currentcombatant.FightingStyle), zonecell.transform.position, zonecell.transform.rotation);
     zonecell.ozoneparticle = clonezone;
     thismoveszonemaster.ozoneparticles [thismoveszonemaster.icount] = clonezone;
     thismoveszonemaster.icount++;

@@ -437,12 +437,12 @@ public class charactercombatsheet : characterbasesheet
 		banecounttext.text = ibadbanecount.ToString();
 		booncounttext.text = igoodbooncount.ToString();
 		}
-		float deltahp = 00f;
+		float deltahp = 0f;
 		if (damagetaken == true && hpslider != null)
 		{
 			// Also divides by 100. deltahp is the drop in the bar fraction and is passed to the
 			// bark as damage.
-			float floatgoal = ((float)ihitpoints) / 100f;
+			float floatgoal = ihitpoints / 100f;
 
 			deltahp = hpslider.value - floatgoal;
 			hpslider.value =floatgoal;

@@ -1126,7 +1126,7 @@ public class combatmaster : MonoBehaviour
         GameObject oattackparticle = null;
         if (thisfxgroup.oattackparticle)
         {
-            oattackparticle = Instantiate(thisfxgroup.oattackparticle, vprojectilestart, Quaternion.LookRotation(vprojectiletarget)) as GameObject;
+            oattackparticle = Instantiate(thisfxgroup.oattackparticle, vprojectilestart, Quaternion.LookRotation(vprojectiletarget));
             // combatwait keeps waiting while this reference is set; attacksfxhit clears it.
             particleintransit = oattackparticle;
         }
@@ -1160,7 +1160,7 @@ public class combatmaster : MonoBehaviour
         attacksfx thisfxgroup = thisattack.findsfxbystyle(currentcombatant.FightingStyle);
         if (thisfxgroup.oattackboom)
         {
-            GameObject oattackhit = Instantiate(thisfxgroup.oattackboom, tattacktarget.position, tattacktarget.rotation) as GameObject;
+            GameObject oattackhit = Instantiate(thisfxgroup.oattackboom, tattacktarget.position, tattacktarget.rotation);
         }
 
         //test for destroyable things and destroy    
@@ -1286,7 +1286,7 @@ public class combatmaster : MonoBehaviour
                 GameObject thisparticle = thishitfx.hitparticleselect(thisevaderscript, thistarget, thishittype[i]);
                 Vector3 vparticlepoint = thistarget.transform.position;
                 vparticlepoint.y = (vparticlepoint.y + 1);
-                GameObject ohitparticle = Instantiate(thisparticle, vparticlepoint, thistarget.transform.rotation) as GameObject;
+                GameObject ohitparticle = Instantiate(thisparticle, vparticlepoint, thistarget.transform.rotation);
                 // Parenting the effect to the target makes it follow the target as it moves.
                 ohitparticle.transform.parent = thistarget.transform;
             }
@@ -1321,7 +1321,7 @@ public class combatmaster : MonoBehaviour
             GameObject thisparticle = thishitfx.hitparticleselect(thischar, thischar, AttackHitTypes.Default);
             Vector3 vparticlepoint = currentcombatant.transform.position;
             vparticlepoint.y = (vparticlepoint.y + 1);
-            GameObject ohitparticle = Instantiate(thisparticle, vparticlepoint, currentcombatant.transform.rotation) as GameObject;
+            GameObject ohitparticle = Instantiate(thisparticle, vparticlepoint, currentcombatant.transform.rotation);
             ohitparticle.transform.parent = currentcombatant.transform;
         }
     }
@@ -1335,7 +1335,7 @@ public class combatmaster : MonoBehaviour
     {
         int i = 0;
         //create a zonemaster game object that stores info for cleanup and count downs relvant to this zone
-        GameObject ozonemaster = Instantiate(ozonemasterprefab, currentattackcell.transform.position, currentattackcell.transform.rotation) as GameObject;
+        GameObject ozonemaster = Instantiate(ozonemasterprefab, currentattackcell.transform.position, currentattackcell.transform.rotation);
         combatzonemaster zonemasterscript = ozonemaster.GetComponent<combatzonemaster>();
         zonemasters[izonemastercount] = zonemasterscript;
         zonemasterscript.iduration = thisattack.attackzone.iduration;
@@ -1377,7 +1377,7 @@ public class combatmaster : MonoBehaviour
 
         if (bissingleparticle)
         {
-            GameObject ozoneparticle = Instantiate(thisattack.attackzone.findzonesingleparticlesbystyle(currentcombatant.FightingStyle), currentattackcell.transform.position, currentattackcell.transform.rotation) as GameObject;
+            GameObject ozoneparticle = Instantiate(thisattack.attackzone.findzonesingleparticlesbystyle(currentcombatant.FightingStyle), currentattackcell.transform.position, currentattackcell.transform.rotation);
 
             currentattackcell.ozoneparticle = ozoneparticle;
             // A single particle is stored at index 0, where destroyzone looks for it.
@@ -1388,7 +1388,7 @@ public class combatmaster : MonoBehaviour
             i = 0;
             while (i < currentzoneaoecells.Length)
             {
-                GameObject ozoneparticle = Instantiate(thisattack.attackzone.findzoneparticlesbystyle(currentcombatant.FightingStyle), currentzoneaoecells[i].transform.position, currentzoneaoecells[i].transform.rotation) as GameObject;
+                GameObject ozoneparticle = Instantiate(thisattack.attackzone.findzoneparticlesbystyle(currentcombatant.FightingStyle), currentzoneaoecells[i].transform.position, currentzoneaoecells[i].transform.rotation);
                 currentzoneaoecells[i].ozoneparticle = ozoneparticle;
                 zonemasterscript.ozoneparticles[i] = ozoneparticle;
                 i++;
@@ -1670,8 +1670,7 @@ public class combatmaster : MonoBehaviour
 
                 if (tattackbuttons[0].gameObject.activeInHierarchy)
                 {
-                    UIToggle uittt = tattackbuttons[0].GetComponent<UIToggle>();
-                    uittt.value = true;
+                    tattackbuttons[0].GetComponent<UIToggle>().value = true;
                     presscombatbutton(0, Buttontypes.Attack);
                 }
             }
@@ -1744,8 +1743,8 @@ public class combatmaster : MonoBehaviour
                     if (tboosterbuttons[i] != null && tboosterbuttons[i].GetComponent<Collider>().enabled)
                     {
                         print("setting earliest eligible booster: " + i);
-                        UIToggle buut = tboosterbuttons[i].GetComponent<UIToggle>();
-                        buut.value = true;
+                        UIToggle boosterut = tboosterbuttons[i].GetComponent<UIToggle>();
+                        boosterut.value = true;
                         presscombatbutton(i, Buttontypes.Booster);
                         break;
                     }

@@ -56,7 +56,7 @@ public class moveaura : StateMachineBehaviour
 			}
 			if (tburst != null)
 			{
-				tburstspawned = Instantiate(tburst, tburstloc.position, tburstloc.rotation) as Transform;
+				tburstspawned = Instantiate(tburst, tburstloc.position, tburstloc.rotation);
 			}
 			bburst = true;
 		} // kill aura at a certain point
