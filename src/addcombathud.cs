@@ -11,11 +11,11 @@ public class addcombathud : MonoBehaviour {
 	void Update () {
         if (hudprefab != null && combatmaster.bisincombat)
         {
-            GameObject instantiatedObject = Instantiate(hudprefab) as GameObject;
+            GameObject instantiatedObject = Instantiate(hudprefab);
 
 
-            charactercombatsheet cstuffing = gameObject.GetComponent<charactercombatsheet>();
-            cstuffing.newcombathud(instantiatedObject);
+            charactercombatsheet charsheet = gameObject.GetComponent<charactercombatsheet>();
+            charsheet.newcombathud(instantiatedObject);
 
             Destroy(this);
         }

@@ -17,16 +17,16 @@ public class aoering1 : combataoe {
 
         // The target always comes first, even if it is not adjacent and has no line of effect.
         results[0] = target;
-        IEnumerable<PointyHexPoint> ngbs = attacker.GetNeighbors(); PointyHexPoint[] ingbs = ngbs.ToArray();
-        int s = 0, cre = 1;
-        for (; s < ingbs.Length; s++) {
+        PointyHexPoint[] neighbours = attacker.GetNeighbors().ToArray();
+        int s = 0, countrealpoints = 1;
+        for (; s < neighbours.Length; s++) {
             // Skips the target so it is not listed twice, and skips neighbours the attacker cannot
             // reach.
-            if (ingbs[s] == target || !thisgrid.checkaoeloe(attacker, ingbs[s])) continue;
-            results[cre] = ingbs[s];
-            cre++;
+            if (neighbours[s] == target || !thisgrid.checkaoeloe(attacker, neighbours[s])) continue;
+            results[countrealpoints] = neighbours[s];
+            countrealpoints++;
         }
-        Array.Resize(ref results, cre);
+        Array.Resize(ref results, countrealpoints);
         return results;
     }
 }

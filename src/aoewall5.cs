@@ -16,20 +16,20 @@ public class aoewall5 : combataoe {
             // leaves the arc across the line of attack.
             PointyHexPoint[] results = thisgrid.findpoints(target, 2);
             PointyHexPoint[] realresults = new PointyHexPoint[5];
-            int discounter = 0, ningb = 0;
+            int discounter = 0, countrealpoints = 0;
             // Stops once five cells are taken, so the order of the points from findpoints decides
             // which cells survive on a crowded arc.
-            for (; discounter < results.Length && ningb < realresults.Length; discounter++) {
+            for (; discounter < results.Length && countrealpoints < realresults.Length; discounter++) {
                 PointyHexPoint cell = results[discounter];
                 //test distance
                 if (cell.DistanceFrom(attacker) != refdist) continue;
                 // Accepts a cell seen from either the attacker or the target.
                 if (thisgrid.checkaoeloe(attacker, cell) || thisgrid.checkaoeloe(target, cell)) {
-                    realresults[ningb] = cell;
-                    ningb++;
+                    realresults[countrealpoints] = cell;
+                    countrealpoints++;
                 }
             }
-            Array.Resize(ref realresults, ningb);
+            Array.Resize(ref realresults, countrealpoints);
         return realresults;
     }
 }

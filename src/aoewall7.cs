@@ -15,19 +15,19 @@ public class aoewall7 : combataoe {
             // arc.
             PointyHexPoint[] results = thisgrid.findpoints(target, 3);
             PointyHexPoint[] realresults = new PointyHexPoint[7];
-            int discounter = 0, ningb = 0;
+            int discounter = 0, countrealpoints = 0;
             // Caps at seven cells; extra equal-distance candidates are dropped in findpoints
             // order.
-            for (; discounter < results.Length && ningb < realresults.Length; discounter++) {
+            for (; discounter < results.Length && countrealpoints < realresults.Length; discounter++) {
                 PointyHexPoint cell = results[discounter];
                 //test distance
                 if (cell.DistanceFrom(attacker) != refdist) continue;
                 if (thisgrid.checkaoeloe(attacker, cell) || thisgrid.checkaoeloe(target, cell)) {
-                    realresults[ningb] = cell;
-                    ningb++;
+                    realresults[countrealpoints] = cell;
+                    countrealpoints++;
                 }
             }
-            Array.Resize(ref realresults, ningb);
+            Array.Resize(ref realresults, countrealpoints);
         return realresults;
     }
 }

@@ -26,12 +26,12 @@ public class combatclauseaddbane:combatclause {
 	/// pass. It returns true when it fired.
 	/// </summary>
 	public bool checkclause(ClauseTypes type, charactercombatsheet target, charactercombatsheet attacker, charactercombatsheet primarytarget,  Combatphase currentphase, bool bplusattacker = false){
-		bool bgogo = false;
+		bool bincorrectphase = false;
 		bool btypecheck = false;
 		bool bTargetCheck = false;
 		for (int x = 0; x < phases.Length; x++){
 			if (currentphase == phases[x] || phases[x] == Combatphase.Any){
-				bgogo = true;
+				bincorrectphase = true;
 				// this basically means that this clause is meant to be activated at this phase of the combat
 			}
 		}
@@ -47,7 +47,7 @@ public class combatclauseaddbane:combatclause {
 			bTargetCheck = checksyntax(target, attacker, primarytarget, BaneTargets[x], type, bplusattacker);
 			if (bTargetCheck == false){break;}
 		}
-		if (bgogo && btypecheck && bTargetCheck){
+		if (bincorrectphase && btypecheck && bTargetCheck){
 			fireclause (target ,attacker, currentphase, type);
 			return true;
 		}
@@ -130,12 +130,12 @@ public class combatclauseaddbane:combatclause {
 	/// effects. Keep both in step.
 	/// </summary>
 	public bool AIcheckclause(ClauseTypes type, charactercombatsheet target, charactercombatsheet attacker, charactercombatsheet primarytarget, Combatphase currentphase, bool bplusattacker){
-		bool bgogo = false;
+		bool bincorrectphase = false;
 		bool btypecheck = false;
 		bool bTargetCheck = false;
 		for (int x = 0; x < phases.Length; x++){
 			if (currentphase == phases[x] || phases[x] == Combatphase.Any){
-				bgogo = true;
+				bincorrectphase = true;
 				// this basically means that this clause is meant to be activated at this phase of the combat
 			}
 		}
@@ -149,7 +149,7 @@ public class combatclauseaddbane:combatclause {
 			bTargetCheck = checksyntax(target, attacker, primarytarget, BaneTargets[x], type, bplusattacker);
 			if (bTargetCheck == false){break;}
 		}
-		if (bgogo && btypecheck && bTargetCheck){
+		if (bincorrectphase && btypecheck && bTargetCheck){
 			return true;
 		}
 		return false;
