@@ -57,9 +57,9 @@ public class adddialoguehud : MonoBehaviour
         }
         // When prefab is unset or no camera matches its layer, child has not been assigned and is
         // passed here as null.
-        dialoguehud wsd = gameObject.GetComponent<dialoguehud>();
+        dialoguehud hudscript = gameObject.GetComponent<dialoguehud>();
 
-        wsd.chudata(child);
+        hudscript.chudata(child);
         Destroy(this);
     }
 }

@@ -22,28 +22,28 @@ public class dialoguehud : MonoBehaviour
         //two options, PC or NPC
         if (gameObject.tag == "PC")
         {
-            dialoguevalues prhismaster = gameObject.GetComponent<dialoguevalues>();
-            sdescript = prhismaster.sfullname;
-            txbaseout = prhismaster.txbase;
+            dialoguevalues pcvalues = gameObject.GetComponent<dialoguevalues>();
+            sdescript = pcvalues.sfullname;
+            txbaseout = pcvalues.txbase;
         }
         else if (gameObject.tag == "NPC")
         {
-            convodeets prhismaster = gameObject.GetComponent<convodeets>();
+            convodeets npcdeets = gameObject.GetComponent<convodeets>();
             // NPC tooltip text shows as "Name: description".
-            sdescript = gameObject.name + ": "+ prhismaster.sdescript;
-            txbaseout = prhismaster.txbase;
+            sdescript = gameObject.name + ": "+ npcdeets.sdescript;
+            txbaseout = npcdeets.txbase;
         }
         else
         { 
-            worldobject prhismaster = gameObject.GetComponent<worldobject>();
-            sdescript = prhismaster.sdescript;
-            txbaseout = prhismaster.ttexture;
+            worldobject thisobject = gameObject.GetComponent<worldobject>();
+            sdescript = thisobject.sdescript;
+            txbaseout = thisobject.ttexture;
         }
 
         //places the tehings
-        objecttooltip prhef = ohud.GetComponent<objecttooltip>();
-        prhef.sdefaltdescription = sdescript;
-        prhef.tdefaulttexture = txbaseout;
+        objecttooltip tooltipscript = ohud.GetComponent<objecttooltip>();
+        tooltipscript.sdefaltdescription = sdescript;
+        tooltipscript.tdefaulttexture = txbaseout;
         
     }
 

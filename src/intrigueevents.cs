@@ -201,18 +201,18 @@ intriguetechnique itechscript=currentknack.transform.parent.gameObject.GetCompon
 		} else {
 			while(j<ialleventsaggcount){
 
-				int iearg=ialleventsagg[0,j];
-				int iposarg=ialleventsagg[1,j];
-				Vector3 vector3origin=diagscript.influencenumberlabels[iearg].gameObject.transform.localPosition;
-				Vector3 vector3target=diagscript.influencenumberlabels[iposarg].gameObject.transform.localPosition;
+				int iorigin=ialleventsagg[0,j];
+				int itarget=ialleventsagg[1,j];
+				Vector3 vector3origin=diagscript.influencenumberlabels[iorigin].gameObject.transform.localPosition;
+				Vector3 vector3target=diagscript.influencenumberlabels[itarget].gameObject.transform.localPosition;
 				int thisamount=ialleventsagg[2,j];
 
 				diagscript.setguianime(vector3origin, vector3target, thisamount);
 
 				// The giver loses and the receiver gains the same amount, so total influence stays
 				// the same.
-				diagscript.setintrvalues(iearg,-thisamount);
-				diagscript.setintrvalues(iposarg,thisamount);
+				diagscript.setintrvalues(iorigin,-thisamount);
+				diagscript.setintrvalues(itarget,thisamount);
 				
 				j++;
 			}

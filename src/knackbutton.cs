@@ -14,7 +14,7 @@ public class knackbutton : MonoBehaviour {
 	void Awake(){
 		intriguescript=ocontrol.GetComponent<intrigueevents>();
 		diagscript=ocontrol.GetComponent<statemachinedialogue>();
-		thistoggle=gameObject.GetComponent<UIToggle>() as UIToggle;
+		thistoggle=gameObject.GetComponent<UIToggle>();
 		// Lets the toggle group have no knack selected.
 		thistoggle.optionCanBeNone=true;
 	}
@@ -88,7 +88,7 @@ public class knackbutton : MonoBehaviour {
 		// "$self" is replaced after the full string is built, so it can sit in any of the parts.
 		sknacktooltip=sknacktooltip.Replace("$self",currentconvobutton.sself);
 
-		UIToggle buttontoggle=gameObject.GetComponent<UIToggle>() as UIToggle;
+		UIToggle buttontoggle=gameObject.GetComponent<UIToggle>();
 
 		thisknackscript=truevalueknack;
 		showknackscript=showvalueknack;
@@ -128,8 +128,7 @@ public class knackbutton : MonoBehaviour {
 	void OnTooltip(bool show){
 				
 		if(show){
-			GameObject ocon=currentconvobutton.gameObject;
-			diagscript.mouseoverknack(sknacktooltip,ocon);
+			diagscript.mouseoverknack(sknacktooltip,currentconvobutton.gameObject);
 			
 		}else {
 			diagscript.mouseoverknackclear();

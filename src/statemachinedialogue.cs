@@ -1399,7 +1399,6 @@ public class statemachinedialogue : MonoBehaviour {
 			
 			thispcscript.iintriguearraypos = 0;
 			
-			convodeets toootherwork = oconversation.GetComponent<convodeets>();
 			intriguedetails iscript = oconversation.GetComponent<intriguedetails>();
 			
 			thublocs = iscript.thublocs;
