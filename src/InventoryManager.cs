@@ -346,7 +346,7 @@ public class InventoryManager : MonoBehaviour
 		{
 			return;
 		}
-		GameObject drop = (GameObject)Instantiate(item.worldObject, new Vector3(where.position.x + Random.Range(-1f, 1f), where.position.y + 2, where.position.z + Random.Range(-1f, 1f)), where.rotation);
+		GameObject drop = Instantiate(item.worldObject, new Vector3(where.position.x + Random.Range(-1f, 1f), where.position.y + 2, where.position.z + Random.Range(-1f, 1f)), where.rotation);
 		drop.GetComponent<ItemController>().item = DeepCopy(item);
 	}
 

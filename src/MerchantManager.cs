@@ -484,7 +484,7 @@ public class MerchantManager : MonoBehaviour
             tooltip += item.minDamage.ToString() + "-" + item.maxDamage.ToString() + " Damage" + "\t\t" + "Speed " + item.attackSpeed.ToString() + " \n";
             // Damage per second is the average hit divided by attack speed, e.g. 3-6 damage at speed
             // 1.5 gives 4.5 / 1.5 = 3.
-            tooltip += "(" + System.Math.Round((double)((item.minDamage + item.maxDamage) / 2f / item.attackSpeed), 2).ToString() + " Damage per second)" + "\n \n";
+            tooltip += "(" + System.Math.Round((item.minDamage + item.maxDamage) / 2f / item.attackSpeed, 2).ToString() + " Damage per second)" + "\n \n";
 
             if (item.strenght > 0)
             {

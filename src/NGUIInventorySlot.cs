@@ -293,7 +293,7 @@ public class NGUIInventorySlot : MonoBehaviour {
             {
                 //CHECK IF IVE DRAGGED TO OUTSIDE THE WINDOW IF I HAVE INSTANTIATE THE DROPPED ITEM
 
-                GameObject drop = (GameObject)Instantiate(inventory.draggedItem.worldObject, new Vector3(player.position.x + Random.Range(-1f, 1f), player.position.y + 2, player.position.z + Random.Range(-1f, 1f)), player.rotation);
+                GameObject drop = Instantiate(inventory.draggedItem.worldObject, new Vector3(player.position.x + Random.Range(-1f, 1f), player.position.y + 2, player.position.z + Random.Range(-1f, 1f)), player.rotation);
 
                 NGUIItemController dropData = drop.GetComponent<NGUIItemController>();
 
@@ -636,7 +636,7 @@ public class NGUIInventorySlot : MonoBehaviour {
 	        	// (minDamage + maxDamage) / 2 is integer division, and only then is the result
 	        	// divided by attackSpeed. Example: 4 and 9 give 6, and at speed 1.5 that is 4
 	        	// damage per second. A speed of 0 gives infinity.
-	        	txt = txt + "("+System.Math.Round((double)((item.minDamage + item.maxDamage)/2f/item.attackSpeed), 2)+" Damage per second)\n \n";
+	        	txt = txt + "("+System.Math.Round((item.minDamage + item.maxDamage)/2f/item.attackSpeed, 2)+" Damage per second)\n \n";
                 //STATS
 	        	if(item.strenght > 0)
 	        	{
@@ -703,7 +703,7 @@ public class NGUIInventorySlot : MonoBehaviour {
 
         	Vector3 v = Input.mousePosition;
         	Transform back = tooltipBackground.transform.parent;
-	        Vector3 vv = tooltipBackground.transform.localScale;
+	        Vector3 bounds = tooltipBackground.transform.localScale;
 	        v.x = Mathf.Clamp01(v.x / Screen.width);
 	        v.y = Mathf.Clamp01(v.y / Screen.height);
 	        // ratio and size2 turn the background's local scale into a fraction of the screen, and
@@ -713,7 +713,7 @@ public class NGUIInventorySlot : MonoBehaviour {
 	        float ratio = uiCamera.orthographicSize / back.parent.lossyScale.y;
 	        float size2 = Screen.height * 0.5f / ratio;
 
-	        Vector2 ofs = new Vector2(size2 * vv.x / 2 / Screen.width, (size2 * (vv.y / 2)) / Screen.height);
+	        Vector2 ofs = new Vector2(size2 * bounds.x / 2 / Screen.width, (size2 * (bounds.y / 2)) / Screen.height);
 
 	        v.y = Mathf.Max(v.y, ofs.y);
 	        v.y = Mathf.Min(v.y, 1f - ofs.y);
