@@ -7,7 +7,7 @@ public class AddTtHud : MonoBehaviour {
 	void Update () {
 		if(hudprefab != null)
 		{
-			GameObject child = (GameObject)Instantiate(hudprefab);
+			GameObject child = Instantiate(hudprefab);
             TtAnimation animationScript = GetComponent<TtAnimation>();
             animationScript.newTThud(child);
 			Destroy(this);

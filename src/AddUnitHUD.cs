@@ -27,7 +27,7 @@ public class AddUnitHUD : MonoBehaviour
 					addTo = anchor.gameObject;
 				}
 
-				child = (GameObject)Instantiate(prefab);
+				child = Instantiate(prefab);
 				Transform t = child.transform;
 				t.parent = addTo.transform;
 				t.localPosition = Vector3.zero;

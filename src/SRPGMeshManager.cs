@@ -153,7 +153,7 @@ public class SRPGMeshManager : MonoBehaviour
 			SRPGHair hairScript = hairModel.GetComponent<SRPGHair>();
 			prefix = hairScript.texturePrefix;
 
-			hairGameObject = (GameObject)Instantiate(hairModel);
+			hairGameObject = Instantiate(hairModel);
 			hairGameObject.transform.parent = hairMount;
 			hairGameObject.transform.localPosition = Vector3.zero;
 			hairGameObject.transform.localEulerAngles = Vector3.zero;

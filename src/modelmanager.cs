@@ -26,16 +26,16 @@ public class modelmanager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The bisxx flag only chooses which prefab pair to use. Position and rotation are carried over
+	/// bisfemale only chooses which prefab pair to use. Position and rotation are carried over
 	/// from the current models.
 	/// </summary>
-	public void gender (basecharacterinfo thischaracter, bool bisxx)
+	public void gender (basecharacterinfo thischaracter, bool bisfemale)
 	{
-		// Spawns a male model if xx is false, and a female model if xx is true (fire this in the character profile)
+		// Spawns a male model if bisfemale is false, and a female model if it is true (fire this in the character profile)
 		GameObject ottmodel;
 		GameObject ocombatmodel;
 		
-		if (bisxx)
+		if (bisfemale)
 		{
 			ottmodel = femalettmodel;
 			ocombatmodel = femalecombatmodel;

@@ -12,7 +12,7 @@ public class sendinfobox : MonoBehaviour {
 	public GameObject otarget;
 	
 	
-	private string moo;
+	private string sinfo;
 	
 	void OnClick () {
 	
@@ -21,8 +21,8 @@ public class sendinfobox : MonoBehaviour {
 		
 		
 		
-		moo = infogetter.MyFunc(buttonvalue, barry);
+		sinfo = infogetter.MyFunc(buttonvalue, barry);
 		
-		print (moo);
+		print (sinfo);
 	}
 }

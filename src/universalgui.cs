@@ -362,9 +362,7 @@ public class universalgui : MonoBehaviour
 
         for(int j=0; j < 4; j++)
         {
-            int k= j+1;
-            string ss = string.Empty + k;
-            GameObject objectstogetuielementsfrom= GameObject.Find("Fighting Style Toggle "+ss);
+            GameObject objectstogetuielementsfrom= GameObject.Find("Fighting Style Toggle " + (j + 1));
             RectTransform childrenstogetuifrom= objectstogetuielementsfrom.GetComponent<RectTransform>();
             // The toggle's children are expected in a fixed order: 1 = off image (its child 0 is
             // the on image), 2 = name, 3 = short description.
@@ -379,9 +377,7 @@ public class universalgui : MonoBehaviour
 
         for(int j=0; j<4; j++)
         {
-            int k= j+1;
-            string ss = string.Empty + k;
-            GameObject objectstogetuielementsfrom= GameObject.Find("Movement Style Toggle "+ss);
+            GameObject objectstogetuielementsfrom= GameObject.Find("Movement Style Toggle " + (j + 1));
             RectTransform childrenstogetuifrom= objectstogetuielementsfrom.GetComponent<RectTransform>();
             styleimgoff[i]= childrenstogetuifrom.GetChild(1).GetComponent<Image>();
             styleimgon[i]= styleimgoff[i].transform.GetChild(0).GetComponent<Image>();
@@ -560,31 +556,31 @@ public class universalgui : MonoBehaviour
     private void setgearbyclass()
     {
         
-        int warc = 0;
-        int warm=0;
+        int iwargear = 0;
+        int iarmor=0;
         int i=0;
      
-        while (i < dragpanelequip.Length && (warc < allwargear.Length || warm < allarmor.Length) )
+        while (i < dragpanelequip.Length && (iwargear < allwargear.Length || iarmor < allarmor.Length) )
         {
             // The slot is hidden first and shown again only if something is placed in it this
             // pass.
             dragpanelobjects[i].SetActive(false);
-            if (warc < allwargear.Length && checkgearbyclass(allwargear[warc]))
+            if (iwargear < allwargear.Length && checkgearbyclass(allwargear[iwargear]))
             {
                 dragpanelobjects[i].SetActive(true);
-                dragpanelequip[i] = allwargear[warc];
-                dragpanelimg[i].texture = allwargear[warc].txwargear;
+                dragpanelequip[i] = allwargear[iwargear];
+                dragpanelimg[i].texture = allwargear[iwargear].txwargear;
                 i++;
             }
-            if (warm < allarmor.Length &&checkgearbyclass(allarmor[warm]))
+            if (iarmor < allarmor.Length &&checkgearbyclass(allarmor[iarmor]))
             {
                 dragpanelobjects[i].SetActive(true);
-                dragpanelequip[i] = allarmor[warm];
-                dragpanelimg[i].texture = allarmor[warm].armorbooster.txicon;
+                dragpanelequip[i] = allarmor[iarmor];
+                dragpanelimg[i].texture = allarmor[iarmor].armorbooster.txicon;
                 i++;
             }
-            warc++;
-            warm++;
+            iwargear++;
+            iarmor++;
         }
 
         while (i < dragpanelobjects.Length)
@@ -703,9 +699,7 @@ public class universalgui : MonoBehaviour
     {
         for(int i = 0; i < arraytosetup.Length; i++)
         {
-            int j= i + 1;
-            string ss = string.Empty + j;
-            GameObject objectstogetuielementsfrom = GameObject.Find(sbasesearchname+" " + ss);
+            GameObject objectstogetuielementsfrom = GameObject.Find(sbasesearchname+" " + (i + 1));
             RectTransform childrenstogetuifrom = objectstogetuielementsfrom.GetComponent<RectTransform>();
             arraytosetup[i] = childrenstogetuifrom.GetChild(0).GetComponent<UnityEngine.UI.RawImage>();
         }
@@ -718,9 +712,7 @@ public class universalgui : MonoBehaviour
     {
         for (int i = 0; i < arraytosetup.Length; i++)
         {
-            int j = i + 1;
-            string ss = string.Empty + j;
-            GameObject objectstogetuielementsfrom = GameObject.Find(sbasesearchname + " " + ss);
+            GameObject objectstogetuielementsfrom = GameObject.Find(sbasesearchname + " " + (i + 1));
             objectarraytosetup[i] = objectstogetuielementsfrom;
             RectTransform childrenstogetuifrom = objectstogetuielementsfrom.GetComponent<RectTransform>();
             arraytosetup[i] = childrenstogetuifrom.GetChild(0).GetChild(0).GetComponent<UnityEngine.UI.RawImage>();
@@ -1217,16 +1209,16 @@ public class universalgui : MonoBehaviour
          // so row i's icon and text come from the same clause entry.
          foreach(combatclauseaddbane bane in thisattack.banelist.OfType<combatclauseaddbane>())
          {
-            banedata[] tmpbnadt;
+            banedata[] thesebanes;
             string[] sbanetxt;
-            bane.inflictedbanesinfo(out sbanetxt, out tmpbnadt);
-            foreach(banedata bnadt in tmpbnadt)
+            bane.inflictedbanesinfo(out sbanetxt, out thesebanes);
+            foreach(banedata thisbane in thesebanes)
             {
-                infopanelcurrentbanedata.Add(bnadt);
+                infopanelcurrentbanedata.Add(thisbane);
             }
-            foreach(string saninf in sbanetxt)
+            foreach(string sinfo in sbanetxt)
             {
-                tempstringlist.Add(saninf);
+                tempstringlist.Add(sinfo);
             }
          }
  
@@ -1261,16 +1253,16 @@ public class universalgui : MonoBehaviour
          List<string> tempstringlist = new List<string>();
          foreach(combatclauseaddbane bane in thisbooster.banelist.OfType<combatclauseaddbane>())
          {
-            banedata[] tmpbnadt;
+            banedata[] thesebanes;
             string[] sbanetxt;
-            bane.inflictedbanesinfo(out sbanetxt, out tmpbnadt);
-            foreach(banedata bnadt in tmpbnadt)
+            bane.inflictedbanesinfo(out sbanetxt, out thesebanes);
+            foreach(banedata thisbane in thesebanes)
             {
-                infopanelcurrentbanedata.Add(bnadt);
+                infopanelcurrentbanedata.Add(thisbane);
             }
-            foreach(string saninf in sbanetxt)
+            foreach(string sinfo in sbanetxt)
             {
-                tempstringlist.Add(saninf);
+                tempstringlist.Add(sinfo);
             }
          }
  
@@ -1303,17 +1295,17 @@ public class universalgui : MonoBehaviour
          {
             combatclauseaddbane bane = thismove.reactionclauselist[i] as combatclauseaddbane;
             if (bane == null) { continue; }
-            banedata[] tmpbnadt;
+            banedata[] thesebanes;
             string[] sbanetxt;
-            bane.inflictedbanesinfo(out sbanetxt, out tmpbnadt);
+            bane.inflictedbanesinfo(out sbanetxt, out thesebanes);
             string sreact = thismove.reactiongrids[i].ToString();
-            foreach(banedata bnadt in tmpbnadt)
+            foreach(banedata thisbane in thesebanes)
             {
-                infopanelcurrentbanedata.Add(bnadt);
+                infopanelcurrentbanedata.Add(thisbane);
             }
-            foreach(string saninf in sbanetxt)
+            foreach(string sinfo in sbanetxt)
             {
-                tempstringlist.Add(sreact +" "+ saninf);
+                tempstringlist.Add(sreact +" "+ sinfo);
             }
          }
         for (i = 0; i < infopanelcurrentbanedata.Count && i < 5; i++)
