@@ -137,7 +137,7 @@ public class SRPGDemoScene : MonoBehaviour
 
 		this.isMale = male;
 
-		player = (GameObject)Instantiate(male ? malePrefab : femalePrefab);
+		player = Instantiate(male ? malePrefab : femalePrefab);
 		player.transform.parent = transform;
 		player.transform.localPosition = Vector3.zero;
 		meshManager = player.GetComponent<SRPGMeshManager>();

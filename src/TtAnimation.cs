@@ -114,11 +114,11 @@ public class TtAnimation : MonoBehaviour
             // sends them to (12.5, 0, 7), (12.5, 0, 5) and (12.5, 0, 3), and a fourth follower
             // would get only the x offset.
             int iteam=0;
-            foreach(Transform tttrav in walkscript.ttravelpcs)
+            foreach(Transform ttravelpc in walkscript.ttravelpcs)
             {
-                if(tttrav != null && tttrav!=transform)
+                if(ttravelpc != null && ttravelpc!=transform)
                 {
-                    TtAnimation ttanim=tttrav.GetComponent<TtAnimation>();
+                    TtAnimation ttanim=ttravelpc.GetComponent<TtAnimation>();
                     Vector3 vhit=hittarget.point;
                     vhit.x+=2.5f;
                     if(iteam==0){

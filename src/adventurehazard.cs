@@ -29,16 +29,16 @@ public class adventurehazard : MonoBehaviour
     void OnTriggerEnter(Collider cwhoentered)
     {
         // The entering collider's object must carry a modAgent.
-        modAgent maoof = cwhoentered.gameObject.GetComponent<modAgent>();
+        modAgent agentscript = cwhoentered.gameObject.GetComponent<modAgent>();
         float edge1dist = Vector3.Distance(cwhoentered.transform.position, tedge1.position);
         float edge2dist = Vector3.Distance(cwhoentered.transform.position, tedge2.position);
         if (edge1dist >= edge2dist)
         {
-            maoof.extramoves(tedge1);
+            agentscript.extramoves(tedge1);
         }
         else
         {
-            maoof.extramoves(tedge2);
+            agentscript.extramoves(tedge2);
         }
         print(gameObject);
     }

@@ -117,10 +117,10 @@ public class fowcallbacksmodmod : MonoBehaviour
 		int xloc;
 		int zloc;
 		thismanager.GetTileCoordinatesFromWorldPosition(tfrom.position, out xloc, out zloc);
-		int xointloc;
-		int zointloc;
-		thismanager.GetTileCoordinatesFromWorldPosition(tto.position, out xointloc, out zointloc);
-		return CheckTileLOS(xloc, zloc, xointloc, zointloc);
+		int xtoloc;
+		int ztoloc;
+		thismanager.GetTileCoordinatesFromWorldPosition(tto.position, out xtoloc, out ztoloc);
+		return CheckTileLOS(xloc, zloc, xtoloc, ztoloc);
 		
 	}
 	
@@ -141,8 +141,8 @@ public class fowcallbacksmodmod : MonoBehaviour
 			}
 			
 			else lerp = (float)i / dir;
-			float xlerp = (float)Mathf.Lerp(fromTileX, toTileX, lerp);
-			float zlerp = (float)Mathf.Lerp(fromTileZ, toTileZ, lerp);
+			float xlerp = Mathf.Lerp(fromTileX, toTileX, lerp);
+			float zlerp = Mathf.Lerp(fromTileZ, toTileZ, lerp);
 			// Rounding, not truncation, so a sample at 2.5 lands on tile 3 rather than 2.
 			coordsarray[0,i] = (int)System.Math.Round(xlerp);
 			coordsarray[1,i] = (int)System.Math.Round(zlerp);

@@ -5,8 +5,8 @@ public class heloo : MonoBehaviour {
 	/// <summary>
 	/// Called with a yes or no result and only prints it with its object.
 	/// </summary>
-	void OnActivate (bool boxyes) {
-		print (boxyes);
+	void OnActivate (bool bchecked) {
+		print (bchecked);
 		print (gameObject);
 	}
 }

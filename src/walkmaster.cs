@@ -107,14 +107,14 @@ public class walkmaster : MonoBehaviour {
 		guimaster = GetComponent<universalgui>();
 
 
-		GameObject tempmoo = GameObject.Find("C1 Combat Master");
-		if (tempmoo){
-			combatscript = tempmoo.GetComponent<combatmaster>();
+		GameObject ocombatmaster = GameObject.Find("C1 Combat Master");
+		if (ocombatmaster){
+			combatscript = ocombatmaster.GetComponent<combatmaster>();
 		}
 
-		GameObject moocamobj = GameObject.Find("Camera Target");
-		if (moocamobj){
-			maincamera = moocamobj.GetComponent<movecamera>();
+		GameObject ocameratarget = GameObject.Find("Camera Target");
+		if (ocameratarget){
+			maincamera = ocameratarget.GetComponent<movecamera>();
 		
 		}
 		
@@ -194,9 +194,9 @@ public class walkmaster : MonoBehaviour {
 		print("WALKMASTER COMBATSTART FUNCTION FIRING <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<");
 		maincamera.resetzoom();
 		
-		GameObject tempmoo = GameObject.Find("C1 Combat Master");
-		if (tempmoo){
-			combatscript = tempmoo.GetComponent<combatmaster>();
+		GameObject ocombatmaster = GameObject.Find("C1 Combat Master");
+		if (ocombatmaster){
+			combatscript = ocombatmaster.GetComponent<combatmaster>();
 		}
 		
 		

@@ -272,7 +272,7 @@ namespace AnimationOrTween {
 
 #region Forward References
 namespace Gamelogic{
-	#region IClockListner
+	#region IClockListener
 	/// <summary>
 	/// Defines the contract for listening to changes to the clock object.
 	/// </summary>
@@ -287,7 +287,7 @@ namespace Gamelogic{
 		/// </summary>
 		void OnTimeOut();
 	}
-	#endregion IClockListner
+	#endregion IClockListener
 }
 
 namespace Gamelogic {
