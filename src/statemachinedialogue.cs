@@ -964,7 +964,7 @@ public class statemachinedialogue : MonoBehaviour {
 		bool bbiasishiddeninner = true;
 		for(int iloop = 0; iloop < 4; iloop ++)
 		{
-			string slasermessy = string.Empty;
+			string smodtagline = string.Empty;
 			bool bhasmessageforthistag=false;
 			bool btaggedmessage = false;
 			int ibiastagrefinner = 0;
@@ -979,7 +979,7 @@ public class statemachinedialogue : MonoBehaviour {
 						if(smodtags[iloopinner] != null && smodtags[iloopinner].Contains(knackstoplace[iloop].sknacktag))
 						{
 							bhasmessageforthistag = true;
-							slasermessy = smodtaglines[iloopinner];
+							smodtagline = smodtaglines[iloopinner];
 							btaggedmessage = bbias[iloopinner];
 							bbiasishiddeninner = bbiasrevealedchecks[iloopinner];
 							ibiastagrefinner = ibiastagrefs[iloopinner];
@@ -989,7 +989,7 @@ public class statemachinedialogue : MonoBehaviour {
 					}
 				}
 				
-				replytoplaceon.getaknack(knackstoplace[iloop], iloop, bhasmessageforthistag, slasermessy, btaggedmessage, bbiasishiddeninner, ibiastagrefinner, iknacksequence);
+				replytoplaceon.getaknack(knackstoplace[iloop], iloop, bhasmessageforthistag, smodtagline, btaggedmessage, bbiasishiddeninner, ibiastagrefinner, iknacksequence);
 			   
 			}
 		
