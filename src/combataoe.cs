@@ -16,8 +16,7 @@ public class combataoe : ScriptableObject
 
 	public PointyHexPoint fakemelee(PointyHexPoint attacker, PointyHexPoint rangedtargethex)
 	{
-		var nbrs = attacker.GetNeighbors();
-		var arrayNbrs = nbrs.ToArray();
+		var arrayNbrs = attacker.GetNeighbors().ToArray();
 		int i = 0;
 		PointyHexPoint fake = attacker;
 		for (i = 0; i < 6; i++) 
